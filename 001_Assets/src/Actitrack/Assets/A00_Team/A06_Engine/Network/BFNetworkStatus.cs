@@ -1,0 +1,20 @@
+using System.Net.Sockets;
+using System.Net.NetworkInformation;
+using UnityEngine;
+
+
+public class BFNetworkStatus
+{
+	public BFNetworkStatus()
+	{
+
+	}
+
+	static internal bool CanReachInternet() {
+		using(AndroidJavaClass networkUtilsCls = new AndroidJavaClass("com.selmelix.bfnetworkstatus.NetworkUtils"))
+		{
+			bool canReach = networkUtilsCls.CallStatic<bool>("CanReachInternet");
+			return canReach;
+		}
+	}
+}

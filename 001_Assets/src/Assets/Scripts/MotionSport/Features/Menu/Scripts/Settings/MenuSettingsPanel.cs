@@ -1,0 +1,28 @@
+using GameCore;
+using UnityEngine;
+
+internal class MenuSettingsPanel : BasePanel
+{
+    public TabManager tabManager;
+
+    void RestorePushed()
+    {
+        // Try to restore this user purchases
+        ServiceLocator<GameContext>.Instance.PlatformMgr.RestorePurchases();
+
+        DebugMgr.Log("Try to restore purchases");
+    }
+
+    public void SelectLanguage(string nextMenu)
+    {
+        LanguageService languageService = ServiceLocator<GameContext>.Instance.ProfileMgr.GetCurrentProfile();
+
+        if (languageService != null)
+        {
+            languageService.SetLanguage(string.Empty);
+            ServiceLocator<GameContext>.Instance.ProfileMgr.Save();
+        }
+
+        GoToNextPage(nextMenu);
+    }
+}

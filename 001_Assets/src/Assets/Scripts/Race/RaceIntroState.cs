@@ -1,0 +1,120 @@
+using UnityEngine;
+using GameCore;
+
+class RaceIntroState : IntroState
+{
+    const int STATE_PLAY = 1002;
+
+    public GameObject cameraMover;
+    public Camera cameraToDeactivate;
+    public Camera cameraToActivate;
+    public float cameraAnimDelay = 3.0f;
+    public float startAnimDelay = 1.0f;
+    public int countdownDelay = 5;
+
+    int countDownValue;
+    float currentTotalTime;
+    bool isRaceStart;
+    ARaceGame m_IRaceController;
+
+    internal override void EnterState()
+    {
+        base.EnterState();
+
+        if (cameraMover == null || cameraToActivate == null || cameraToDeactivate == null)
+        {
+            enabled = false;
+            Debug.LogError("Unlinked properties");
+        }
+
+        cameraToActivate.gameObject.SetActive(true);
+        cameraMover.GetComponent<Animator>().enabled = true;
+
+
+        if (isRaceStart)
+            ResetVariables();
+        else
+        {
+            m_IRaceController = GetComponent<ARaceGame>();
+        }
+
+        m_IRaceController.OnIntroStateEnter();
+    }
+
+    internal override int UpdateState()
+    {
+        currentTotalTime += Time.deltaTime;
+
+        if (IsIntroComplete())
+            return STATE_PLAY;
+
+        if (!isRaceStart)   // Behavior while PlayState/startDelay not started
+        {
+            if (IsRaceStartDue())
+            {
+                // Start the game when Play phase begins
+                m_IRaceController.OnRaceStart();
+                isRaceStart = true;
+            }
+                
+        }
+
+        // Get Countdown value a subtrack from the total count a seconds passed since it's visible
+        int currentCountDown = (int)(countdownDelay - (currentTotalTime - cameraAnimDelay) + 1f);
+        if (IsCountdownActive() && countDownValue != currentCountDown)
+        {
+            countDownValue = currentCountDown;
+            m_IRaceController.ShowCountdownCue(countDownValue);
+        }
+
+        return stateID;
+    }
+
+    internal override void ExitState()
+    {
+        base.ExitState();
+
+        if (cameraMover != null)
+        {
+            if (cameraToDeactivate != null)
+            {
+                // Reset camerMover position a disable it
+                Animator cameraAnimator = cameraMover.GetComponent<Animator>();
+                cameraAnimator.Play(cameraAnimator.GetCurrentAnimatorStateInfo(0).nameHash, 0, 0f);
+                cameraAnimator.enabled = false;
+
+                cameraToDeactivate.gameObject.SetActive(false);
+            }
+        }
+
+        if (ServiceLocator<GameContext>.Instance.Profiles.GetProfile().IsCooldownAvailable(m_IRaceController.name))
+        {
+            ServiceLocator<GameContext>.Instance.Profiles.GetProfile().SaveCooldown(this.name, 0d, 0d, 0d, (double)m_IRaceController.Cooldown);
+            ServiceLocator<GameContext>.Instance.Profiles.SaveProfile();
+        }
+        
+        m_IRaceController.ShowCountdownCue(-1);
+        m_IRaceController.OnIntroStateExit();
+    }
+
+    internal bool IsIntroComplete()
+    {
+        return currentTotalTime > (cameraAnimDelay + countdownDelay + startAnimDelay);
+    }
+
+    internal bool IsRaceStartDue()
+    {
+        return currentTotalTime > (cameraAnimDelay + countdownDelay);
+    }
+
+    internal bool IsCountdownActive()
+    {
+        return currentTotalTime > (cameraAnimDelay);
+    }
+
+    void ResetVariables()
+    {
+        currentTotalTime = 0.0f;
+        isRaceStart = false;
+    }
+}

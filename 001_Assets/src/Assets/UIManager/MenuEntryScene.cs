@@ -1,0 +1,36 @@
+using UnityEngine;
+using GameCore;
+
+public class MenuEntryScene : BasePanel
+{
+    	
+	public string	MenuMainScene = "MenuGameModeSelection";
+    public string MenuMainSceneTV = "MenuGameModeSelection";
+    public string MenuLanguageScene = "MenuLanguageSelection";
+
+    void Start()
+    {
+        if (!ServiceLocator<GameContext>.IsInit)
+        {
+            return;
+        }
+		
+		if(ServiceLocator<GameContext>.Instance.GetCurrentLanguageManager().IsLanguageDef())
+
+		{
+            if (ServiceLocator<GameContext>.Instance.GetDeviceManager().IsPadOrPhone())
+            {
+                GoToNextPage(MenuMainScene);
+            }
+            else
+            {
+                GoToNextPage(MenuMainSceneTV);
+            }
+        }
+        else
+        {
+            GoToNextPage(MenuMainScene);
+        }
+    }
+
+}	

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+internal class TouchHorizontalGesture : MotionGesture {
+
+	protected override float EvaluateGesture()
+	{
+		float pointSum = GestureValue;
+		if(Input.touchCount > 0)
+		{
+			for (int i = 0; i < Input.touchCount; i++)
+			{
+				pointSum += Input.GetTouch(i).position.x;
+			}
+			
+			pointSum = pointSum / Input.touchCount / Screen.width;
+		}
+		return pointSum;
+	}
+}

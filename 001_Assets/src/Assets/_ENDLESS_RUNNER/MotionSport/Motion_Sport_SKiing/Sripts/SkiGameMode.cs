@@ -1,0 +1,272 @@
+using UnityEngine;
+using GameCore;
+
+internal class SkiGameMode : MSAGameMode
+{
+    public UIRoot UIroot;
+    public CameraShaker shaker;
+    float cachedSpeedMultiplier;
+    float cachedTurnMultiplier;
+    SkiUIManager UIManager;
+
+    internal int Score
+    {
+        get { return m_score; }
+    }
+
+    internal SkiUIManager UiManager { get { return UIManager; } }
+
+    #region variable
+    public int bronzeMedalScore = 300;
+    public int silverMedalScore = 450;
+    public int goldMedalScore = 600;
+
+    public int maxCombo = 5;
+    public int comboPerFlag = 1;
+    public int pointsPerFlag = 50;
+    public int malusPerTree = 20;
+    int mult = 1;
+    public Vehicle playerVehicle;
+
+    //Private variable
+    int m_score = 0;//0 
+    int selectedMedal = 0;
+    bool isNewHighScore = false;
+    #endregion
+
+
+
+    internal override int StateId { get { return 1; } }
+
+    internal override void Setup()
+    {
+        base.Setup();
+
+        UIManager = GetComponent<SkiUIManager>();
+        Random.seed = (int)(Time.realtimeSinceStartup * Time.renderedFrameCount) / 1000;
+
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    internal override void Cleanup()
+    {
+        base.Cleanup();
+    }
+
+    internal void ChangeCombo(int _addedMult)
+    {
+        mult += _addedMult;
+
+        if (mult > maxCombo)
+        {
+            mult = maxCombo;
+        }
+        else if (mult < 1)
+        {
+            mult = 1;
+        }
+
+        UIManager.UpdateComboLabel(mult);
+    }
+
+    internal void AddScore(int _addedScore)
+    {
+        ShowFloatingScore(_addedScore * mult);
+
+        m_score += _addedScore * mult;
+        
+
+        if (m_score <= 0)
+        {
+            m_score = 0;
+        }
+
+        UIManager.UpdateScore(m_score);
+    }
+
+    internal void RefreshScore()
+    {
+        HandleNewScore();
+    }
+
+    private void HandleNewScore()
+    {
+        if (m_score < bronzeMedalScore)
+        {
+            selectedMedal = 4;
+        }
+        else if (m_score < silverMedalScore)
+        {
+            selectedMedal = 3;
+        }
+        else if (m_score < goldMedalScore)
+        {
+            selectedMedal = 2;
+        }
+        else
+        {
+            selectedMedal = 1;
+        }
+
+        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
+        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
+        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+
+        if (currentScore.m_scoreStr.Length == 0 || float.Parse(currentScore.m_scoreStr) < m_score)
+        {
+            isNewHighScore = true;
+
+            profile.m_mapLevelScores[levelName].bestScore = new ScoreEntry(m_score.ToString(), selectedMedal);
+
+            ServiceLocator<GameContext>.Instance.DataManager.SaveDataProfile();
+        }
+        else
+        {
+            isNewHighScore = false;
+        }
+    }
+
+    public virtual void OnIntroStateEnter() { }
+
+    public virtual void OnPlayStateEnter()
+    { 
+    }
+
+    public virtual void OnOutroStateEnter()
+    {
+        int idx = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_End");
+    }
+
+    public virtual void OnResultStateEnter()
+    {
+        bool ok = ServiceLocator<GameContext>.Instance.SoundManager.FadeOutSound(currentSong, true);
+
+        UIManager.UpdateResult(m_score, isNewHighScore, selectedMedal);
+
+        switch (selectedMedal)
+        {
+            case 1:
+                playerVehicle.animator.SetTrigger("First");
+                break;
+            case 2:
+                playerVehicle.animator.SetTrigger("Second");
+                break;
+            case 3:
+                playerVehicle.animator.SetTrigger("Third");
+                break;
+            default:
+                playerVehicle.animator.SetTrigger("Fourth");
+                break;
+        }
+
+        Coroutine co = StartCoroutine("DelayAndAmbient");
+    }
+
+    public virtual void OnPauseStateEnter()
+    { 
+    }
+
+    public virtual void OnIntroStateExit()
+    { }
+
+    public virtual void OnPlayStateExit() { }
+
+    public virtual void OnOutroStateExit() { }
+
+    public virtual void OnResultStateExit() { }
+
+    public virtual void OnPauseStateExit() { }
+
+    internal void AnnounceCountdown(int _val)
+    {
+        switch (_val)
+        {
+            case 0:
+                int sound = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Go");
+                int vo = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Go");
+                break;
+            case 1:
+                int sound2 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_One");
+                break;
+            case 2:
+                int sound3 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Two");
+                break;
+            case 3:
+                int sound4 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Three");
+                break;
+        }
+        UIManager.ShowCountdown(_val);
+    }
+
+    private void HandleNewScore(float a_newScore)
+    {
+        if (a_newScore < bronzeMedalScore)
+        {
+            selectedMedal = 4;
+        }
+        else if (a_newScore < silverMedalScore)
+        {
+            selectedMedal = 3;
+        }
+        else if (a_newScore < goldMedalScore)
+        {
+            selectedMedal = 2;
+        }
+        else
+        {
+            selectedMedal = 1;
+        }
+        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
+        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
+        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+
+        if (currentScore.m_scoreStr.Length == 0 ||
+            float.Parse(currentScore.m_scoreStr) < a_newScore)
+        {
+            isNewHighScore = true;
+
+            // Store the information.
+            profile.m_mapLevelScores[levelName].bestScore = new ScoreEntry(a_newScore.ToString(), selectedMedal);
+            ServiceLocator<GameContext>.Instance.DataManager.SaveDataProfile();
+        }
+        else
+        {
+            isNewHighScore = false;
+        }
+    }
+
+    internal void ShowFloatingScore(int _addedScore)
+    {
+        Vector3 pos = Camera.main.WorldToViewportPoint(playerVehicle.transform.position + Vector3.up);
+        Vector3 tmp = new Vector3(pos.x * Camera.main.aspect * UIroot.manualHeight, pos.y * UIroot.manualHeight + 100, 0);
+        UIManager.DisplayFloatingText(_addedScore, tmp);
+    }
+
+    public override void PauseGame()
+    {
+        if (Time.timeScale != 0)//if the game isn't paused 
+        {
+            playerVehicle.engineSound.StopSound();
+
+            //store the player speed before being pause
+            cachedSpeedMultiplier = playerVehicle.speedMultiplier;
+            cachedTurnMultiplier = playerVehicle.turnMultiplier;
+        }
+        base.PauseGame();
+    }
+
+    public override void ResumeGame()
+    {
+        base.ResumeGame();
+
+        playerVehicle.engineSound.StartSound();
+
+        //restore the player speed
+        playerVehicle.speedMultiplier = cachedSpeedMultiplier;
+        playerVehicle.turnMultiplier = cachedTurnMultiplier;
+    }
+}

@@ -1,0 +1,173 @@
+using UnityEngine;
+using System.Collections;
+using GameCore;
+
+
+//script qui gere l'emplacement des textes.
+internal class SkiUIManager : MonoBehaviour
+{
+
+    public UILabel scoreLabel;
+    public UILabel resultLabel;
+    public UILabel bestResultLabel;
+    public UILabel comboLabel;
+
+    public GameObject floatingTextPrefab;
+    public GameObject floatingTextParent;
+    public UISprite medalSprite;
+
+    public UISprite countdownSprite;
+    public UITweener countdownTweener;
+
+    public GameObject newHighScoreSprite;
+
+    public UILabel resultRankingLabel;
+
+    private void Start()
+    {
+        if (scoreLabel && countdownSprite && resultRankingLabel && countdownTweener && newHighScoreSprite && floatingTextPrefab && floatingTextParent)
+        {
+
+        }
+        else
+        {
+            enabled = false;
+            Debug.LogError("UIManager - Unlinked property");
+        }
+        
+    }
+
+    private void Update()
+    {
+       
+    }
+
+    public void UpdateScore(int _score)
+    {
+        if (!enabled) return;
+
+        scoreLabel.text = _score.ToString();
+    }
+
+    public void UpdateResult(int a_newScore, bool a_isNewHighscore, int a_rank)
+    {
+        resultRankingLabel.text = "#" + a_rank.ToString();
+
+        if (a_isNewHighscore) newHighScoreSprite.SetActive(true);
+        else newHighScoreSprite.SetActive(false);
+
+        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
+        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
+
+        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+
+        resultLabel.text = a_newScore.ToString();
+        bestResultLabel.text = currentScore.m_scoreStr.ToString();
+
+        switch (a_rank)
+        {
+            default:
+                medalSprite.spriteName = "MotionSport_hud_trophee_chocolat";
+                int idx4HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
+                break;
+
+            case 1:
+                medalSprite.spriteName = "MotionSport_hud_trophee_or";
+                int idx1HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
+                break;
+
+            case 2:
+                medalSprite.spriteName = "MotionSport_hud_trophee_argent";
+                int idx2HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
+                break;
+
+            case 3:
+                medalSprite.spriteName = "MotionSport_hud_trophee_bronze";
+                int idx3HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
+                break;
+        }
+        medalSprite.MakePixelPerfect();
+    }
+
+    public void UpdateComboLabel(int a_newComboValue)
+    {
+        comboLabel.text = "x" + a_newComboValue.ToString();
+    }
+
+    internal void ShowCountdown(int a)
+    {
+        if (countdownSprite)
+        {
+            if (!countdownSprite.gameObject.activeInHierarchy)
+            {
+                countdownSprite.gameObject.SetActive(true);
+            }
+            
+            countdownSprite.gameObject.SetActive(true);
+
+            //SPRITES
+            if (a > 0 && a < 10)
+            {
+                if (countdownSprite.spriteName != "MotionSport_chiffre" + a)
+                {
+                    countdownSprite.spriteName = "MotionSport_chiffre" + a;
+                    countdownTweener.Reset();
+                    countdownTweener.PlayForward();
+                }
+                
+            }
+            else if (a == 0)
+            {
+                countdownSprite.spriteName = "MotionSport_go";
+                countdownTweener.Reset();
+                countdownTweener.PlayForward();
+                
+            }
+            else if (a == -1)
+            {
+                countdownSprite.gameObject.SetActive(false);
+            }
+
+            countdownSprite.MakePixelPerfect();
+        }
+    }
+
+    public void DisplayFloatingText(int _scoreModifier, Vector3 position )
+    {
+        if (!enabled) return;
+
+        MSFloatingTextMovement floatingText = NGUITools.AddChild(floatingTextParent, floatingTextPrefab).GetComponent<MSFloatingTextMovement>();
+
+        UILabel label = floatingText.GetComponent<UILabel>();
+
+        if (_scoreModifier > 0)
+        {
+            label.text = "+" + _scoreModifier;
+            label.color = floatingText.positiveColor;
+        }
+        else if (_scoreModifier < 0)
+        {
+            label.text = _scoreModifier.ToString();
+            label.color = floatingText.negativeColor;
+        }
+
+        floatingText.transform.localPosition = position;
+
+        UITweener[] tweenersArray = floatingText.GetComponents<UITweener>();
+        foreach (UITweener tweener in tweenersArray)
+        {
+            tweener.PlayForward();
+        }
+
+        Coroutine co = StartCoroutine(DelayAndDestroy(floatingText.gameObject));
+    }
+
+    IEnumerator DelayAndDestroy(GameObject _ft)
+    {
+        yield return new WaitForSeconds(2);
+
+        NGUITools.Destroy(_ft);
+
+        yield return 0;
+    }
+}

@@ -1,0 +1,12 @@
+#define DEBUG_MGR
+using UnityEngine;
+
+public class BootMoviePlayer
+	: VideoPlayer
+{
+    protected override void OnVideoClose()
+    {
+        DebugMgr.Log("OnVideoClose");
+        SendMessageUpwards("NotifyNextBootScene");
+    }
+}
