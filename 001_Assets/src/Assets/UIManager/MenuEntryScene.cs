@@ -15,10 +15,10 @@ public class MenuEntryScene : BasePanel
             return;
         }
 		
-		if(ServiceLocator<GameContext>.Instance.GetCurrentLanguageManager().IsLanguageDef())
+		if(ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsLanguageDef())
 
 		{
-            if (ServiceLocator<GameContext>.Instance.GetDeviceManager().IsPadOrPhone())
+            if (ServiceLocator<GameContext>.Instance.DeviceMgr.IsPadOrPhone())
             {
                 GoToNextPage(MenuMainScene);
             }

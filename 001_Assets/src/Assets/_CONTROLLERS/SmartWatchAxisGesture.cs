@@ -8,7 +8,7 @@ internal class SmartWatchAxisGesture : MotionGesture {
     protected SmartWatchInput CachedWatchInput {
         get {
             if (WatchInput == null) {
-                WatchInput = GameCore.ServiceLocator<GameCore.GameContext>.bvs.aue.bur.bvk[GameCore.DeviceFeature.SmartWatch] as SmartWatchInput;
+                WatchInput = GameCore.ServiceLocator<GameCore.GameContext>.Instance.DeviceMgr.Inputs[GameCore.DeviceFeature.SmartWatch] as SmartWatchInput;
             }
             return WatchInput;
         }

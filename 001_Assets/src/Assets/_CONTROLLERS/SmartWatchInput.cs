@@ -29,7 +29,7 @@ internal class SmartWatchInput : AInputType {
 		base.Deactivate ();
 
         //! enable screen dimming
-        if (!GameCore.ServiceLocator<GameCore.GameContext>.bvs.aue.but) {
+        if (!GameCore.ServiceLocator<GameCore.GameContext>.Instance.DeviceMgr.KeepScreenAwake) {
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
         }
     }

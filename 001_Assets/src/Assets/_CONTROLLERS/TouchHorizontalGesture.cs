@@ -12,7 +12,7 @@ internal class TouchHorizontalGesture : MotionGesture {
 				pointSum += Input.GetTouch(i).position.x;
 			}
 			
-			pointSum = pointSum / Input.touchCount / Screen.width;
+			pointSum = (pointSum - GestureValue) / Input.touchCount / Screen.width;
 		}
 		return pointSum;
 	}

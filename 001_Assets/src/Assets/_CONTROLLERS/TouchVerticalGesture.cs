@@ -12,7 +12,7 @@ internal class TouchVerticalGesture : MotionGesture {
 				pointSum += Input.GetTouch(i).position.y;
 			}
 			
-			pointSum = pointSum / Input.touchCount / Screen.height;
+			pointSum = (pointSum - GestureValue) / Input.touchCount / Screen.height;
 		}
 		return pointSum;
 	}

@@ -116,7 +116,7 @@ public class GameModeSelectionPanel : CarouselBase
 	/// </summary>
 	public void SelectLanguage(string nextMenu)
 	{
-		LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetLanguageService();
+		LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 
 		if(lsb != null)
 		{
@@ -175,12 +175,12 @@ public class GameModeSelectionPanel : CarouselBase
 			
 			if(ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsBought() || (isCoolDown == true && bHasBeenBought == true))
 			{
-				var scoreInfo = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().ModeInfos[m_selectableModes[CurrentElement]].BestScore;
+				var scoreInfo = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().byGameMode[m_selectableModes[CurrentElement]].bestScore;
 				
 				// chargement de sprite avec des identifiants precis -> NGUI
                 curButton.logoSprite.spriteName = "Menu_" + m_selectableModes[CurrentElement] + "_Logo";
 				
-                if (scoreInfo.Score.Length > 0)
+                if (scoreInfo.m_scoreStr.Length > 0)
                 {
                     // le symbole de la medaille
                     curButton.highscoreMedal.spriteName = scoreInfo.GetMedalSpriteName();
@@ -188,7 +188,7 @@ public class GameModeSelectionPanel : CarouselBase
 
                     if (m_selectableModes[CurrentElement] == "FootGameMode" || m_selectableModes[CurrentElement] == "SkiGameMode")
                     {
-                        curButton.highscoreLabel.text = scoreInfo.Score.ToString();
+                        curButton.highscoreLabel.text = scoreInfo.m_scoreStr.ToString();
                     }
                     else
                     {
@@ -313,7 +313,7 @@ public class GameModeSelectionPanel : CarouselBase
 
         GameMode gameMode = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>();
 
-        if (gameMode is MSMenuGameMode)
+        if (gameMode is MenuGameMode)
         {
 			// relance la recherche
             ServiceLocator<GameContext>.Instance.Bonjour.StartSearch();
@@ -328,7 +328,7 @@ public class GameModeSelectionPanel : CarouselBase
 
         GameMode gameMode = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>();
 
-        if (gameMode is MSMenuGameMode)
+        if (gameMode is MenuGameMode)
         {
 			// arrete la recherche
             ServiceLocator<GameContext>.Instance.Bonjour.StopSearch();

@@ -98,7 +98,7 @@ public class LanguageSelectionPanel : CarouselBase
 			// selected language
 			if(ButtonIndex == 2)
 			{
-               	LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetLanguageService();
+               	LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 				if(lsb != null)
 				{
 					// change the current language selected
@@ -125,7 +125,7 @@ public class LanguageSelectionPanel : CarouselBase
 		DebugMgr.Log("SelectLanguage:" + a_selectedLanguage);
 		
 		// on valide la selection en passant a la game mode selection.
-		LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetLanguageService();
+		LanguageService lsb = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 		if(lsb != null)
 		{
 			lsb.SetLanguage(a_selectedLanguage);	

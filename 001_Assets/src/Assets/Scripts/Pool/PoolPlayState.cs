@@ -23,7 +23,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
     internal override void EnterState()
     {
         base.EnterState();
-        instant2 = true;
+        pausesImmediately = true;
 
         if (cameraToActivate == null || cameraToDeactivate == null)
         {
@@ -36,7 +36,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
 
         ResetVariables();
 
-        cameraToActivate.GetComponent<MSCameraTracking>().SetOriginalCamera();
+        cameraToActivate.GetComponent<SkiCameraTracking>().ResetTransform();
 
         cameraToActivate.transform.position = originalCameraPos;
         cameraToActivate.gameObject.SetActive(true);
@@ -45,7 +45,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         m_IRaceController.OnPlayStateEnter();
     }
 
-    internal override int UpdateState()
+    internal override int ResolveNextState()
     {
         totalTime += Time.deltaTime;
         m_IRaceController.ShowRaceTimer(totalTime);
@@ -59,9 +59,9 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         return STATE_PLAY;
     }
 
-    internal override void ExitState()
+    internal override void LeaveState()
     {
-        base.ExitState();
+        base.LeaveState();
 
         if (cameraToDeactivate != null)
             cameraToDeactivate.gameObject.SetActive(false);
@@ -106,7 +106,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
 
     public void OnReplayButtonPressed()
     {
-        if (ServiceLocator<GameContext>.Instance.Profiles.GetProfile().IsCooldownActive())
+        if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsCooldownActive())
         {
             ServiceLocator<GameContext>.Instance.Modes.LoadCooldown("PoolGameMode");
             return;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using GameCore;
 
-abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManager
+abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
 {
     public GameObject podium;
 
@@ -48,9 +48,9 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
         }
     }
 
-    internal override void EnterState()
+    internal override void EnterMode()
     {
-        base.EnterState();
+        base.EnterMode();
 
         SeekRacers();
 
@@ -82,9 +82,9 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
         base.Update();
     }
 
-    internal override void ExitState()
+    internal override void LeaveMode()
     {
-        base.ExitState();
+        base.LeaveMode();
     }
 
     //different states
@@ -124,7 +124,7 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
 
     public virtual void OnOutroStateEnter()
     {
-        int soundOUTRO = ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("SFX_End");
+        int soundOUTRO = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
 
         foreach (ARacerMotor racer in racerList)
         {
@@ -201,17 +201,17 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
         switch (parCountDown)
         {
             case 0:     // GO!
-                ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("SFX_Go");
-                ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("VO_Go");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Go");
                 break;
             case 1:     // One
-                ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("VO_One");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_One");
                 break;
             case 2:     // Two
-                ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("VO_Two");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Two");
                 break;
             case 3:     // Three
-                ServiceLocator<GameContext>.Instance.Audio.GetSfxIndex("VO_Three");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
                 break;
         }
         uiManager.UpdateCountdown(parCountDown);
@@ -223,23 +223,23 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
 
     internal void PlayPlacementAudio()
     {
-        bool songPlaying = ServiceLocator<GameContext>.Instance.Audio.PlaySong(ambientSong, true);
+        int songPlaying = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound(ambientSong, true);
         switch (finishPlace)
         {
             case 1:     // 1st
-                ServiceLocator<GameContext>.Instance.Audio.PlaySfx("SFX_First", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
                 Invoke("PlayFirstVO", 2f);
                 break;
             case 2:     // 2nd
-                ServiceLocator<GameContext>.Instance.Audio.PlaySfx("SFX_Second_Third", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
                 Invoke("PlaySecondVO", 2f);
                 break;
             case 3:     // 3rd
-                ServiceLocator<GameContext>.Instance.Audio.PlaySfx("SFX_Second_Third", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
                 Invoke("PlayThirdVO", 2f);
                 break;
             case 4:     // 4th
-                ServiceLocator<GameContext>.Instance.Audio.PlaySfx("SFX_Fourth", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
                 Invoke("PlayFourthVO", 2f);
                 break;
         }
@@ -347,15 +347,15 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
 
     protected virtual void HandleNewScore()
     {
-        GameModeState profile = ServiceLocator<GameContext>.Instance.Profiles.GetProfile();
-        String modeName = ServiceLocator<GameContext>.Instance.Modes.CurrentGameModeName();
-        ProfileRecord racingMode = profile.GameModes[modeName];
-        ScoreEntry records = racingMode.Records;
-        if (records.Time.Equals(string.Empty) || float.Parse(records.Time) > finishTime)
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+        String modeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        ProfileRecord racingMode = profile.byGameMode[modeName];
+        ScoreEntry records = racingMode.bestScore;
+        if (records.m_scoreStr.Equals(string.Empty) || float.Parse(records.m_scoreStr) > finishTime)
         {
             isNewBest = true;
-            racingMode.Records = new ScoreEntry(finishTime.ToString(), finishPlace);
-            ServiceLocator<GameContext>.Instance.Profiles.SaveProfile();
+            racingMode.bestScore = new ScoreEntry(finishTime.ToString(), finishPlace);
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         else
         {
@@ -379,7 +379,7 @@ abstract class ARaceGame : ELRONEXGameMode, IFinishLineCallBack, IRaceStateManag
 
         try
         {
-            ((IFinishLineCallBack)GetCurrentState()).NotifyFinishLineTriggered(other);
+            ((IFinishLineCallBack)GetCurrentGameState()).NotifyFinishLineTriggered(other);
         }
         catch (InvalidCastException) { }
 

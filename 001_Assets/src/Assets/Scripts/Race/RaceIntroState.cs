@@ -41,7 +41,7 @@ class RaceIntroState : IntroState
         m_IRaceController.OnIntroStateEnter();
     }
 
-    internal override int UpdateState()
+    internal override int ResolveNextState()
     {
         currentTotalTime += Time.deltaTime;
 
@@ -67,12 +67,12 @@ class RaceIntroState : IntroState
             m_IRaceController.ShowCountdownCue(countDownValue);
         }
 
-        return stateID;
+        return StateId;
     }
 
-    internal override void ExitState()
+    internal override void LeaveState()
     {
-        base.ExitState();
+        base.LeaveState();
 
         if (cameraMover != null)
         {
@@ -87,10 +87,10 @@ class RaceIntroState : IntroState
             }
         }
 
-        if (ServiceLocator<GameContext>.Instance.Profiles.GetProfile().IsCooldownAvailable(m_IRaceController.name))
+        if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsCooldownAvailable(m_IRaceController.name))
         {
-            ServiceLocator<GameContext>.Instance.Profiles.GetProfile().SaveCooldown(this.name, 0d, 0d, 0d, (double)m_IRaceController.Cooldown);
-            ServiceLocator<GameContext>.Instance.Profiles.SaveProfile();
+            ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().SaveCooldown(this.name, 0d, 0d, 0d, (double)m_IRaceController.Cooldown);
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         
         m_IRaceController.ShowCountdownCue(-1);

@@ -28,6 +28,22 @@ namespace GameCore
             }
         }
 
+		/// <summary>
+		/// Makes the scene's main camera the camera of the effects.
+		/// </summary>
+		internal void ResetMainEffect()
+		{
+			mainCamera = Camera.main;
+		}
+
+		/// <summary>
+		/// Drops the camera of the effects.
+		/// </summary>
+		internal void ClearMainEffect()
+		{
+			mainCamera = null;
+		}
+
 		private static IEnumerator WaitForAnimation(Animation animation, Action onComplete)
 		{
 			while (animation != null && animation.isPlaying)

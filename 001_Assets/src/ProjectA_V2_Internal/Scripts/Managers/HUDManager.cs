@@ -122,7 +122,7 @@ public class HUDManager : MonoBehaviour
 
 	void Start()
 	{
-		this._boughtMgr = ServiceLocator<GameContext>.bvs.aub.bme();
+		this._boughtMgr = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 	}
 
 	void OnDestroy()
@@ -148,7 +148,7 @@ public class HUDManager : MonoBehaviour
 	{
 		if (ownerGameMode != null)
 		{
-			if(ownerGameMode.GetCurrentGameState().ze)
+			if(ownerGameMode.GetCurrentGameState().pausesImmediately)
 			{
 				if(!PausePanel.activeInHierarchy)
 				{
@@ -171,7 +171,7 @@ public class HUDManager : MonoBehaviour
 	{
 		if (ownerGameMode != null)
 		{
-			if(ownerGameMode.GetCurrentGameState().ze)
+			if(ownerGameMode.GetCurrentGameState().pausesImmediately)
 			{
 				ShowPanel(null);
 				if(PausePanel != null)
@@ -183,6 +183,7 @@ public class HUDManager : MonoBehaviour
 
 	void GoToCalibration()
 	{
+		ShowPanel(CalibrationPanel);
 	}
 	/// <summary>
 	/// Resumes the game after pause.
@@ -386,7 +387,7 @@ public class HUDManager : MonoBehaviour
 		if(OnCustomExit != null)
 			OnCustomExit -= ExitToQuit;
 
-		ServiceLocator<GameContext>.bvs.aua.xw();
+		ServiceLocator<GameContext>.Instance.SoundManager.StopAll();
 		LoadGameMode("MenuGameMode");
 	}
 
@@ -407,7 +408,7 @@ public class HUDManager : MonoBehaviour
 			OnCustomExit -= ExitToRestart;
 		}
 
-		LoadGameMode(ServiceLocator<GameContext>.bvs.auc.yz());
+		LoadGameMode(ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName());
 	}
 
 	/// <summary>
@@ -420,7 +421,7 @@ public class HUDManager : MonoBehaviour
 		{
 			ownerGameMode.Unload();
 		}
-		ServiceLocator<GameContext>.bvs.auc.__ne52d9c508c502347344d8c07(a_GameModeToLoad);
+		ServiceLocator<GameContext>.Instance.Modes.ChangeMode(a_GameModeToLoad);
 	}
 
 	/// <summary>
@@ -462,6 +463,15 @@ public class HUDManager : MonoBehaviour
 	internal void MarkContinue()
 	{
 		m_Continue = true;
+	}
+
+	/// <summary>
+	/// The tutorial HUD was seen (true): it is hidden.
+	/// </summary>
+	internal void SetTutoHudSeen(bool seen)
+	{
+		if(TutorialPanel)
+			TutorialPanel.SetActive(!seen);
 	}
 
 	/// <summary>
@@ -510,7 +520,7 @@ public class HUDManager : MonoBehaviour
 
 	public void PlaySound(string SoundName)
 	{
-		ServiceLocator<GameContext>.bvs.aua.xx(SoundName);
+		ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce(SoundName);
 	}
 	
 	/// <summary>
@@ -518,7 +528,7 @@ public class HUDManager : MonoBehaviour
 	/// </summary>
 	public void ExecuteOnReplay()
 	{
-		if (this._boughtMgr.bmb(this._currentGameProductId))
+		if (this._boughtMgr.IsBought(this._currentGameProductId))
 		{
 			ExitToRestart();
 		}
@@ -527,7 +537,7 @@ public class HUDManager : MonoBehaviour
 			PausePanel.GetComponent<PausePanel>().SuppressCameraCulling = true;
 			ShowPanel(buyPanel);
 
-			buyPanel.GetComponent<HUDBuyPanel>().SetMessage("result");
+			buyPanel.GetComponent<MenuBuyPanel>().SetMessage(0);
 		}
 	}
 
@@ -536,7 +546,7 @@ public class HUDManager : MonoBehaviour
 	/// </summary>
 	public void OnReplay()
 	{
-		if (this._boughtMgr.bmb())
+		if (this._boughtMgr.IsBought())
 		{
 			ExitToRestart();
 		}
@@ -546,7 +556,7 @@ public class HUDManager : MonoBehaviour
 			Pause();
 			ShowPanel(buyPanel);
 
-			buyPanel.GetComponent<HUDBuyPanel>().SetMessage("pause");
+			buyPanel.GetComponent<MenuBuyPanel>().SetMessage(1);
 		}
 	}
 

@@ -409,18 +409,18 @@ namespace GameCore
 				else
 				{
 					// We check to verify if the fade is done or not
-					if (localsource.volume <= 1 && localfading > 0)
+					if (localsource.volume < 1 && localfading > 0)
 					{
 						localsource.volume += localfading;
-						localsource.Play();
+						if (!localsource.isPlaying) localsource.Play();
 					}
-					else if (localsource.volume >= 0 && localfading < 0)
+					else if (localsource.volume > 0 && localfading < 0)
 					{
 						localsource.volume += localfading;
 						
-						if (localsource.volume == 0)
+						if (localsource.volume <= 0)
 						{
-							localsource.Stop();
+							StopFx(localsource);
 						}
 					}
 					else
@@ -504,7 +504,7 @@ namespace GameCore
 				}
 			}
 
-			for (counter = 0; counter < m_currentAudioSource; counter++)
+			for (counter = 0; counter <= m_currentAudioSource; counter++)
 			{
 				if (MSoundSources[counter].clip == null || !MSoundSources[counter].isPlaying)
 				{

@@ -24,7 +24,7 @@ namespace GameCore
 public abstract class GameMode
 	: BKMonoBehaviour
 {
-	public MotionTracker Tracker;
+	public MotionTracker Tracker = new MotionTracker();
 	
 	private int m_previousState;
 	private int m_state = -1;
@@ -116,7 +116,7 @@ public abstract class GameMode
 
     void OnDestroy()
     {
-        ServiceLocator<GameContext>.Instance.ModeMgr.EnterMode(this);
+        ServiceLocator<GameContext>.Instance.Modes.LeaveMode(this);
 		
 		modeSession = null;
     }
@@ -147,7 +147,7 @@ public abstract class GameMode
 	
 	protected override void PostLoadStart()
 	{
-		ServiceLocator<GameContext>.Instance.ModeMgr.LeaveMode(this);
+		ServiceLocator<GameContext>.Instance.Modes.EnterMode(this);
 		
 		AGameState[] states = GetComponents<AGameState>();
 		foreach(AGameState bkgameState in states)
@@ -225,7 +225,7 @@ public abstract class GameMode
 	{
 		Time.timeScale = 1f; 
 
-        ServiceLocator<GameContext>.Instance.ModeMgr.ChangeMode("MenuGameMode");
+        ServiceLocator<GameContext>.Instance.Modes.ChangeMode("MenuGameMode");
         ServiceLocator<GameContext>.Instance.SceneMgr.UnloadScene();
 	}
 
@@ -233,7 +233,7 @@ public abstract class GameMode
     {
         Time.timeScale = 1f;
 
-        ServiceLocator<GameContext>.Instance.ModeMgr.ChangeMode("MenuGameMode");
+        ServiceLocator<GameContext>.Instance.Modes.ChangeMode("MenuGameMode");
         ServiceLocator<GameContext>.Instance.SceneMgr.UnloadScene();
     }
 }

@@ -509,37 +509,37 @@ public class MotionSkeleton
 		return 0f;
 	}
 	
-	public static float getActRHandX(int duration) {
+	public static float getActRHandX(int duration = 5) {
 		if (!s_bInitDone)
 			return 0f;
 		return _getActRHandX (duration);
 	}
 
-	public static float getActRHandY(int duration) {
+	public static float getActRHandY(int duration = 5) {
 		if (!s_bInitDone)
 			return 0f;
 		return _getActRHandY (duration);
 	}
 
-	public static int getActisRHandUp(int duration) {
+	public static int getActisRHandUp(int duration = 5) {
 		if (!s_bInitDone)
 			return 0;
 		return _getActisRHandUp (duration);
 	}
 
-	public static float getActLHandX(int duration) {
+	public static float getActLHandX(int duration = 5) {
 		if (!s_bInitDone)
 			return 0f;
 		return _getActLHandX (duration);
 	}
 	
-	public static float getActLHandY(int duration) {
+	public static float getActLHandY(int duration = 5) {
 		if (!s_bInitDone)
 			return 0f;
 		return _getActLHandY (duration);
 	}
 
-	public static int getActisLHandUp(int duration) {
+	public static int getActisLHandUp(int duration = 5) {
 		if (!s_bInitDone)
 			return 0;
 		return _getActisLHandUp (duration);

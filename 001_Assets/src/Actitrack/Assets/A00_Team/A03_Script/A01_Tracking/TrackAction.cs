@@ -65,7 +65,7 @@ public class TrackAction : TrackEvent
 
 	public override bool ActiveUpdate(float _trackTime)
 	{
-		float actionState= 0;
+		float actionState= GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.GetCurrentMode<GameMode>().Tracker.IsActionDone(this);
 
 		if(actionState<0)
 		{

@@ -23,7 +23,7 @@ public class SkiFxManager : MonoBehaviour {
 		foreach( ParticleSystem particleSystem in mParticleSystems ) {
 			particleSystem.enableEmission = false;
 		}
-		ServiceLocator<GameContext>.Instance.SoundManager.StopSound( m_loopingSkiSoundId );
+		ServiceLocator<GameContext>.Instance.SoundManager.Stop( m_loopingSkiSoundId );
 	}
 
 	public void StartFX()
@@ -49,6 +49,6 @@ public class SkiFxManager : MonoBehaviour {
 	{
         if (!enabled) return;
 
-        bool isStopped = ServiceLocator<GameContext>.Instance.SoundManager.StopSound(m_loopingSkiSoundId);
+        bool isStopped = ServiceLocator<GameContext>.Instance.SoundManager.Stop(m_loopingSkiSoundId);
 	}
 }

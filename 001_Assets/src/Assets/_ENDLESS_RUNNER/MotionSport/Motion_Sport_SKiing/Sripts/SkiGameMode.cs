@@ -1,7 +1,7 @@
 using UnityEngine;
 using GameCore;
 
-internal class SkiGameMode : MSAGameMode
+internal class SkiGameMode : MSAGameMode, IStateManager
 {
     public UIRoot UIroot;
     public CameraShaker shaker;
@@ -36,11 +36,11 @@ internal class SkiGameMode : MSAGameMode
 
 
 
-    internal override int StateId { get { return 1; } }
+    internal override int ModeId { get { return 1; } }
 
-    internal override void Setup()
+    internal override void EnterMode()
     {
-        base.Setup();
+        base.EnterMode();
 
         UIManager = GetComponent<SkiUIManager>();
         Random.seed = (int)(Time.realtimeSinceStartup * Time.renderedFrameCount) / 1000;
@@ -52,9 +52,9 @@ internal class SkiGameMode : MSAGameMode
         base.Update();
     }
 
-    internal override void Cleanup()
+    internal override void LeaveMode()
     {
-        base.Cleanup();
+        base.LeaveMode();
     }
 
     internal void ChangeCombo(int _addedMult)
@@ -112,17 +112,17 @@ internal class SkiGameMode : MSAGameMode
             selectedMedal = 1;
         }
 
-        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
-        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
-        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
 
         if (currentScore.m_scoreStr.Length == 0 || float.Parse(currentScore.m_scoreStr) < m_score)
         {
             isNewHighScore = true;
 
-            profile.m_mapLevelScores[levelName].bestScore = new ScoreEntry(m_score.ToString(), selectedMedal);
+            profile.byGameMode[levelName].bestScore = new ScoreEntry(m_score.ToString(), selectedMedal);
 
-            ServiceLocator<GameContext>.Instance.DataManager.SaveDataProfile();
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         else
         {
@@ -138,12 +138,12 @@ internal class SkiGameMode : MSAGameMode
 
     public virtual void OnOutroStateEnter()
     {
-        int idx = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_End");
+        int idx = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
     }
 
     public virtual void OnResultStateEnter()
     {
-        bool ok = ServiceLocator<GameContext>.Instance.SoundManager.FadeOutSound(currentSong, true);
+        bool ok = ServiceLocator<GameContext>.Instance.SoundManager.StopSound(ambientSoundId, true);
 
         UIManager.UpdateResult(m_score, isNewHighScore, selectedMedal);
 
@@ -186,17 +186,17 @@ internal class SkiGameMode : MSAGameMode
         switch (_val)
         {
             case 0:
-                int sound = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Go");
-                int vo = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Go");
+                int sound = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
+                int vo = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Go");
                 break;
             case 1:
-                int sound2 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_One");
+                int sound2 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_One");
                 break;
             case 2:
-                int sound3 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Two");
+                int sound3 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Two");
                 break;
             case 3:
-                int sound4 = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("VO_Three");
+                int sound4 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
                 break;
         }
         UIManager.ShowCountdown(_val);
@@ -220,9 +220,9 @@ internal class SkiGameMode : MSAGameMode
         {
             selectedMedal = 1;
         }
-        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
-        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
-        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
 
         if (currentScore.m_scoreStr.Length == 0 ||
             float.Parse(currentScore.m_scoreStr) < a_newScore)
@@ -230,8 +230,8 @@ internal class SkiGameMode : MSAGameMode
             isNewHighScore = true;
 
             // Store the information.
-            profile.m_mapLevelScores[levelName].bestScore = new ScoreEntry(a_newScore.ToString(), selectedMedal);
-            ServiceLocator<GameContext>.Instance.DataManager.SaveDataProfile();
+            profile.byGameMode[levelName].bestScore = new ScoreEntry(a_newScore.ToString(), selectedMedal);
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         else
         {

@@ -13,9 +13,9 @@ internal class SkiIntroState : IntroState
     private int m_countdownNb;
     private float timer;
     private SkiGameMode gameMode;
-    internal override void Setup()
+    internal override void EnterState()
     {
-        base.Setup();
+        base.EnterState();
 
         if (!cameraMover || !cameraToActivate || !cameraToDeactivate)
         {
@@ -33,7 +33,7 @@ internal class SkiIntroState : IntroState
         gameMode.OnIntroStateEnter();
     }
 
-    internal override int TickIntro()
+    internal override int ResolveNextState()
     {
         timer += Time.deltaTime;
 
@@ -67,9 +67,9 @@ internal class SkiIntroState : IntroState
         return StateId;
     }
 
-    internal override void Cleanup()
+    internal override void LeaveState()
     {
-        base.Cleanup();
+        base.LeaveState();
         
         if (cameraMover != null)
         {

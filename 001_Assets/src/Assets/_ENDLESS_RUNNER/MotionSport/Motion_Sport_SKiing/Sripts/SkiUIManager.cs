@@ -56,10 +56,10 @@ internal class SkiUIManager : MonoBehaviour
         if (a_isNewHighscore) newHighScoreSprite.SetActive(true);
         else newHighScoreSprite.SetActive(false);
 
-        GameModeState profile = ServiceLocator<GameContext>.Instance.DataManager.GetCurrentProfile();
-        string levelName = ServiceLocator<GameContext>.Instance.LevelManager.GetLevelSelectedName();
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
 
-        ScoreEntry currentScore = profile.m_mapLevelScores[levelName].bestScore;
+        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
 
         resultLabel.text = a_newScore.ToString();
         bestResultLabel.text = currentScore.m_scoreStr.ToString();

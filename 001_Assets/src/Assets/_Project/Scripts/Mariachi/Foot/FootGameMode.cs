@@ -11,7 +11,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
 	private int medal;
 
-	private FootUIManager fUIManager;
+	private SkiUIManager fUIManager;
 
 	private bool newHighscoreAchived;
 
@@ -37,7 +37,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 		}
 	}
 
-	internal FootUIManager UiManager
+	internal SkiUIManager UiManager
 	{
 		get
 		{
@@ -48,7 +48,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 	internal override void EnterMode()
 	{
 		base.EnterMode();
-		fUIManager = GetComponent<FootUIManager>();
+		fUIManager = GetComponent<SkiUIManager>();
 	}
 
 	protected override void Update()
@@ -73,7 +73,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
 	public virtual void OnOutroStateEnter()
 	{
-		ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("SFX_End");
+		ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
 		goalKeeper.PlayPlacementPose(medal);
 	}
 
@@ -124,17 +124,17 @@ internal class FootGameMode : MSAGameMode, IStateManager
 		switch (i)
 		{
 		case 0:
-			ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("SFX_Go");
-			ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("VO_Go");
+			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
+			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Go");
 			break;
 		case 1:
-			ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("VO_One");
+			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_One");
 			break;
 		case 2:
-			ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("VO_Two");
+			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Two");
 			break;
 		case 3:
-			ServiceLocator<GameContext>.Instance.AudioManager.PlayOneShot("VO_Three");
+			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
 			break;
 		}
 		fUIManager.ShowCountdown(i);
@@ -142,23 +142,23 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
 	internal void PlayResultAnnouncement()
 	{
-		ServiceLocator<GameContext>.Instance.AudioManager.Play(activeAmbient, true);
+		ServiceLocator<GameContext>.Instance.SoundManager.PlaySound(ambientSong, true);
 		switch (medal)
 		{
 		case 1:
-			ServiceLocator<GameContext>.Instance.AudioManager.Play("SFX_First", false, true);
+			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
 			Invoke("PlayFirstVO", 2f);
 			break;
 		case 2:
-			ServiceLocator<GameContext>.Instance.AudioManager.Play("SFX_Second_Third", false, true);
+			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
 			Invoke("PlaySecondVO", 2f);
 			break;
 		case 3:
-			ServiceLocator<GameContext>.Instance.AudioManager.Play("SFX_Second_Third", false, true);
+			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
 			Invoke("PlayThirdVO", 2f);
 			break;
 		case 4:
-			ServiceLocator<GameContext>.Instance.AudioManager.Play("SFX_Fourth", false, true);
+			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
 			Invoke("PlayFourthVO", 2f);
 			break;
 		}
@@ -211,14 +211,14 @@ internal class FootGameMode : MSAGameMode, IStateManager
 		{
 			medal = 1;
 		}
-		GameModeState state = ServiceLocator<GameContext>.Instance.SaveManager.GetGameModeState();
-		string gameName = ServiceLocator<GameContext>.Instance.ModeManager.GetCurrent();
-		ScoreEntry datas = state.Entries[gameName].BestScore;
-		if (datas.Highscore.Length == 0 || float.Parse(datas.Highscore) < a_newScore)
+		GameModeState state = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+		string gameName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+		ScoreEntry datas = state.byGameMode[gameName].bestScore;
+		if (datas.m_scoreStr.Length == 0 || float.Parse(datas.m_scoreStr) < a_newScore)
 		{
 			newHighscoreAchived = true;
-			state.Entries[gameName].BestScore = new ScoreEntry(a_newScore.ToString(), medal);
-			ServiceLocator<GameContext>.Instance.SaveManager.Save();
+			state.byGameMode[gameName].bestScore = new ScoreEntry(a_newScore.ToString(), medal);
+			ServiceLocator<GameContext>.Instance.Profile.Save();
 		}
 		else
 		{

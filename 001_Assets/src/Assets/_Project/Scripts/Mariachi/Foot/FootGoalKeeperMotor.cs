@@ -31,7 +31,7 @@ public class FootGoalKeeperMotor : MonoBehaviour
 
 	private void Start()
 	{
-		fGameMode = ServiceLocator<GameContext>.Instance.ModeManager.GetCurrent<FootGameMode>();
+		fGameMode = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<FootGameMode>();
 		if (!fGameMode)
 		{
 			Debug.LogError("No GameMode found");
@@ -121,7 +121,7 @@ public class FootGoalKeeperMotor : MonoBehaviour
 
 	private float GetSmoothBodyX()
 	{
-		float num = ServiceLocator<GameContext>.Instance.InputManager.GetAxis(EInputAction.Horizontal);
+		float num = ServiceLocator<GameContext>.Instance.Input.GetAction(ServiceLocator<GameContext>.Instance.Input.ActivePlayer, EInputAction.Horizontal).GetValue();
 		float num2 = num - lastMouseX;
 		animator.SetFloat("Offset", num2 * 1f / Time.deltaTime);
 		if (Mathf.Abs(num2) > dampener * Time.deltaTime * speed * 3f)

@@ -31,8 +31,8 @@ public class FootProjectileInterceptor : MonoBehaviour
 	{
 		if (!other.GetComponent<FootProjectile>().IsHitRegistered())
 		{
-			other.SendMessage("OnHit");
 			SendMessageUpwards(functionName, other);
+			other.SendMessage("OnHit");
 		}
 	}
 }

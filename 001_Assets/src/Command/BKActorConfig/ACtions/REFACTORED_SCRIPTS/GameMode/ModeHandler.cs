@@ -7,7 +7,7 @@ namespace GameCore
 		internal abstract void EnterMode(GameMode mode);
 	
 		internal abstract void ChangeMode(string modeName,
-			string transitionName);
+			string transitionName = null);
 	
 		internal abstract string[] GetModeNames();
 	}

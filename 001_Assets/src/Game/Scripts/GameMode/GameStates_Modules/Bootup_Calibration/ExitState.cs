@@ -15,7 +15,7 @@ internal class ExitState
     internal override void EnterState()
 	{
 		base.EnterState();
-		ServiceLocator<GameContext>.Instance.ModeMgr.ChangeMode(GameModeName);
+		ServiceLocator<GameContext>.Instance.Modes.ChangeMode(GameModeName);
 		DebugMgr.Log("ExitState::Enter");
 	}
 	

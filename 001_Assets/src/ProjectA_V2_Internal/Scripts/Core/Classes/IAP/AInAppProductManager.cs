@@ -64,12 +64,12 @@ namespace GameCore
 		}
 		~InAppPurchaseController()
 		{
-			this.store.OnProductListReceived -= new System.Action<List<InAppProductData>>(this.ack);
-			this.store.OnPurchased -= new InAppStoreBase.ProductIdCallback(this.acl);
-			this.store.OnPurchaseFailed -= new InAppStoreBase.ProductIdCallback(this.acm);
-			this.store.OnVerified -= new InAppStoreBase.ProductIdCallback(this.acn);
-			this.store.OnCancelled -= new InAppStoreBase.SimpleCallback(this.acn);
-			this.store.OnError -= new InAppStoreBase.ErrorCallback(this.aco);
+			this.store.OnProductListReceived -= new System.Action<List<InAppProductData>>(this.OnStoreProductList);
+			this.store.OnPurchased -= new InAppStoreBase.ProductIdCallback(this.OnStorePurchased);
+			this.store.OnPurchaseFailed -= new InAppStoreBase.ProductIdCallback(this.OnStorePurchaseFailed);
+			this.store.OnVerified -= new InAppStoreBase.ProductIdCallback(this.OnStoreVerified);
+			this.store.OnCancelled -= new InAppStoreBase.SimpleCallback(this.OnStoreCancelled);
+			this.store.OnError -= new InAppStoreBase.ErrorCallback(this.OnStoreError);
 		}
 	}
 }

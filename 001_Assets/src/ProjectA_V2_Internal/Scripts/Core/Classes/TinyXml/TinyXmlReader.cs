@@ -38,7 +38,7 @@ public class TinyXmlReader
             temp = inputString;
         }
 
-        temp = XmlTextCodec.aba(temp);
+        temp = XmlTextCodec.Decode(temp);
 
         // must uncompress if needed => "[CPR]"
         if(temp.StartsWith("[CPR]"))
@@ -46,7 +46,7 @@ public class TinyXmlReader
             temp = temp.Remove(0, 5);
 
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(temp);
-            bytes = al.aap(bytes);
+            bytes = TextCompressor.Decompress(bytes);
             temp = System.Text.Encoding.UTF8.GetString(bytes);
         }
             

@@ -102,9 +102,9 @@ public class TinyXmlWriter
     {
         if (compressed)
         {
-            this.m_outputString = "[CPR]" + System.Text.Encoding.UTF8.GetString(al.aao(System.Text.Encoding.UTF8.GetBytes(this.m_outputString)));
+            this.m_outputString = "[CPR]" + System.Text.Encoding.UTF8.GetString(TextCompressor.Compress(System.Text.Encoding.UTF8.GetBytes(this.m_outputString)));
         }
-        this.m_outputString = XmlTextCodec.aaz(this.m_outputString);
+        this.m_outputString = XmlTextCodec.Encode(this.m_outputString);
         // write to file
         if (this.m_outputFile != null)
         {

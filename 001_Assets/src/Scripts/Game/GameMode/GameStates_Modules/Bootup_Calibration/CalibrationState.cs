@@ -37,7 +37,7 @@ public class CalibrationState
 
 		MotionSkeleton.Reset();
 
-		ServiceLocator<GameContext>.Instance.ModeMgr.GetCurrentMode<GameMode>().Tracker.StartActivity();
+		ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>().Tracker.StartActivity();
 		m_fadeInPlayed = false;
 		MotionSkeleton.EnableHighPreview(true);
 	}
@@ -55,7 +55,7 @@ public class CalibrationState
 			return base.ResolveNextState();
 		}
 
-		float ratio = ServiceLocator<GameContext>.Instance.ModeMgr.GetCurrentMode<GameMode>().Tracker.IsActionDone(-2, 0);
+		float ratio = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>().Tracker.IsActionDone(-2, 0);
 		
 		if( HudManager.Continue == true )
 		{
@@ -88,7 +88,7 @@ public class CalibrationState
 		
 		ServiceLocator<CameraManager>.Instance.ClearMainEffect();
 
-		ServiceLocator<GameContext>.Instance.ModeMgr.GetCurrentMode<GameMode>().Tracker.StopActivity();
+		ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>().Tracker.StopActivity();
 
 		MotionSkeleton.EnableHighPreview(true);
 	}

@@ -68,7 +68,7 @@ internal class MenuBuyProcessPanel : BasePanel
         // Ensure no double call
         if (m_bought == false)
         {
-            if ((ServiceLocator<GameContext>.Instance.ProfileMgr.GetCurrentProfile() as GameModeState).HasEveryPackage())
+            if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
                 OnPurchaseSucceed();
             else
                 ErrorWhileBuying();
@@ -81,7 +81,7 @@ internal class MenuBuyProcessPanel : BasePanel
         // Ensure no double call
         if (m_bought == false)
         {
-            if ((ServiceLocator<GameContext>.Instance.ProfileMgr.GetCurrentProfile() as GameModeState).HasEveryPackage())
+            if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
                 OnPurchaseSucceed();
             else
                 ErrorWhileBuying();
@@ -137,7 +137,7 @@ internal class MenuBuyProcessPanel : BasePanel
                 // Ensure no double call
                 if (m_bought == false)
                 {
-                    if ((ServiceLocator<GameContext>.Instance.ProfileMgr.GetCurrentProfile() as GameModeState).HasEveryPackage())
+                    if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
                         OnPurchaseSucceed();
                     else
                         loader.SetDone(Localization.Get("BUY_ERROR_TIMEOUT"));

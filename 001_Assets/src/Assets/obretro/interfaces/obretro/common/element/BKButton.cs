@@ -76,7 +76,7 @@ public class BKButton : UIButtonColor, IInputFreezerWidget {
 				current = null;
 				
 				if (soundToPlay != null && soundToPlay != string.Empty) {
-					GameCore.ServiceLocator<GameCore.GameContext>.bvs.aua.xx (soundToPlay); 
+					GameCore.ServiceLocator<GameCore.GameContext>.Instance.SoundManager.PlayOnce (soundToPlay); 
 				}
 			}
 		}

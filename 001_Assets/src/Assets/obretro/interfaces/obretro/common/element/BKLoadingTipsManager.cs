@@ -47,9 +47,9 @@ public class BKLoadingTipsManager : LoadingMgr {
         GyroButton.gameObject.SetActive(false);
         MotionButton.gameObject.SetActive(false);
 
-        if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bzs())
+        if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.IsRemoteConnected())
         {
-            if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.bjk())
+            if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.OffersInputChoice())
             {
                 GameCore.GameMode2 l_gameMode = GameCore.GameMode2.OSModeSelected;
 
@@ -81,7 +81,7 @@ public class BKLoadingTipsManager : LoadingMgr {
                     }
                 }
 
-               GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.SendEvent("GameModeSelected", ((int)l_gameMode).ToString());
+               GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.SendEvent("GameModeSelected", ((int)l_gameMode).ToString());
             }
         }
 
@@ -95,12 +95,12 @@ public class BKLoadingTipsManager : LoadingMgr {
             _displayTips = true;
             titleLabel.text = Localization.Get("MENU_" + LoadingMgr.context.ToUpper() + "_NAME").ToUpper();
 
-            if (!GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bzs())
+            if (!GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.IsRemoteConnected())
             {
                 tutorialSprite.spriteName = "HUD_" + LoadingMgr.context.ToUpper() + "_TUTO_SPRITE";
                 tutorialLabel.text = Localization.Get("HUD_" + LoadingMgr.context.ToUpper() + "_TUTO_DESC");
             }
-            else if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.bjk())
+            else if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.OffersInputChoice())
             {
                 GyroTutoSprite.spriteName = "HUD_" + LoadingMgr.context.ToUpper() + "_TUTO_SPRITE_GYRO";
                 GyroTutoLabel.text = Localization.Get("HUD_" + LoadingMgr.context.ToUpper() + "_TUTO_DESC_GYRO");
@@ -149,11 +149,11 @@ public class BKLoadingTipsManager : LoadingMgr {
                                 GyroForce.ForceTVSelection();
                             }
 
-                            if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bzs())
+                            if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.IsRemoteConnected())
                             {
-                                if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.bjk())
+                                if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.OffersInputChoice())
                                 {
-                                    GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.SendEvent("LoadingFinish", null);
+                                    GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.SendEvent("LoadingFinish", null);
                                 }
                             }
 
@@ -175,11 +175,11 @@ public class BKLoadingTipsManager : LoadingMgr {
                     GyroButton.gameObject.SetActive(false);
                     MotionButton.gameObject.SetActive(false);
 
-                    if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bzs())
+                    if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.IsRemoteConnected())
 					{
-						if (GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.bjk())
+						if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.OffersInputChoice())
 						{
-                            GameCore.ServiceLocator<GameCore.GameContext>.bvs.auf.SendEvent("ChangeInputType", GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bgg.ToString());
+                            GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.SendEvent("ChangeInputType", GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.UseMotionInput.ToString());
 						}
 					}
 
@@ -207,12 +207,12 @@ public class BKLoadingTipsManager : LoadingMgr {
     {
         if (a_arg == "Gyro")
         {
-            GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bgg = false;
+            GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.UseMotionInput = false;
             DebugMgr.Log("Gyro Selected");
         }
         else if (a_arg == "Motion")
         {
-            GameCore.ServiceLocator<GameCore.GameContext>.bvs.auc.bgg = true;
+            GameCore.ServiceLocator<GameCore.GameContext>.Instance.Modes.UseMotionInput = true;
             DebugMgr.Log("Motion Selected");
         }
         else

@@ -73,7 +73,7 @@ public class MSCharacterCustomizationManager : BasePanel
     protected override void Awake()
     {
         base.Awake();
-        characterProfiles = ServiceLocator<GameContext>.Instance.ProfileMgr.GetGameModeState();
+        characterProfiles = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
     }
 
     void SeekMatchingModel()
@@ -282,7 +282,7 @@ public class MSCharacterCustomizationManager : BasePanel
     {
         if (setBySwitch == true)
         {
-            ServiceLocator<GameContext>.Instance.AudioMgr.PlaySoundUsingCategory("SFX_Valid");
+            ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Valid");
         }
         else
         {
@@ -449,7 +449,7 @@ public class MSCharacterCustomizationManager : BasePanel
         characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.m_storeOption = true;
 
         if ( a_saveNow )
-            ServiceLocator<GameContext>.Instance.ProfileMgr.Save();
+            ServiceLocator<GameContext>.Instance.Profile.Save();
     }
 
     public void OnApplicationQuit()

@@ -45,10 +45,10 @@ public class MSFaceCapturePanel : BasePanel
     {
         base.OnEnable();
 
-        if (ServiceLocator<GameContext>.Instance.CameraMgr.IsCameraEnable(DeviceFeature.Camera) == false)
+        if (ServiceLocator<GameContext>.Instance.DeviceMgr.IsFeatureEnabled(DeviceFeature.Camera) == false)
             MotionSkeleton.Start();
         isAlreadyTaken = false;
-        if (ServiceLocator<GameContext>.Instance.CameraMgr.IsCameraEnable(DeviceFeature.Camera) == true)
+        if (ServiceLocator<GameContext>.Instance.DeviceMgr.IsFeatureEnabled(DeviceFeature.Camera) == true)
         {
             feedbackObject.SetActive(true);
             MotionSkeleton.EnableHighPreview(true);
@@ -59,7 +59,7 @@ public class MSFaceCapturePanel : BasePanel
     {
         base.OnDisable();
 
-        if (ServiceLocator<GameContext>.Instance.CameraMgr.IsCameraEnable(DeviceFeature.Camera) == false)
+        if (ServiceLocator<GameContext>.Instance.DeviceMgr.IsFeatureEnabled(DeviceFeature.Camera) == false)
             return;
 
         feedbackObject.SetActive(false);
@@ -67,7 +67,7 @@ public class MSFaceCapturePanel : BasePanel
 
     void TakeSnapshot()
     {
-        if (ServiceLocator<GameContext>.Instance.CameraMgr.IsCameraEnable(DeviceFeature.Camera) == true && enabled == true)
+        if (ServiceLocator<GameContext>.Instance.DeviceMgr.IsFeatureEnabled(DeviceFeature.Camera) == true && enabled == true)
         {
             Debug.Log("Start Capturing On Unity Editor");
 
@@ -108,7 +108,7 @@ public class MSFaceCapturePanel : BasePanel
 
         if (snapshot != null)
         {
-            GameModeState gameModeState = ServiceLocator<GameContext>.Instance.ProfileMgr.GetGameModeState();
+            GameModeState gameModeState = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 
             if (gameModeState.byGameMode[GetRequestedGameMode()].gender == EGender.Male)
             {
@@ -118,7 +118,7 @@ public class MSFaceCapturePanel : BasePanel
             {
                 gameModeState.byGameMode[GetRequestedGameMode()].personalOption.ForceSave(snapshot);
             }
-            ServiceLocator<GameContext>.Instance.ProfileMgr.Save();
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
     }
 }

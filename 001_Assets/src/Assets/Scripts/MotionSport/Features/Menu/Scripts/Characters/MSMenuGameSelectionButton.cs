@@ -23,10 +23,10 @@ internal class MSMenuGameSelectionButton : CarouselButton
     protected override void CenterButtonClicked()
     {
         List<string> package = ServiceLocator<GameContext>.Instance.CharacterMgr.GetActiveFreeProducts();
-        GameModeState profile = ServiceLocator<GameContext>.Instance.ProfileMgr.GetGameModeState();
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 
-        if (profile.HasEveryPackage() ||
-            (package.Contains( GetGameModeName() ) && profile.HasProduct( GetGameModeName() )))
+        if (profile.IsBought() ||
+            (package.Contains( GetGameModeName() ) && profile.IsBought( GetGameModeName() )))
         {
             if (UnityEngine.Random.Range(0, 2) == 1)
                 profile.byGameMode[GetGameModeName()].gender = EGender.Male;
@@ -41,7 +41,7 @@ internal class MSMenuGameSelectionButton : CarouselButton
             profile.byGameMode[GetGameModeName()].personalOption.top = UnityEngine.Random.Range(0f, 1f);
             profile.byGameMode[GetGameModeName()].personalOption.m_storeOption = true;
 
-            ServiceLocator<GameContext>.Instance.ProfileMgr.Save();
+            ServiceLocator<GameContext>.Instance.Profile.Save();
 
             ServiceLocator<GameContext>.Instance.CharacterMgr.SetRequestedGameMode( GetGameModeName() );
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 internal class MenuOtherGamesPanel : BasePanel
 {
-    public MotionSportWebView webView;
+    public MellatroWebView webView;
 
     protected override void OnEnable()
     {

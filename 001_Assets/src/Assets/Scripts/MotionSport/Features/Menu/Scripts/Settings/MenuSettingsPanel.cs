@@ -15,12 +15,12 @@ internal class MenuSettingsPanel : BasePanel
 
     public void SelectLanguage(string nextMenu)
     {
-        LanguageService languageService = ServiceLocator<GameContext>.Instance.ProfileMgr.GetCurrentProfile();
+        LanguageService languageService = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 
         if (languageService != null)
         {
             languageService.SetLanguage(string.Empty);
-            ServiceLocator<GameContext>.Instance.ProfileMgr.Save();
+            ServiceLocator<GameContext>.Instance.Profile.Save();
         }
 
         GoToNextPage(nextMenu);

@@ -1,0 +1,10 @@
+/// <summary>
+/// Score of a TrackAction by its timing window
+/// </summary>
+public enum EScore
+{
+	Miss,
+	Nice,
+	Hot,
+	Mellatro
+}

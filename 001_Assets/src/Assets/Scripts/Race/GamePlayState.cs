@@ -1,0 +1,22 @@
+/// <summary>
+/// The play state (1002) of a game mode; pausing and resuming it call the mode's pause hooks.
+/// </summary>
+abstract class GamePlayState : AGameState
+{
+    internal override int StateId
+    {
+        get { return 1002; }
+    }
+
+    internal override void OnPause()
+    {
+        base.OnPause();
+        ((IStateManager)GetComponent(typeof(IStateManager))).OnPauseStateEnter();
+    }
+
+    internal override void OnResume()
+    {
+        base.OnResume();
+        ((IStateManager)GetComponent(typeof(IStateManager))).OnPauseStateExit();
+    }
+}

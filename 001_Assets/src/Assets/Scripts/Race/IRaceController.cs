@@ -1,0 +1,6 @@
+/// <summary>
+/// What drives a racer's race (kept by ARacerMotor).
+/// </summary>
+interface IRaceController
+{
+}

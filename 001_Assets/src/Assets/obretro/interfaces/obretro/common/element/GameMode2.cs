@@ -1,0 +1,13 @@
+namespace GameCore
+{
+	/// <summary>
+	/// The game selected, as told to the remote companion ("GameModeSelected" event, sent as its number)
+	/// </summary>
+	internal enum GameMode2
+	{
+		OSModeSelected,
+		RunModeSelected,
+		FootModeSelected,
+		SkiModeSelected
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of a BKEventParameter's event.
+/// </summary>
+internal enum BKEventType
+{
+	None
+}

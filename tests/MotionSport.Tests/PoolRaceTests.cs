@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using GameCore;
+using UnityEngine;
+using Xunit;
+
+public class PoolRaceTests
+{
+    public PoolRaceTests()
+    {
+        TestWorld.Reset();
+        Host.RegisterScene("PoolGameMode", BuildPoolScene);
+    }
+
+    /// <summary>The pool scene: the mode object with its states, UI and racers, the cameras, podium, finish line, HUD.</summary>
+    static void BuildPoolScene()
+    {
+        GameObject modeObject = new GameObject("PoolGameMode");
+        CalibrationState calibration = modeObject.AddComponent<CalibrationState>();
+        RaceIntroState intro = modeObject.AddComponent<RaceIntroState>();
+        PoolPlayState play = modeObject.AddComponent<PoolPlayState>();
+        OutroState outro = modeObject.AddComponent<OutroState>();
+        ResultState result = modeObject.AddComponent<ResultState>();
+        PoolUIManager ui = modeObject.AddComponent<PoolUIManager>();
+        ui.countdownLabel = GameScene.Label("Countdown");
+        ui.timerLabel = GameScene.Label("Timer");
+        ui.rankingLabel = GameScene.Label("Ranking");
+        ui.resultTimeLabel = GameScene.Label("ResultTime");
+        ui.resultPlaceLabel = GameScene.Label("ResultPlace");
+        ui.newBestSprite = new GameObject("NewBest");
+        ui.activityWarning = new GameObject("ActivityWarning");
+        PoolGameMode mode = modeObject.AddComponent<PoolGameMode>();
+        GameScene.LinkStates(mode, calibration, intro, play, outro, result);
+        mode.ambientSong = "AMB_Pool";
+        mode.podium = new GameObject("Podium");
+        mode.racerOne = Swimmer("Player", 0f, 0f);
+        mode.racerTwo = Swimmer("Swimmer2", 1f, 0.8f);
+        mode.racerThree = Swimmer("Swimmer3", 2f, 0.9f);
+        mode.racerFour = Swimmer("Swimmer4", 3f, 0.5f);
+
+        intro.cameraMover = new GameObject("CameraMover");
+        intro.cameraMover.AddComponent<Animator>();
+        intro.cameraToDeactivate = play.cameraToDeactivate = new GameObject("IntroCamera").AddComponent<Camera>();
+        intro.cameraToActivate = play.cameraToActivate = new GameObject("RaceCamera").AddComponent<Camera>();
+        intro.cameraToActivate.gameObject.AddComponent<SkiCameraTracking>();
+        intro.cameraAnimDelay = 1f;
+        intro.countdownDelay = 3;
+
+        new GameObject("FinishLine").AddComponent<RaceFinishLine>();
+        GameScene.Hud();
+    }
+
+    static ARacerMotor Swimmer(string name, float lane, float aiSpeed)
+    {
+        GameObject swimmer = new GameObject(name);
+        swimmer.tag = name == "Player" ? "Player" : "Untagged";
+        swimmer.transform.position = new Vector3(lane, 0f, 0f);
+        swimmer.AddComponent<Animator>();
+        swimmer.AddComponent<BoxCollider>();
+        PoolRacerMotor motor = swimmer.AddComponent<PoolRacerMotor>();
+        motor.aiSpeed = aiSpeed;
+        return motor;
+    }
+
+    [Fact]
+    public void RaceRunsFromCalibrationThroughCountdownToPodiumAndSavesBestTimeAndCooldown()
+    {
+        PoolGameMode mode = GameScene.Start<PoolGameMode>("PoolGameMode");
+        PoolUIManager ui = mode.GetComponent<PoolUIManager>();
+
+        List<string> cues = new List<string>();
+        Assert.True(Host.RunUntil(() =>
+        {
+            string cue = ui.countdownLabel.text;
+            if (ui.countdownLabel.gameObject.activeSelf && !string.IsNullOrEmpty(cue) && !cues.Contains(cue))
+                cues.Add(cue);
+            return mode.State == 1002;
+        }));
+        Assert.Equal(new[] { "3", "2", "1", "GO" }, cues);
+        Assert.False(ui.countdownLabel.gameObject.activeSelf);
+
+        // The others swim off; the player, without activity, is last.
+        Host.Frames(30);
+        Assert.True(mode.racerThree.transform.position.z > mode.racerTwo.transform.position.z);
+        Assert.True(mode.racerTwo.transform.position.z > 0f);
+        Assert.Equal("#4", ui.rankingLabel.text);
+        Assert.StartsWith("0:0", ui.timerLabel.text);
+        // Tapping fast (the Activity input) makes the player swim.
+        Host.SetTouches(new Touch(0, Vector2.zero, TouchPhase.Began));
+        Host.Frames(15);
+        Host.SetTouches();
+        Assert.True(mode.racerOne.transform.position.z > 0.5f);
+
+        GameObject line = UnityEngine.Object.FindObjectOfType<RaceFinishLine>().gameObject;
+        line.SendMessage("OnTriggerEnter", mode.racerThree.GetComponent<Collider>());
+        line.SendMessage("OnTriggerEnter", mode.racerOne.GetComponent<Collider>());
+        line.SendMessage("OnTriggerEnter", mode.racerOne.GetComponent<Collider>());
+        Host.Frame();
+        Assert.Equal(1004, mode.State);
+        Assert.True(Host.RunUntil(() => mode.State == 1005));
+
+        Assert.Equal("#2", ui.resultPlaceLabel.text);
+        Assert.True(ui.newBestSprite.activeSelf);
+        Assert.True(mode.podium.activeSelf);
+        // Podium: 3rd swimmer first, player second, then the two still in the water by how far they swam.
+        Assert.Equal(0f, mode.racerThree.transform.position.x);
+        Assert.Equal(1f, mode.racerOne.transform.position.x);
+        Assert.Equal(-1f, mode.racerTwo.transform.position.x);
+        Assert.Equal(2.25f, mode.racerFour.transform.position.x);
+
+        GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
+        ScoreEntry best = profile.byGameMode["PoolGameMode"].bestScore;
+        Assert.Equal(2, best.medal);
+        Assert.InRange(float.Parse(best.m_scoreStr), 1.4f, 1.6f);
+        Assert.True(profile.GetCooldownLeft("PoolGameMode") > TimeSpan.Zero);
+    }
+
+    [Fact]
+    public void OnlyAFasterTimeReplacesTheBestTime()
+    {
+        PoolGameMode mode = GameScene.Start<PoolGameMode>("PoolGameMode");
+        ProfileRecord record = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().byGameMode["PoolGameMode"];
+        record.bestScore = new ScoreEntry(30f.ToString(), 3);
+
+        mode.OnPlayerFinished(31f);
+        Assert.Equal(30f, float.Parse(record.bestScore.m_scoreStr));
+
+        mode.OnPlayerFinished(29.5f);
+        Assert.Equal(29.5f, float.Parse(record.bestScore.m_scoreStr));
+    }
+}
+
+/// <summary>Pieces of a game-mode scene shared by the game tests.</summary>
+static class GameScene
+{
+    /// <summary>Links the states in flow order by OutState; the first is the mode's EntryState.</summary>
+    internal static void LinkStates(GameMode mode, params AGameState[] states)
+    {
+        for (int i = 0; i + 1 < states.Length; i++)
+            states[i].OutState = states[i + 1];
+        mode.EntryState = states[0];
+    }
+
+    internal static UILabel Label(string name)
+    {
+        return new GameObject(name).AddComponent<UILabel>();
+    }
+
+    /// <summary>The main camera and the HUD root (built after the mode: HUDManager.Awake looks it up).</summary>
+    internal static HUDManager Hud()
+    {
+        GameObject camera = new GameObject("MainCamera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        GameObject ui = new GameObject("UIManager");
+        ui.tag = "UIManager";
+        ui.AddComponent<ContextTicker>();
+        return ui.AddComponent<HUDManager>();
+    }
+
+    /// <summary>Changes to the mode, passes its calibration with the HUD's Continue and waits for the intro.</summary>
+    internal static T Start<T>(string modeName) where T : GameMode
+    {
+        ServiceLocator<GameContext>.Instance.Modes.ChangeMode(modeName);
+        Host.Frames(2);
+        T mode = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<T>();
+        Assert.Equal(1000, mode.State);
+        UnityEngine.Object.FindObjectOfType<HUDManager>().MarkContinue();
+        Assert.True(Host.RunUntil(() => mode.State == 1001));
+        return mode;
+    }
+
+    /// <summary>Ticks the game context each frame, as EntryPoint does (inputs, sound).</summary>
+    class ContextTicker : MonoBehaviour
+    {
+        void Update()
+        {
+            ServiceLocator<GameContext>.Instance.Update();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System.IO;
+using GameCore;
+using UnityEngine;
+using Xunit;
+
+public class SoundTests
+{
+	static OptionAudioManager Sound { get { return ServiceLocator<GameContext>.Instance.SoundManager; } }
+
+	public SoundTests()
+	{
+		TestWorld.Reset();
+		new GameObject("Ticker").AddComponent<ContextTicker>();
+	}
+
+	[Fact]
+	public void PlayOnce_PlaysTheLibraryClipForItsLength()
+	{
+		int id = Sound.PlayOnce("SFX_Go");             // 0.5 s
+		AudioSource source = Sound.GetSource(id);
+		Assert.Equal("sfx_go", source.clip.name);
+		Assert.True(source.isPlaying);
+		Host.Frames(12);
+		Assert.True(source.isPlaying);
+		Host.Frames(6);
+		Assert.False(source.isPlaying);
+		Assert.Equal(-1, Sound.PlayOnce("SFX_Unknown"));
+	}
+
+	[Fact]
+	public void Loop_ReplaysUntilStopped()
+	{
+		int id = Sound.PlaySound("SFX_Skiing", true);  // two clips of 1.5 s
+		AudioSource source = Sound.GetSource(id);
+		Host.Frames(100);
+		Assert.True(source.isPlaying);
+		Assert.True(Sound.Stop(id));
+		Assert.False(source.isPlaying);
+		Assert.Null(source.clip);
+	}
+
+	[Fact]
+	public void Pool_HoldsTenSourcesAndReusesAFreedOne()
+	{
+		for (int i = 0; i < 10; i++)
+			Assert.Equal(i, Sound.PlaySound("AMB_Menu", true));
+		Assert.Equal(-1, Sound.PlayOnce("SFX_Go"));
+		Sound.Stop(9);
+		Assert.Equal(9, Sound.PlayOnce("SFX_Go"));
+		Sound.StopAll();
+		Assert.Equal(0, Sound.PlayOnce("SFX_Go"));
+	}
+
+	[Fact]
+	public void Fade_CrossFadeRisesAndFadeOutStopsAndFreesTheSource()
+	{
+		int id = Sound.PlaySound("AMB_Menu", true, true);
+		AudioSource source = Sound.GetSource(id);
+		Assert.True(source.isPlaying);
+		Host.Frames(45);
+		Assert.Equal(1f, source.volume);
+
+		Sound.StopSound(id, true);
+		Host.Frames(6);
+		Assert.True(source.isPlaying);
+		Assert.True(source.volume < 1f);
+		Host.Frames(50);
+		Assert.False(source.isPlaying);
+		Assert.Null(source.clip);
+		Assert.Equal(id, Sound.PlayOnce("SFX_Go"));
+		Host.Frames(30);
+		Assert.Equal(1f, source.volume);
+	}
+
+	[Fact]
+	public void Mute_SetsTheListenerVolumeAndOptionsAreSavedAndLoaded()
+	{
+		Sound.SetMuted(true);
+		Assert.Equal(0f, AudioListener.volume);
+		Sound.SaveSettings();
+		Sound.ToggleMute();
+		Assert.Equal(1f, AudioListener.volume);
+
+		OptionAudioManager reloaded = new OptionAudioManager();
+		reloaded.LoadSettings();
+		Assert.True(reloaded.IsMuted);
+		Assert.Equal(0f, AudioListener.volume);
+		BaseOptionData options = new BaseOptionData();
+		options.Volume[2] = 0f;
+		options.Load(new TinyXmlReader(Path.Combine(Application.persistentDataPath, "Options.sav"), false));
+		Assert.Equal(new[] { 1f, 1f, 0.3f, 0.4f }, options.Volume);
+	}
+}

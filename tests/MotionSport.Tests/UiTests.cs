@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using GameCore;
+using UnityEngine;
+
+/// <summary>Builds UI the way the scenes hold it (objects inactive until their fields are set).</summary>
+static class Ui
+{
+    public static GameObject Go(string name, GameObject parent = null, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (parent != null) go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    public static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component
+    {
+        return Go(name, parent, active).AddComponent<T>();
+    }
+
+    /// <summary>The menu root tagged "UIManager", inactive (activate it once its pages are built).</summary>
+    public static MenuRoot Root()
+    {
+        var ui = Go("UI", null, false);
+        ui.tag = "UIManager";
+        return ui.AddComponent<MenuRoot>();
+    }
+
+    public static T Page<T>(MenuRoot root, string name) where T : Component
+    {
+        return Add<T>(name, root.gameObject, false);
+    }
+
+    public static MenuButton Button(Component page, string message, string variable, bool exclusive = false)
+    {
+        var b = Add<MenuButton>("Button", page.gameObject);
+        b.MessageToSend = message;
+        b.VariableToSend = variable;
+        b.isExclusive = exclusive;
+        return b;
+    }
+
+    public static UILabel Label(GameObject parent, string name = "Label") { return Add<UILabel>(name, parent); }
+
+    public static void Click(Component c) { c.gameObject.SendMessage("OnClick"); }
+
+    public static GameContext Context(bool withBonjour = false)
+    {
+        GameContext ctx = ServiceLocator<GameContext>.Instance;
+        if (withBonjour)
+        {
+            ctx.Bonjour = Add<BonjourManager>("EntryPoint");
+            Object.DontDestroyOnLoad(ctx.Bonjour.gameObject);
+        }
+        return ctx;
+    }
+
+    /// <summary>The menu mode loaded and entered (current mode "MenuGameMode").</summary>
+    public static MenuGameMode MenuMode()
+    {
+        MenuGameMode mode = null;
+        Host.RegisterScene("MenuGameMode", () =>
+        {
+            var go = Go("MenuGameMode", null, false);
+            var state = go.AddComponent<MSMenuState>();
+            mode = go.AddComponent<MenuGameMode>();
+            mode.EntryState = state;
+            go.SetActive(true);
+        });
+        Context().Modes.ChangeMode("MenuGameMode");
+        Host.Frames(3);
+        return mode;
+    }
+
+    public static void Buy() { Context().Profile.GetGameModeState().SetBought("com.selmelix.motionsport.fullgame"); }
+}
+
+/// <summary>Receives the messages a test scene's widgets send upwards.</summary>
+class Inbox : MonoBehaviour
+{
+    public List<string> Got = new List<string>();
+    void Ok() { Got.Add("Ok"); }
+    void Error() { Got.Add("Error"); }
+    void Count() { Got.Add("Count"); }
+}
