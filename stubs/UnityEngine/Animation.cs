@@ -25,7 +25,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> m_params = new Dictionary<string, object>();
 		Dictionary<int, float> m_lengths = new Dictionary<int, float>();
-		Animator m_owner;   // a clone (Object.Instantiate copies fields) gets its own dictionaries on first use
+		int m_owner;   // a clone (Object.Instantiate copies fields) gets its own dictionaries on first use
 		int m_state;
 		string m_stateName = "";
 		float m_norm, m_mark = float.NaN, m_speed = 1f;
@@ -84,8 +84,8 @@ namespace UnityEngine
 
 		void Own()
 		{
-			if (ReferenceEquals(m_owner, this)) return;
-			m_params = new Dictionary<string, object>(m_params); m_lengths = new Dictionary<int, float>(m_lengths); m_owner = this;
+			if (m_owner == GetInstanceID()) return;
+			m_params = new Dictionary<string, object>(m_params); m_lengths = new Dictionary<int, float>(m_lengths); m_owner = GetInstanceID();
 		}
 
 		float StateLength { get { Own(); float l; return m_lengths.TryGetValue(m_state, out l) && l > 0f ? l : 1f; } }

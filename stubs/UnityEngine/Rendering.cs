@@ -15,7 +15,7 @@ namespace UnityEngine
 		Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
-		Material m_owner;   // a clone (Object.Instantiate copies fields) gets its own dictionaries on first use
+		int m_owner;   // a clone (Object.Instantiate copies fields) gets its own dictionaries on first use
 
 		/// <summary>Stand-in: an empty material (Unity builds one from a Shader); give it properties with Set*.</summary>
 		public Material() { }
@@ -23,14 +23,14 @@ namespace UnityEngine
 		{
 			name = source.name;
 			m_floats = new Dictionary<string, float>(source.m_floats); m_colors = new Dictionary<string, Color>(source.m_colors);
-			m_textures = new Dictionary<string, Texture>(source.m_textures); m_owner = this;
+			m_textures = new Dictionary<string, Texture>(source.m_textures); m_owner = GetInstanceID();
 		}
 
 		void Own()
 		{
-			if (ReferenceEquals(m_owner, this)) return;
+			if (m_owner == GetInstanceID()) return;
 			m_floats = new Dictionary<string, float>(m_floats); m_colors = new Dictionary<string, Color>(m_colors);
-			m_textures = new Dictionary<string, Texture>(m_textures); m_owner = this;
+			m_textures = new Dictionary<string, Texture>(m_textures); m_owner = GetInstanceID();
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

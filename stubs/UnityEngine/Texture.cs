@@ -13,25 +13,22 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		static int s_nextId = 1;
-		readonly int m_id = s_nextId++;
-
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
 
 		/// <summary>A number unique to this texture (stands for the GPU texture name).</summary>
-		public int GetNativeTextureID() { return m_id; }
+		public int GetNativeTextureID() { return GetInstanceID(); }
 	}
 
 	public sealed class Texture2D : Texture
 	{
 		int m_w, m_h;
 		Color[] m_pixels;
-		Texture2D m_owner;   // a clone (Object.Instantiate copies fields) gets its own pixels before writing
+		int m_owner;   // a clone (Object.Instantiate copies fields) gets its own pixels before writing
 
-		void Own() { if (!ReferenceEquals(m_owner, this)) { m_pixels = (Color[])m_pixels.Clone(); m_owner = this; } }
+		void Own() { if (m_owner != GetInstanceID()) { m_pixels = (Color[])m_pixels.Clone(); m_owner = GetInstanceID(); } }
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height, format, mipmap, false) { }
@@ -44,7 +41,7 @@ namespace UnityEngine
 
 		void Alloc(int w, int h)
 		{
-			m_w = w; m_h = h; m_pixels = new Color[w * h]; m_owner = this;
+			m_w = w; m_h = h; m_pixels = new Color[w * h]; m_owner = GetInstanceID();
 			// Unity fills a new texture with opaque white-ish grey; keep it simple: opaque white
 			for (int i = 0; i < m_pixels.Length; i++) m_pixels[i] = new Color(1f, 1f, 1f, 1f);
 		}

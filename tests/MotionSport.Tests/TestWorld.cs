@@ -16,6 +16,13 @@ public static class TestWorld
         BillingStore.TestReset();
         RemoteCompanion.TestReset();
         Localization.language = "English";
+        MenuRoot.CanNavigate = true;
+        LoadingMgr.IsLoadingInProgress = false;
+        LoadingMgr.Ready = false;
+        LoadingMgr.LevelToLoad = null;
+        LoadingMgr.context = null;
+        BKMessageBox.CurrentData = new BKMessageBoxData();
+        BKMessageBox.LastResult = BKMessageBoxResult.MBR_None;
 
         Assembly game = typeof(GameCore.GameContext).Assembly;
         Type locator = game.GetType("GameCore.ServiceLocator`1");
