@@ -43,7 +43,7 @@ public class SoundTests
 	public void Pool_HoldsTenSourcesAndReusesAFreedOne()
 	{
 		for (int i = 0; i < 10; i++)
-			Assert.Equal(i, Sound.PlaySound("AMB_Menu", true));
+			Assert.Equal(i, Sound.PlaySound("AMB_Pool", true));
 		Assert.Equal(-1, Sound.PlayOnce("SFX_Go"));
 		Sound.Stop(9);
 		Assert.Equal(9, Sound.PlayOnce("SFX_Go"));
@@ -54,7 +54,7 @@ public class SoundTests
 	[Fact]
 	public void Fade_CrossFadeRisesAndFadeOutStopsAndFreesTheSource()
 	{
-		int id = Sound.PlaySound("AMB_Menu", true, true);
+		int id = Sound.PlaySound("AMB_Pool", true, true);
 		AudioSource source = Sound.GetSource(id);
 		Assert.True(source.isPlaying);
 		Host.Frames(45);
