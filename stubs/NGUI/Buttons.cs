@@ -144,8 +144,6 @@ public class UIToggle : UIWidgetContainer
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mIsActive;
 
-	public bool value { get { return mIsActive; } set { Set(value); } }
-
 	public void Set(bool state)
 	{
 		if (mIsActive == state) return;

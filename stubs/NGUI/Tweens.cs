@@ -19,9 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 
-	/// <summary>Current position of the tween, 0 (from) to 1 (to).</summary>
-	public float tweenFactor { get { return mFactor; } }
-
 	protected virtual void Start() { Update(); }
 
 	protected virtual void Update()
@@ -65,8 +62,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 
-	public void PlayReverse() { Play(false); }
-
 	/// <summary>Back to the start of the current direction (NGUI 3.0 name of ResetToBeginning).</summary>
 	public void Reset()
 	{
@@ -74,8 +69,6 @@ public abstract class UITweener : MonoBehaviour
 		mFactor = mDirection < 0f ? 1f : 0f;
 		Sample(mFactor, false);
 	}
-
-	public void ResetToBeginning() { Reset(); }
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 

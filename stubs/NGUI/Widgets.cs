@@ -37,7 +37,7 @@ public class UISprite : UIBasicSprite
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { Shadow = 1 }
 
 	string mText = "";
 

@@ -83,7 +83,6 @@ namespace UnityEngine
 			object r = AndroidJavaHost.CallStatic(m_className, methodName);
 			return r is ReturnType ? (ReturnType)r : (ReturnType)Convert.ChangeType(r, typeof(ReturnType));
 		}
-		public void CallStatic(string methodName, params object[] args) { AndroidJavaHost.CallStatic(m_className, methodName); }
 
 		public void Dispose() { }
 	}

@@ -13,12 +13,7 @@ namespace UnityEngine
 		internal float m_norm, m_length, m_speed;
 
 		public int nameHash { get { return m_hash; } }
-		public int fullPathHash { get { return m_hash; } }
-		public int shortNameHash { get { return m_hash; } }
 		public float normalizedTime { get { return m_norm; } }
-		public float length { get { return m_length; } }
-		public float speed { get { return m_speed; } }
-		public bool IsName(string name) { return Animator.StringToHash(name) == m_hash; }
 	}
 
 	public class Animator : Behaviour
@@ -46,14 +41,7 @@ namespace UnityEngine
 			return (int)~crc;
 		}
 
-		/// <summary>Host: length in seconds of a state (default 1).</summary>
-		public void SetStateLength(string stateName, float seconds) { Sync(); Own(); m_lengths[StringToHash(stateName)] = seconds; }
-
-		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); m_stateName = stateName; }
-		public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
-		public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			Sync();
@@ -62,17 +50,9 @@ namespace UnityEngine
 			if (!float.IsInfinity(normalizedTime)) m_norm = normalizedTime;
 			else if (!same) m_norm = 0f;
 		}
-		public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
 
 		public void SetTrigger(string name) { Own(); m_params[name] = true; Play(name, -1, 0f); }
-		public void ResetTrigger(string name) { Own(); m_params[name] = false; }
-		public void SetBool(string name, bool value) { Own(); m_params[name] = value; }
-		public bool GetBool(string name) { Own(); object v; return m_params.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetFloat(string name, float value) { Own(); m_params[name] = value; }
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) { Own(); m_params[name] = value; }
-		public float GetFloat(string name) { Own(); object v; return m_params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void SetInteger(string name, int value) { Own(); m_params[name] = value; }
-		public int GetInteger(string name) { Own(); object v; return m_params.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
@@ -104,17 +84,10 @@ namespace UnityEngine
 	{
 		bool m_playing;
 		float m_start;
-		string m_clip;
 
 		/// <summary>Host: seconds an animation plays (default 1).</summary>
 		public float clipLength { get; set; } = 1f;
-		public bool playAutomatically { get; set; } = true;
 
 		public bool isPlaying { get { return m_playing && isActiveAndEnabled && Time.time - m_start < clipLength; } }
-		public bool IsPlaying(string name) { return isPlaying && m_clip == name; }
-
-		public bool Play() { return Play(null); }
-		public bool Play(string animation) { m_playing = true; m_start = Time.time; m_clip = animation; return true; }
-		public void Stop() { m_playing = false; }
 	}
 }

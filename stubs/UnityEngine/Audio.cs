@@ -25,10 +25,6 @@ namespace UnityEngine
 			c.name = name; c.samples = lengthSamples; c.channels = channels; c.frequency = frequency;
 			return c;
 		}
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-		{
-			return Create(name, lengthSamples, channels, frequency, stream);
-		}
 	}
 
 	public sealed class AudioListener : Behaviour
@@ -68,12 +64,6 @@ namespace UnityEngine
 		public float volume { get { return m_volume; } set { m_volume = Mathf.Clamp01(value); } }
 		public float pitch { get { return m_pitch; } set { Sync(); m_pitch = value; } }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public int priority { get; set; } = 128;
-
-		/// <summary>Seconds into the clip.</summary>
-		public float time { get { Sync(); return m_pos; } set { Sync(); m_pos = Math.Max(0f, value); } }
 
 		public bool isPlaying
 		{
@@ -95,7 +85,6 @@ namespace UnityEngine
 			Sync();
 		}
 
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip == null) return;
@@ -106,7 +95,6 @@ namespace UnityEngine
 
 		public void Stop() { Sync(); m_playing = false; m_paused = false; m_pos = 0f; m_oneShotsLeft.Clear(); }
 		public void Pause() { Sync(); m_paused = true; }
-		public void UnPause() { Sync(); m_paused = false; }
 
 		/// <summary>Advances the play position to the audio clock; ends (or loops) at the clip's end.</summary>
 		void Sync()

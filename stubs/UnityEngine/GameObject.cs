@@ -25,10 +25,8 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
@@ -65,24 +63,11 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() { var l = new List<T>(); Collect(l, false, true); return l.ToArray(); }
-		public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (Component c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) l.Add(c); return l.ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { var l = GetComponentsInChildren<T>(includeInactive); return l.Length > 0 ? l[0] : default(T); }
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (Component c in GetComponentsInChildren<Component>(false)) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(l, includeInactive, false); return l.ToArray(); }
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (t.m_gameObject.activeInHierarchy) { T c = t.m_gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
 
 		void Collect<T>(List<T> list, bool includeInactive, bool selfOnly)
 		{
@@ -96,18 +81,9 @@ namespace UnityEngine
 		/// every component of this object. Inactive objects receive nothing (like Unity).</summary>
 		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, 0); }
 		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, 0); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false, options, 0); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.Send(this, methodName, value, true, options, 0); }
 		/// <summary>Same, on this object and then every parent.</summary>
 		public void SendMessageUpwards(string methodName) { Host.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, 1); }
 		public void SendMessageUpwards(string methodName, object value) { Host.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, 1); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false, options, 1); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Host.Send(this, methodName, value, true, options, 1); }
-		/// <summary>Same, on this object and all its children.</summary>
-		public void BroadcastMessage(string methodName) { Host.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, 2); }
-		public void BroadcastMessage(string methodName, object parameter) { Host.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, 2); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false, options, 2); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Host.Send(this, methodName, parameter, true, options, 2); }
 
 		/// <summary>First active object with that name; "a/b" looks for child b of an active object a.</summary>
 		public static GameObject Find(string name)
@@ -141,11 +117,5 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (GameObject go in Host.AllGameObjects()) if (go.activeInHierarchy && go.tag == tag) l.Add(go);
-			return l.ToArray();
-		}
 	}
 }

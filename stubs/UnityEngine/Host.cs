@@ -120,7 +120,6 @@ namespace UnityEngine
 			if (!down && s_keys.Remove(key)) s_released.Add(key);
 		}
 		public static void SetTouches(params Touch[] touches) { s_touches = touches != null ? (Touch[])touches.Clone() : new Touch[0]; }
-		public static void SetMouse(Vector3 position, bool button0) { s_mousePosition = position; SetKey(KeyCode.Mouse0, button0); }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
 		// ---------------------------------------------------------------- world
@@ -227,7 +226,6 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- levels
 
-		internal static string SceneName(int index) { return index >= 0 && index < s_sceneOrder.Count ? s_sceneOrder[index] : "#" + index; }
 		internal static void QueueLevel(string name, bool additive)
 		{
 			if (name == null || !s_scenes.ContainsKey(name))
@@ -409,15 +407,6 @@ namespace UnityEngine
 				return;
 			}
 			s_invokes.Add(new InvokeEntry { mb = mb, name = name, at = Time.s_time + time, repeat = repeat });
-		}
-		internal static void CancelInvokes(MonoBehaviour mb, string name)
-		{
-			foreach (InvokeEntry e in s_invokes) if (e.mb == (object)mb && (name == null || e.name == name)) e.dead = true;
-			s_invokes.RemoveAll(e => e.dead);
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_invokes.Exists(e => !e.dead && e.mb == (object)mb && (name == null || e.name == name));
 		}
 		static void RunInvokes()
 		{

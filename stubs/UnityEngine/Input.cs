@@ -4,13 +4,7 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return Host.s_keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return Host.s_keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return Host.s_keysUp.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static Vector3 mousePosition { get { return Host.s_mousePosition; } }
 		public static Touch[] touches { get { return (Touch[])Host.s_touches.Clone(); } }
 		public static int touchCount { get { return Host.s_touches.Length; } }
 		public static Touch GetTouch(int index) { return Host.s_touches[index]; }

@@ -40,8 +40,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) Host.ScheduleDestroy(obj, t); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (Alive(obj)) Host.DestroyNow(obj); }
 
 		/// <summary>A loaded level (Application.LoadLevel) keeps this object's GameObject.</summary>
 		public static void DontDestroyOnLoad(Object target)
@@ -56,7 +54,6 @@ namespace UnityEngine
 			foreach (Object o in Host.FindObjects(type)) return o;
 			return null;
 		}
-		public static Object[] FindObjectsOfType(Type type) { return Host.FindObjects(type).ToArray(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 

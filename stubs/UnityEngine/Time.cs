@@ -8,10 +8,8 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get { return (float)s_time; } }
-		public static float unscaledTime { get { return (float)s_realtime; } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static int renderedFrameCount { get { return frameCount; } }
 	}

@@ -17,27 +17,10 @@ public class FootTests
     static void BuildFootScene()
     {
         GameObject modeObject = new GameObject("FootGameMode");
-        CalibrationState calibration = modeObject.AddComponent<CalibrationState>();
-        FootIntroState intro = modeObject.AddComponent<FootIntroState>();
         FootPlayState play = modeObject.AddComponent<FootPlayState>();
-        OutroState outro = modeObject.AddComponent<OutroState>();
-        ResultState result = modeObject.AddComponent<ResultState>();
         play.duration = 10f;
-
-        SkiUIManager ui = modeObject.AddComponent<SkiUIManager>();
-        ui.scoreLabel = GameScene.Label("Score");
-        ui.resultLabel = GameScene.Label("Result");
-        ui.bestResultLabel = GameScene.Label("BestResult");
-        ui.resultRankingLabel = GameScene.Label("Ranking");
-        ui.medalSprite = new GameObject("Medal").AddComponent<UISprite>();
-        ui.countdownSprite = new GameObject("Countdown").AddComponent<UISprite>();
-        ui.countdownTweener = ui.countdownSprite.gameObject.AddComponent<TweenScale>();
-        ui.newHighScoreSprite = new GameObject("NewHighScore");
-        ui.floatingTextParent = new GameObject("FloatingTexts");
-        ui.floatingTextPrefab = new GameObject("FloatingText");
-
-        FootGameMode mode = modeObject.AddComponent<FootGameMode>();
-        GameScene.LinkStates(mode, calibration, intro, play, outro, result);
+        GameScene.SkiUI(modeObject);
+        FootGameMode mode = GameScene.Mode<FootGameMode>(modeObject.AddComponent<FootIntroState>(), play);
         mode.ambientSong = "AMB_Foot";
 
         GameObject keeper = new GameObject("Keeper");
@@ -92,15 +75,8 @@ public class FootTests
         FootGameMode mode = GameScene.Start<FootGameMode>("FootGameMode");
         SkiUIManager ui = mode.UiManager;
 
-        List<string> cues = new List<string>();
-        Assert.True(Host.RunUntil(() =>
-        {
-            string cue = ui.countdownSprite.spriteName;
-            if (ui.countdownSprite.gameObject.activeSelf && !string.IsNullOrEmpty(cue) && !cues.Contains(cue))
-                cues.Add(cue);
-            return mode.State == 1002;
-        }));
-        Assert.Equal(new[] { "MotionSport_chiffre3", "MotionSport_chiffre2", "MotionSport_chiffre1", "MotionSport_go" }, cues);
+        Assert.Equal(new[] { "MotionSport_chiffre3", "MotionSport_chiffre2", "MotionSport_chiffre1", "MotionSport_go" },
+            GameScene.CountdownCues(mode, ui.countdownSprite.gameObject, () => ui.countdownSprite.spriteName));
 
         // The launcher shoots toward the goal; each ball blocked scores, a junk hit costs (never below 0).
         Assert.True(Host.RunUntil(() => Flying("Ball").Count + Flying("Junk").Count >= 2));

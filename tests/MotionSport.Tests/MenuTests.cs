@@ -1,4 +1,9 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using GameCore;
 using UnityEngine;
@@ -12,7 +17,7 @@ public class MenuTests
     static extern void _SetPose(float bodyX, float headX, float headY, float lHandX, float lHandY,
         float rHandX, float rHandY, float activity, float captureFps);
 
-    // Job 10: MenuEntryScene opens the first page, a button goes on, Back returns.
+    // Job 10: MenuEntryScene opens the first page, a button goes on, Back returns (not past the first page).
     [Fact]
     public void EntrySceneOpensFirstPageButtonsGoOnAndBackReturns()
     {
@@ -38,6 +43,8 @@ public class MenuTests
         Ui.Click(back);
         Assert.True(main.gameObject.activeSelf);
         Assert.False(settings.gameObject.activeSelf);
+        root.GoBack();                                // nothing before the first page
+        Assert.True(main.gameObject.activeSelf);
     }
 
     [Fact]
@@ -63,23 +70,6 @@ public class MenuTests
         page.gameObject.SetActive(true);
         Ui.Click(other);
         Assert.Equal(2, inbox.Got.Count);
-    }
-
-    [Fact]
-    public void BackStackSkipsRemovedPagesAndStopsAtTheFirst()
-    {
-        MenuRoot root = Ui.Root();
-        foreach (string n in new[] { "A", "B", "C" }) Ui.Page<BasePanel>(root, n);
-        root.gameObject.SetActive(true);
-        root.GoToNextPage("A");
-        root.GoToNextPage("B");
-        root.GoToNextPage("C");
-        root.RemoveMenuInStack("B");
-        root.GoBack();
-        Assert.Equal("A", root.CurrentPage.name);
-        root.GoBack();
-        Assert.Equal("A", root.CurrentPage.name);
-        Assert.True(root.CurrentPage.activeSelf);
     }
 
     [Fact]
@@ -199,7 +189,12 @@ public class MenuTests
         Host.RegisterScene("MenuGameMode", () => reloaded = true);
         MenuRoot root = Ui.Root();
         root.ExitButtonObject = Ui.Go("Exit", root.gameObject);
+        UILabel title = Ui.Label(root.gameObject, "Title");
+        title.gameObject.AddComponent<UILocalize>();
+        title.gameObject.AddComponent<MenuTitle>();
+        root.MenuTitle = title.gameObject;
         var panel = Ui.Page<LanguageSelectionPanel>(root, "MenuLanguageSelection");
+        panel.TitleLocKey = "MENU_LANGUAGE_TITLE";
         panel.Buttons = Enumerable.Range(0, 5).Select(i =>
         {
             var b = Ui.Add<LanguageSelectionButton>("Lang" + i, panel.gameObject);
@@ -212,9 +207,11 @@ public class MenuTests
         Host.Frames(2);
         Assert.False(root.ExitButtonObject.activeSelf);
         Assert.Equal("Flag_English", panel.Buttons[2].GetComponentInChildren<UISprite>().spriteName);
+        Assert.Equal("Choose your language", title.text);
 
         Ui.Click(panel.Buttons[3]);
         Assert.Equal("Flag_French", panel.Buttons[2].GetComponentInChildren<UISprite>().spriteName);
+        Assert.Equal("Choisissez votre langue", title.text);
         Ui.Click(panel.Buttons[2]);
         Assert.Equal("French", ctx.Profile.GetGameModeState().language);
         Assert.True(root.ExitButtonObject.activeSelf);
@@ -381,7 +378,8 @@ public class MenuTests
         bool skiLoaded = false;
         Host.RegisterScene("Loading", () => tips = LoadingScreen());
         Host.RegisterScene("SkiGameMode", () => skiLoaded = true);
-        LoadingMgr.Load("SkiGameMode", "Loading");
+        LoadingMgr.LevelToLoad = LoadingMgr.context = "SkiGameMode";
+        Application.LoadLevel("Loading");
         Host.Frames(2);
         Assert.Equal(Localization.Get("MENU_SKIGAMEMODE_NAME").ToUpper(), tips.titleLabel.text);
         Assert.Equal("HUD_SKIGAMEMODE_TUTO_SPRITE", tips.tutorialSprite.spriteName);
@@ -411,7 +409,8 @@ public class MenuTests
         BKLoadingTipsManager tips = null;
         Host.RegisterScene("Loading", () => tips = LoadingScreen());
         Host.RegisterScene("SkiGameMode", () => { });
-        LoadingMgr.Load("SkiGameMode", "Loading");
+        LoadingMgr.LevelToLoad = LoadingMgr.context = "SkiGameMode";
+        Application.LoadLevel("Loading");
         Assert.True(Host.RunUntil(() => tips != null && tips.GyroButton.gameObject.activeSelf, 30));
         Assert.False(tips.readyButton.gameObject.activeSelf);
 
@@ -454,17 +453,46 @@ public class MenuTests
     [Fact]
     public void OtherGamesPageLoadsTheUrlShowsItAndReportsFailure()
     {
-        MenuRoot root = Ui.Root();
-        var panel = Ui.Page<MenuOtherGamesPanel>(root, "MenuOtherGames");
-        panel.webView = Ui.Add<MellatroWebView>("Web", panel.gameObject);
-        panel.webView.Url = "not a url";
-        root.gameObject.SetActive(true);
-        root.GoToNextPage("MenuOtherGames");
-        Assert.True(panel.webView.Visible);
-        Assert.True(Host.RunUntil(() => !panel.webView.IsLoading, 100));
-        Assert.Contains(Host.Log, l => l.Contains("MellatroWebView FAIL"));
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        var server = new HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        Task.Run(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    HttpListenerResponse page = server.GetContext().Response;
+                    page.OutputStream.Write(Encoding.UTF8.GetBytes("<html><body>Other games</body></html>"));
+                    page.Close();
+                }
+            }
+            catch (System.Exception) { }               // the server stopped
+        });
+        try
+        {
+            MenuRoot root = Ui.Root();
+            var panel = Ui.Page<MenuOtherGamesPanel>(root, "MenuOtherGames");
+            MellatroWebView web = panel.webView = Ui.Add<MellatroWebView>("Web", panel.gameObject);
+            bool Loaded() => Host.RunUntil(() => { Thread.Sleep(10); return !web.IsLoading; }, 500);   // ~5 s at most
+            web.Url = url;
+            root.gameObject.SetActive(true);
+            root.GoToNextPage("MenuOtherGames");
+            Assert.True(web.Visible);
+            Assert.True(Loaded());
+            Assert.Contains(Host.Log, l => l.Contains("MellatroWebView COMPLETE"));
 
-        panel.gameObject.SetActive(false);
-        Assert.False(panel.webView.Visible);
+            panel.gameObject.SetActive(false);
+            Assert.False(web.Visible);
+            web.Url = "not a url";
+            panel.gameObject.SetActive(true);
+            Assert.True(Loaded());
+            Assert.Contains(Host.Log, l => l.Contains("MellatroWebView FAIL"));
+        }
+        finally { server.Stop(); }
     }
 }

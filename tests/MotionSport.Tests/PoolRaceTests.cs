@@ -16,11 +16,8 @@ public class PoolRaceTests
     static void BuildPoolScene()
     {
         GameObject modeObject = new GameObject("PoolGameMode");
-        CalibrationState calibration = modeObject.AddComponent<CalibrationState>();
         RaceIntroState intro = modeObject.AddComponent<RaceIntroState>();
         PoolPlayState play = modeObject.AddComponent<PoolPlayState>();
-        OutroState outro = modeObject.AddComponent<OutroState>();
-        ResultState result = modeObject.AddComponent<ResultState>();
         PoolUIManager ui = modeObject.AddComponent<PoolUIManager>();
         ui.countdownLabel = GameScene.Label("Countdown");
         ui.timerLabel = GameScene.Label("Timer");
@@ -29,8 +26,7 @@ public class PoolRaceTests
         ui.resultPlaceLabel = GameScene.Label("ResultPlace");
         ui.newBestSprite = new GameObject("NewBest");
         ui.activityWarning = new GameObject("ActivityWarning");
-        PoolGameMode mode = modeObject.AddComponent<PoolGameMode>();
-        GameScene.LinkStates(mode, calibration, intro, play, outro, result);
+        PoolGameMode mode = GameScene.Mode<PoolGameMode>(intro, play);
         mode.ambientSong = "AMB_Pool";
         mode.podium = new GameObject("Podium");
         mode.racerOne = Swimmer("Player", 0f, 0f);
@@ -68,15 +64,7 @@ public class PoolRaceTests
         PoolGameMode mode = GameScene.Start<PoolGameMode>("PoolGameMode");
         PoolUIManager ui = mode.GetComponent<PoolUIManager>();
 
-        List<string> cues = new List<string>();
-        Assert.True(Host.RunUntil(() =>
-        {
-            string cue = ui.countdownLabel.text;
-            if (ui.countdownLabel.gameObject.activeSelf && !string.IsNullOrEmpty(cue) && !cues.Contains(cue))
-                cues.Add(cue);
-            return mode.State == 1002;
-        }));
-        Assert.Equal(new[] { "3", "2", "1", "GO" }, cues);
+        Assert.Equal(new[] { "3", "2", "1", "GO" }, GameScene.CountdownCues(mode, ui.countdownLabel.gameObject, () => ui.countdownLabel.text));
         Assert.False(ui.countdownLabel.gameObject.activeSelf);
 
         // The others swim off; the player, without activity, is last.
@@ -133,17 +121,41 @@ public class PoolRaceTests
 /// <summary>Pieces of a game-mode scene shared by the game tests.</summary>
 static class GameScene
 {
-    /// <summary>Links the states in flow order by OutState; the first is the mode's EntryState.</summary>
-    internal static void LinkStates(GameMode mode, params AGameState[] states)
+    /// <summary>Adds the calibration, outro and result states and the mode T beside the intro and play states;
+    /// the states are linked in flow order by OutState, the calibration is the mode's EntryState.</summary>
+    internal static T Mode<T>(AGameState intro, AGameState play) where T : GameMode
     {
+        GameObject modeObject = intro.gameObject;
+        AGameState[] states = { modeObject.AddComponent<CalibrationState>(), intro, play, modeObject.AddComponent<OutroState>(), modeObject.AddComponent<ResultState>() };
         for (int i = 0; i + 1 < states.Length; i++)
             states[i].OutState = states[i + 1];
+        T mode = modeObject.AddComponent<T>();
         mode.EntryState = states[0];
+        return mode;
     }
 
     internal static UILabel Label(string name)
     {
         return new GameObject(name).AddComponent<UILabel>();
+    }
+
+    /// <summary>The SkiUIManager of the ski and foot scenes: score, combo, result labels, medal, countdown, floating text.</summary>
+    internal static void SkiUI(GameObject modeObject)
+    {
+        SkiUIManager ui = modeObject.AddComponent<SkiUIManager>();
+        ui.scoreLabel = Label("Score");
+        ui.resultLabel = Label("Result");
+        ui.bestResultLabel = Label("BestResult");
+        ui.comboLabel = Label("Combo");
+        ui.resultRankingLabel = Label("Ranking");
+        ui.medalSprite = new GameObject("Medal").AddComponent<UISprite>();
+        ui.countdownSprite = new GameObject("Countdown").AddComponent<UISprite>();
+        ui.countdownTweener = ui.countdownSprite.gameObject.AddComponent<TweenScale>();
+        ui.newHighScoreSprite = new GameObject("NewHighScore");
+        ui.floatingTextParent = new GameObject("FloatingTexts");
+        ui.floatingTextPrefab = new GameObject("FloatingText");
+        ui.floatingTextPrefab.AddComponent<UILabel>();
+        ui.floatingTextPrefab.AddComponent<MSFloatingTextMovement>();
     }
 
     /// <summary>The main camera and the HUD root (built after the mode: HUDManager.Awake looks it up).</summary>
@@ -168,6 +180,20 @@ static class GameScene
         UnityEngine.Object.FindObjectOfType<HUDManager>().MarkContinue();
         Assert.True(Host.RunUntil(() => mode.State == 1001));
         return mode;
+    }
+
+    /// <summary>Runs the countdown until the play (1002); returns the cues shown (by the widget while active), in order.</summary>
+    internal static List<string> CountdownCues(GameMode mode, GameObject widget, Func<string> cue)
+    {
+        List<string> cues = new List<string>();
+        Assert.True(Host.RunUntil(() =>
+        {
+            string shown = cue();
+            if (widget.activeSelf && !string.IsNullOrEmpty(shown) && !cues.Contains(shown))
+                cues.Add(shown);
+            return mode.State == 1002;
+        }));
+        return cues;
     }
 
     /// <summary>Ticks the game context each frame, as EntryPoint does (inputs, sound).</summary>

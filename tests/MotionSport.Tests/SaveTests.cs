@@ -58,21 +58,17 @@ public class SaveTests
 		Assert.Equal(42, count);
 	}
 
+	// SerializableDateTime goes through the profile's cooldowns (Profile_SavedThenLoadedBack).
 	[Fact]
-	public void SerializableDateAndTimeSpan_RoundTrip()
+	public void SerializableTimeSpan_RoundTrip()
 	{
-		string path = Application.persistentDataPath + "/Dates.sav";
+		string path = Application.persistentDataPath + "/Span.sav";
 		TinyXmlWriter writer = new TinyXmlWriter(path, false);
-		new SerializableDateTime(new DateTime(2015, 6, 30, 23, 59, 58)).Save(writer);
 		new SerializableTimeSpan(new TimeSpan(5, 4, 3)).Save(writer);
 		writer.Flush(false);
 
-		TinyXmlReader reader = new TinyXmlReader(path, false);
-		SerializableDateTime date = new SerializableDateTime();
 		SerializableTimeSpan span = new SerializableTimeSpan();
-		date.Load(reader);
-		span.Load(reader);
-		Assert.Equal(new DateTime(2015, 6, 30, 23, 59, 58), SerializableDateTime.ToDateTime(date));
+		span.Load(new TinyXmlReader(path, false));
 		Assert.Equal(new TimeSpan(5, 4, 3), SerializableTimeSpan.ToTimeSpan(span));
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using GameCore;
 using UnityEngine;
 using Xunit;
@@ -9,36 +8,17 @@ public class SkiTests
     public SkiTests()
     {
         TestWorld.Reset();
-        Host.RegisterScene("SkiGameMode", BuildSkiScene);
+        Host.RegisterScene("SkiGameMode", () => BuildSkiScene(false));
     }
 
-    /// <summary>The ski scene: the mode object with its states and UI, the skier, the intro cameras, the HUD.</summary>
-    static void BuildSkiScene()
+    /// <summary>The ski scene: the mode object with its states and UI, the skier, the cameras, the skybox, the HUD.
+    /// A scene may hold the countdown (SkiCountDownState) instead of the intro with its camera move.</summary>
+    static void BuildSkiScene(bool countdown)
     {
         GameObject modeObject = new GameObject("SkiGameMode");
-        CalibrationState calibration = modeObject.AddComponent<CalibrationState>();
-        SkiIntroState intro = modeObject.AddComponent<SkiIntroState>();
-        SkiPlayState play = modeObject.AddComponent<SkiPlayState>();
-        OutroState outro = modeObject.AddComponent<OutroState>();
-        ResultState result = modeObject.AddComponent<ResultState>();
-
-        SkiUIManager ui = modeObject.AddComponent<SkiUIManager>();
-        ui.scoreLabel = GameScene.Label("Score");
-        ui.resultLabel = GameScene.Label("Result");
-        ui.bestResultLabel = GameScene.Label("BestResult");
-        ui.comboLabel = GameScene.Label("Combo");
-        ui.resultRankingLabel = GameScene.Label("Ranking");
-        ui.medalSprite = new GameObject("Medal").AddComponent<UISprite>();
-        ui.countdownSprite = new GameObject("Countdown").AddComponent<UISprite>();
-        ui.countdownTweener = ui.countdownSprite.gameObject.AddComponent<TweenScale>();
-        ui.newHighScoreSprite = new GameObject("NewHighScore");
-        ui.floatingTextParent = new GameObject("FloatingTexts");
-        ui.floatingTextPrefab = new GameObject("FloatingText");
-        ui.floatingTextPrefab.AddComponent<UILabel>();
-        ui.floatingTextPrefab.AddComponent<MSFloatingTextMovement>();
-
-        SkiGameMode mode = modeObject.AddComponent<SkiGameMode>();
-        GameScene.LinkStates(mode, calibration, intro, play, outro, result);
+        AGameState intro = countdown ? (AGameState)modeObject.AddComponent<SkiCountDownState>() : modeObject.AddComponent<SkiIntroState>();
+        GameScene.SkiUI(modeObject);
+        SkiGameMode mode = GameScene.Mode<SkiGameMode>(intro, modeObject.AddComponent<SkiPlayState>());
         mode.ambientSong = "AMB_Ski";
         mode.UIroot = new GameObject("UIRoot").AddComponent<UIRoot>();
         mode.shaker = new GameObject("CameraRig").AddComponent<CameraShaker>();
@@ -54,12 +34,19 @@ public class SkiTests
         vehicle.skis = skis.AddComponent<SkiJump>();
         mode.playerVehicle = vehicle;
 
-        intro.cameraMover = new GameObject("CameraMover");
-        intro.cameraMover.AddComponent<Animator>();
-        intro.cameraToDeactivate = new GameObject("IntroCamera").AddComponent<Camera>();
-        intro.cameraToActivate = new GameObject("SkiCamera").AddComponent<Camera>();
-        intro.cameraAnimDelay = 1f;
-        intro.countdownDelay = 3;
+        Camera skiCamera = new GameObject("SkiCamera").AddComponent<Camera>();
+        skiCamera.gameObject.AddComponent<SkiCameraTracking>();
+        new GameObject("Skybox").AddComponent<Skybox_attach>();
+        SkiIntroState skiIntro = intro as SkiIntroState;
+        if (skiIntro)
+        {
+            skiIntro.cameraMover = new GameObject("CameraMover");
+            skiIntro.cameraMover.AddComponent<Animator>();
+            skiIntro.cameraToDeactivate = new GameObject("IntroCamera").AddComponent<Camera>();
+            skiIntro.cameraToActivate = skiCamera;
+            skiIntro.cameraAnimDelay = 1f;
+            skiIntro.countdownDelay = 3;
+        }
         GameScene.Hud();
     }
 
@@ -77,15 +64,8 @@ public class SkiTests
         SkiUIManager ui = mode.UiManager;
         Vehicle skier = mode.playerVehicle;
 
-        List<string> cues = new List<string>();
-        Assert.True(Host.RunUntil(() =>
-        {
-            string cue = ui.countdownSprite.spriteName;
-            if (ui.countdownSprite.gameObject.activeSelf && !string.IsNullOrEmpty(cue) && !cues.Contains(cue))
-                cues.Add(cue);
-            return mode.State == 1002;
-        }));
-        Assert.Equal(new[] { "MotionSport_chiffre3", "MotionSport_chiffre2", "MotionSport_chiffre1", "MotionSport_go" }, cues);
+        Assert.Equal(new[] { "MotionSport_chiffre3", "MotionSport_chiffre2", "MotionSport_chiffre1", "MotionSport_go" },
+            GameScene.CountdownCues(mode, ui.countdownSprite.gameObject, () => ui.countdownSprite.spriteName));
         Assert.True(skier.transform.position.z > 0f);
 
         // Flags score at the running combo and raise it; a tree resets it and costs its malus.
@@ -114,6 +94,32 @@ public class SkiTests
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
         Assert.Equal("130", profile.byGameMode["SkiGameMode"].bestScore.m_scoreStr);
         Assert.True(profile.GetCooldownLeft("SkiGameMode") > TimeSpan.Zero);
+    }
+
+    [Fact]
+    public void CountdownLeadsToPlayCameraAndSkyboxFollowTheSkierAndJumpsLand()
+    {
+        Host.RegisterScene("SkiGameMode", () => BuildSkiScene(true));
+        SkiGameMode mode = GameScene.Start<SkiGameMode>("SkiGameMode");
+        Host.Frames(30);
+        Assert.Equal(1001, mode.State);
+        Assert.True(Host.RunUntil(() => mode.State == 1002));
+
+        Transform skier = mode.playerVehicle.transform;
+        Host.Frames(30);
+        Assert.True(skier.position.z > 5f);
+        Assert.InRange(UnityEngine.Object.FindObjectOfType<SkiCameraTracking>().transform.position.z - skier.position.z, 1f, 1.5f);
+        Assert.Equal(skier.position, UnityEngine.Object.FindObjectOfType<Skybox_attach>().transform.position);
+
+        // A jump launches the skis; once the host's physics brings them below the ground they land under the skier.
+        Gate(mode.playerVehicle, "Jump");
+        Rigidbody skis = mode.playerVehicle.skis.GetComponent<Rigidbody>();
+        Assert.True(skis.velocity.y > 0f);
+        skis.transform.position = skier.position + Vector3.down * 2.5f;
+        Host.Frame();
+        Assert.False(skis.useGravity);
+        Assert.Equal(Vector3.zero, skis.velocity);
+        Assert.Equal(skier.position, skis.transform.position);
     }
 
     [Fact]

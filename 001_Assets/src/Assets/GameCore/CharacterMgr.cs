@@ -20,12 +20,12 @@ namespace GameCore
 		/// </summary>
 		internal List<string> GetActiveFreeProducts()
 		{
-			GameContext context = ServiceLocator<GameContext>.Instance;
-			GameModeState state = context.Profile.GetGameModeState();
+			GameModeHandler modes = ServiceLocator<GameContext>.Instance.Modes;
+			List<string> cooling = modes.GetCooldownModes();
 			List<string> free = new List<string>();
-			foreach (string modeName in context.Modes.GetModeNames())
+			foreach (string modeName in modes.GetModeNames())
 			{
-				if (modeName != "MenuGameMode" && state.GetCooldownLeft(modeName) == System.TimeSpan.Zero)
+				if (modeName != "MenuGameMode" && !cooling.Contains(modeName))
 				{
 					free.Add(modeName);
 				}

@@ -38,11 +38,6 @@ public class BasePanel : InputFreezer
 		}
 	}
 
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-
 	protected virtual void Start()
 	{
 	}

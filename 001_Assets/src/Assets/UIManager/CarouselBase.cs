@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A page showing a list of elements on a row of buttons, the selected element on the centre button; it turns
-/// left and right ("TurnLeft"/"TurnRight" messages, or a click on a side button) and wraps around.
+/// to a side button clicked and wraps around.
 /// </summary>
 public class CarouselBase : BasePanel
 {
@@ -75,16 +75,6 @@ public class CarouselBase : BasePanel
 	internal void Turn(int steps)
 	{
 		UpdateMenu(SelectedElementIndex + steps);
-	}
-
-	void TurnLeft()
-	{
-		Turn(-1);
-	}
-
-	void TurnRight()
-	{
-		Turn(1);
 	}
 
 	private static int Wrap(int index, int count)

@@ -21,14 +21,9 @@ public class MenuRoot : MonoBehaviour
 	public	GameObject	ExitButtonObject;
 
 	/// <summary>
-	/// The menu's title (its component receives "SetTitle").
+	/// The menu's title (a MenuTitle): shows the TitleLocKey of the page shown.
 	/// </summary>
 	public	GameObject	MenuTitle;
-
-	/// <summary>
-	/// Name of the page the buy query goes to.
-	/// </summary>
-	public	string		BuyPage = "MenuBuy";
 
 	private	List<GameObject>	m_pages = new List<GameObject>();
 
@@ -122,7 +117,7 @@ public class MenuRoot : MonoBehaviour
 	/// </summary>
 	void GoToBuyQuery(string messageId)
 	{
-		GoToNextPage(BuyPage);
+		GoToNextPage("MenuBuy");
 
 		MenuBuyPanel buyPanel = CurrentPage != null ? CurrentPage.GetComponent<MenuBuyPanel>() : null;
 		if(buyPanel != null)
@@ -160,7 +155,12 @@ public class MenuRoot : MonoBehaviour
 
 	private void Show(GameObject page)
 	{
-		CanNavigate = page.GetComponent<BasePanel>() == null;
+		BasePanel panel = page.GetComponent<BasePanel>();
+		CanNavigate = panel == null;
+		if(MenuTitle != null && panel != null && !string.IsNullOrEmpty(panel.TitleLocKey))
+		{
+			MenuTitle.SendMessage("SetTitle", panel.TitleLocKey);
+		}
 		page.SetActive(true);
 		DebugMgr.Log("MenuRoot: page " + page.name);
 	}

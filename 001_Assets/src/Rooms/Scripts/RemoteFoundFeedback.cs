@@ -6,13 +6,9 @@ using UnityEngine;
 public class RemoteFoundFeedback : MonoBehaviour
 {
     public GameObject foundObject;
-    public GameObject searchingObject;
 
     public void SetFound(bool found)
     {
-        if (foundObject != null)
-            foundObject.SetActive(found);
-        if (searchingObject != null)
-            searchingObject.SetActive(!found);
+        foundObject.SetActive(found);
     }
 }

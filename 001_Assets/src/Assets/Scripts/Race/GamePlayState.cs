@@ -1,11 +1,24 @@
 /// <summary>
-/// The play state (1002) of a game mode; pausing and resuming it call the mode's pause hooks.
+/// The play state (1002) of a game mode: the mode's motion tracker runs while it plays; pausing and
+/// resuming it call the mode's pause hooks.
 /// </summary>
 abstract class GamePlayState : AGameState
 {
     internal override int StateId
     {
         get { return 1002; }
+    }
+
+    internal override void EnterState()
+    {
+        base.EnterState();
+        GetComponent<GameMode>().Tracker.Resume();
+    }
+
+    internal override void LeaveState()
+    {
+        base.LeaveState();
+        GetComponent<GameMode>().Tracker.Pause();
     }
 
     internal override void OnPause()

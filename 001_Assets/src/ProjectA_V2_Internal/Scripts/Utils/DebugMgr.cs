@@ -14,22 +14,8 @@ internal enum EDbgCategory
 /// <summary>
 /// The game's debug log. Calls are kept only in the files that define DEBUG_MGR; they write to the engine console.
 /// </summary>
-internal class DebugMgr
+internal class DebugMgr : GameCore.ServiceLocator<DebugMgr>
 {
-	private static DebugMgr s_instance;
-
-	internal static DebugMgr Instance
-	{
-		get
-		{
-			if (s_instance == null)
-			{
-				s_instance = new DebugMgr();
-			}
-			return s_instance;
-		}
-	}
-
 	[Conditional("DEBUG_MGR")]
 	internal static void Log(object message)
 	{

@@ -6,6 +6,5 @@ public enum AudioCategory
 	None = -1,
 	Sfx = 0,
 	Voice = 1,
-	Music = 2,
 	Ambient = 3
 }

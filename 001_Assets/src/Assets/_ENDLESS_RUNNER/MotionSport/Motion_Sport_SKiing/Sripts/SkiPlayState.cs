@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The ski play state (1002): the run goes on until the skier crosses the finish; then the medal and
-/// the high score are decided and the outro follows.
+/// The ski play state (1002): the skier starts (if the intro did not start it at GO) and the run goes on
+/// until the skier crosses the finish; then the medal and the high score are decided and the outro follows.
 /// </summary>
 internal class SkiPlayState : GamePlayState
 {
@@ -20,6 +20,7 @@ internal class SkiPlayState : GamePlayState
 
         m_gameMode = GetComponent<SkiGameMode>();
         m_gameMode.StartCooldown();
+        m_gameMode.playerVehicle.StartAnimation();
         m_gameMode.OnPlayStateEnter();
     }
 

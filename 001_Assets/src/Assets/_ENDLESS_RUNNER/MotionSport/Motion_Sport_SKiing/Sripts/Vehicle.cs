@@ -34,10 +34,12 @@ internal class Vehicle : MonoBehaviour
     }
 
     /// <summary>
-    /// The start signal: the skier pushes off, skiing sound and snow on.
+    /// The start signal: the skier pushes off, skiing sound and snow on (once).
     /// </summary>
     internal void StartAnimation()
     {
+        if (m_started)
+            return;
         m_started = true;
         animator.SetTrigger("Start");
         engineSound.enabled = true;

@@ -61,8 +61,6 @@ namespace GameCore
 			this.m_pendingProductId = null;
 			if (this.purchaseHandler != null)
 				this.purchaseHandler(a_productId);
-			if (this.OnPurchaseCompleted != null)
-				this.OnPurchaseCompleted();
 		}
 
 		private void OnStoreVerified(string a_productId)

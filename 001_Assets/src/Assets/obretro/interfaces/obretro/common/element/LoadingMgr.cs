@@ -5,10 +5,10 @@ using UnityEngine;
 //! Loading screen: kept across the level load, it loads LevelToLoad and lets the game start once that level
 //! is loaded and the screen was shown long enough.
 public class LoadingMgr : MonoBehaviour {
-	//! True from the request until the level is loaded and the screen was shown long enough.
+	//! True from the loading screen's Awake until the level is loaded and the screen was shown long enough.
 	public static bool IsLoadingInProgress = false;
 
-	//! The level (scene) loaded behind the loading screen.
+	//! The level (scene) loaded behind the loading screen, set before the loading scene is loaded.
 	public static string LevelToLoad;
 
 	//! What is loaded (the game mode's name), for the tips.
@@ -39,16 +39,6 @@ public class LoadingMgr : MonoBehaviour {
 	{
 		get { return IsLoadingInProgress; }
 		set { IsLoadingInProgress = value; }
-	}
-
-	//! Shows the loading scene, whose LoadingMgr then loads a_level.
-	public static void Load(string a_level, string a_loadingScene)
-	{
-		LevelToLoad = a_level;
-		context = a_level;
-		Ready = false;
-		IsLoadingInProgress = true;
-		Application.LoadLevel(a_loadingScene);
 	}
 
 	protected virtual void Awake()
