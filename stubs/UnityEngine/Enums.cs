@@ -18,7 +18,7 @@ namespace UnityEngine
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-	public enum SendMessageOptions { RequireReceiver = 0 }
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	/// <summary>Values for Screen.sleepTimeout.</summary>
 	public sealed class SleepTimeout

@@ -121,6 +121,12 @@ namespace UnityEngine
 		}
 		public static void SetTouches(params Touch[] touches) { s_touches = touches != null ? (Touch[])touches.Clone() : new Touch[0]; }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+		/// <summary>The application gets or loses the focus: OnApplicationFocus(focused) goes to every active object.</summary>
+		public static void SetFocus(bool focused)
+		{
+			foreach (GameObject go in s_gameObjects.ToArray())
+				if (!go.m_destroyed && go.transform.m_parent == null) Send(go, "OnApplicationFocus", focused, true, SendMessageOptions.DontRequireReceiver, 2);
+		}
 
 		// ---------------------------------------------------------------- world
 

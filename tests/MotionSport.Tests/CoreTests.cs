@@ -69,6 +69,16 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void Boot_SubmitSkipsTheBootMovie()
+	{
+		Host.RegisterScene("Boot", () => { GameObject boot = new GameObject("Boot"); boot.AddComponent<BootScene>(); boot.AddComponent<BootMoviePlayer>().clipLength = 60f; });
+		new GameObject("EntryPoint").AddComponent<EntryPoint>().BootSceneSequence = new List<string> { "Boot" };
+		Host.Frames(3);
+		Host.SetKey(KeyCode.Return, true);
+		Assert.True(Host.RunUntil(() => Context.Modes.GetCurrentMode<MenuGameMode>() != null, 10));
+	}
+
+	[Fact]
 	public void Mode_StepsItsStatesAndASkippableStateJumpsToItsExitState()
 	{
 		TestState first = null, skipped = null;

@@ -74,6 +74,22 @@ public class HudTests
     }
 
     [Fact]
+    public void IdleBeforeTheCameraForSevenSecondsShowsTheCalibrationPanel()
+    {
+        HUDManager hud = Hud();
+        hud.CalibrationPanel = Ui.Go("Calibration", hud.gameObject);
+        hud.ShowPanel(hud.HUDPanel);
+        MotionSkeleton.Start();
+        MotionTests._SetPose(0.5f, 0.5f, 0.3f, 0.4f, 0.7f, 0.6f, 0.7f, 0f, 30f);
+        (Ui.Add<ContextTicker>("Ticker").Tracker = new MotionTracker()).Resume();
+        Host.Frames(200);
+        Assert.True(hud.HUDPanel.activeSelf);
+        Host.Frames(20);
+        Assert.True(hud.CalibrationPanel.activeSelf);
+        Assert.False(hud.HUDPanel.activeSelf);
+    }
+
+    [Fact]
     public void QuitAsksYesNoAndOnlyYesGoesToTheMenuMode()
     {
         HUDManager hud = Hud();

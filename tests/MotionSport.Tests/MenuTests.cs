@@ -35,6 +35,7 @@ public class MenuTests
         Ui.Click(toSettings);
         Assert.True(settings.gameObject.activeSelf);
         Assert.False(main.gameObject.activeSelf);
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == "sfx_go");
         Assert.False(MenuRoot.CanNavigate);          // the page is appearing
         Ui.Click(back);
         Assert.True(settings.gameObject.activeSelf);  // ignored meanwhile
@@ -44,6 +45,11 @@ public class MenuTests
         Assert.True(main.gameObject.activeSelf);
         Assert.False(settings.gameObject.activeSelf);
         root.GoBack();                                // nothing before the first page
+        Assert.True(main.gameObject.activeSelf);
+        Ui.Click(toSettings);
+        Host.Frame();
+        Host.SetKey(KeyCode.Escape, true);
+        Host.Frame();
         Assert.True(main.gameObject.activeSelf);
     }
 
@@ -177,6 +183,9 @@ public class MenuTests
         root.GoBack();
         Host.Frames(3);
         Assert.True(panel.remoteFeedback.foundObject.activeSelf);
+        RemoteCompanion.TestLoseRoom();
+        Host.Frame();
+        Assert.False(panel.remoteFeedback.foundObject.activeSelf);
     }
 
     // Job 12: languages listed current first; choosing one saves it and re-enters the menu mode.
@@ -250,6 +259,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void LosingTheFocusWhileBuyingUnpaidGoesBack()
+    {
+        Ui.Context().Start();
+        MenuRoot root = Ui.Root();
+        MenuBuyProcessPanel process = BuyPages(root, out MenuBuyPanel buy);
+        process.timeOut = 60f;
+        buy.SendMessage("YesPushed");
+        Host.Frames(3);
+        Host.SetFocus(false);
+        Assert.Equal("MenuBuy", root.CurrentPage.name);
+    }
+
+    [Fact]
     public void BoughtByTheStoreIsValidatedAndBackSkipsTheBuyQuery()
     {
         GameContext ctx = Ui.Context();
@@ -267,6 +289,7 @@ public class MenuTests
     static GameObject Model(GameObject parent, string name)
     {
         GameObject go = Ui.Go(name, parent);
+        go.AddComponent<Animator>();
         var r = Ui.Add<SkinnedMeshRenderer>("Mesh", go);
         var body = new Material { name = "Body" };
         body.SetFloat("_vSkin", 0.2f);
@@ -311,7 +334,11 @@ public class MenuTests
         Assert.Equal("MotionSport_takephoto", c.photoButtonSprite.spriteName);
 
         c.OnReadyButtonPressed();
-        Assert.Equal(0.9f, (male ? record.accountOption : record.personalOption).skin);
+        CharacterLook look = male ? record.accountOption : record.personalOption;
+        Assert.Equal(0.9f, look.skin);
+        look.ForceSave(new Texture2D(2, 2));
+        c.OnPhotoButtonPressed();                       // a face mask: deleted
+        Assert.False(look.hasFacemask);
         c.OnPhotoButtonPressed();
         Assert.Equal("MenuFaceCapture", root.CurrentPage.name);
     }

@@ -21,7 +21,7 @@ public class MotionTests
 {
 	/// <summary>The native stand-in's host setter: one captured camera frame.</summary>
 	[DllImport("SkeletonMotion")]
-	static extern void _SetPose(float bodyX, float headX, float headY, float lHandX, float lHandY,
+	internal static extern void _SetPose(float bodyX, float headX, float headY, float lHandX, float lHandY,
 		float rHandX, float rHandY, float activity, float captureFps);
 
 	/// <summary>Head at y 0.3; y grows downward.</summary>

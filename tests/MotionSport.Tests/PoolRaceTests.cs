@@ -88,6 +88,8 @@ public class PoolRaceTests
         Assert.True(Host.RunUntil(() => mode.State == 1005));
 
         Assert.Equal("#2", ui.resultPlaceLabel.text);
+        Host.Frame();
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == "sfx_second_third");
         Assert.True(ui.newBestSprite.activeSelf);
         Assert.True(mode.podium.activeSelf);
         // Podium: 3rd swimmer first, player second, then the two still in the water by how far they swam.

@@ -16,13 +16,14 @@ public class StoreTests
     static GameContext Context => ServiceLocator<GameContext>.Instance;
 
     [Fact]
-    public void RestoreRecordsOnlyWhatTheStoreSaysIsOwned()
+    public void SettingsRestoreRecordsOnlyWhatTheStoreSaysIsOwned()
     {
-        Context.PlatformMgr.RestorePurchases();
+        MenuSettingsPanel settings = Ui.Add<MenuSettingsPanel>("MenuSettings");
+        settings.SendMessage("RestorePushed");
         Assert.False(Context.Profile.GetGameModeState().IsBought());
 
         BillingStore.TestMarkBought(FullGame);
-        Context.PlatformMgr.RestorePurchases();
+        settings.SendMessage("RestorePushed");
         Assert.True(Context.Profile.GetGameModeState().IsBought());
     }
 

@@ -47,6 +47,7 @@ namespace GameCore
 
 			SoundManager.LoadSettings();
 			DeviceMgr.Start();
+			CurrentMonoBehaviour();
 		}
 
 		/// <summary>
@@ -75,10 +76,15 @@ namespace GameCore
 		}
 
 		/// <summary>
-		/// Component of the hidden object on which the managers' coroutines run.
+		/// Component of the hidden object on which the managers' coroutines run; it hands the application's
+		/// focus changes on to the platform manager.
 		/// </summary>
 		internal sealed class CoroutineRunner : MonoBehaviour
 		{
+			void OnApplicationFocus(bool a_hasFocus)
+			{
+				ServiceLocator<GameContext>.Instance.PlatformMgr.OnApplicationFocus(a_hasFocus);
+			}
 		}
 	}
 }
