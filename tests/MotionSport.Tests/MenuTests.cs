@@ -17,16 +17,20 @@ public class MenuTests
     static extern void _SetPose(float bodyX, float headX, float headY, float lHandX, float lHandY,
         float rHandX, float rHandY, float activity, float captureFps);
 
-    // Job 10: MenuEntryScene opens the first page, a button goes on, Back returns (not past the first page).
+    // Job 10: MenuEntryScene opens the first page, buttons go on; the menu's exit button goes back a page a click
+    // (ignored while a page appears, not past the first page), Escape too.
     [Fact]
-    public void EntrySceneOpensFirstPageButtonsGoOnAndBackReturns()
+    public void EntrySceneOpensFirstPageButtonsGoOnAndTheExitButtonGoesBackPageByPage()
     {
         Ui.Context();
         MenuRoot root = Ui.Root();
         var main = Ui.Page<BasePanel>(root, "MenuGameModeSelection");
         var settings = Ui.Page<BasePanel>(root, "MenuSettings");
+        var other = Ui.Page<BasePanel>(root, "MenuOtherGames");
         MenuButton toSettings = Ui.Button(main, "GoToNextPage", "MenuSettings");
-        var back = Ui.Add<BackButton>("Back", settings.gameObject);
+        MenuButton toOther = Ui.Button(settings, "GoToNextPage", "MenuOtherGames");
+        var back = Ui.Add<BackButton>("Exit", root.gameObject);
+        root.ExitButtonObject = back.gameObject;
         root.gameObject.AddComponent<MenuEntryScene>();
         root.gameObject.SetActive(true);
         Host.Frames(2);
@@ -36,10 +40,17 @@ public class MenuTests
         Assert.True(settings.gameObject.activeSelf);
         Assert.False(main.gameObject.activeSelf);
         Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == "sfx_go");
+        Host.Frame();
+        Ui.Click(toOther);
         Assert.False(MenuRoot.CanNavigate);          // the page is appearing
         Ui.Click(back);
-        Assert.True(settings.gameObject.activeSelf);  // ignored meanwhile
+        Assert.True(other.gameObject.activeSelf);     // ignored meanwhile
 
+        Host.Frame();
+        Ui.Click(back);
+        Assert.True(settings.gameObject.activeSelf);
+        Ui.Click(back);
+        Assert.True(settings.gameObject.activeSelf);  // ignored while appearing
         Host.Frame();
         Ui.Click(back);
         Assert.True(main.gameObject.activeSelf);

@@ -135,11 +135,16 @@ public class MenuRoot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The shown page finished appearing: the buttons take clicks again.
+	/// The shown page finished appearing: the buttons take clicks again, also the root's own (the exit button).
 	/// </summary>
 	internal void PageFinishedAppearing()
 	{
 		CanNavigate = true;
+		InputFreezer rootPanel = GetComponent<InputFreezer>();
+		if(rootPanel != null)
+		{
+			rootPanel.Unfreeze();
+		}
 	}
 
 	/// <summary>

@@ -27,6 +27,12 @@ public class InputFreezer : MonoBehaviour {
 		IsPlayingTV = true;
 	}
 
+	//! The next page finished appearing: a frozen panel that stayed shown (the menu's root) takes clicks again.
+	public void Unfreeze()
+	{
+		IsPlayingTV = false;
+	}
+
 	//! Exclusive MenuButton clicked: the panel's widgets ignore clicks until it is shown again.
 	public void ClearPanel()
 	{
