@@ -142,9 +142,7 @@ public class MenuTests
         ctx.Profile.GetGameModeState().SaveCooldown("SkiGameMode", 0, 1, 0, 0);
         MenuRoot root = Ui.Root();
         GameModeSelectionPanel panel = Carousel(root);
-        var buy = Ui.Page<MenuBuyPanel>(root, "MenuBuy");
-        buy.msgLabel = Ui.Label(buy.gameObject);
-        buy.locKeyMsg = new[] { "BUY_MSG_UNLOCK", "BUY_MSG_RESULT" };
+        BuyQuery(root, out MenuBuyPanel buy);
         root.gameObject.SetActive(true);
         root.GoToNextPage("MenuGameModeSelection");
         Host.Frames(2);
@@ -244,14 +242,23 @@ public class MenuTests
     static MenuBuyProcessPanel BuyPages(MenuRoot root, out MenuBuyPanel buy)
     {
         Ui.Page<BasePanel>(root, "MenuGameModeSelection");
+        MenuBuyProcessPanel process = BuyQuery(root, out buy);
+        root.gameObject.SetActive(true);
+        root.GoToNextPage("MenuGameModeSelection");
+        root.GoToNextPage("MenuBuy");
+        return process;
+    }
+
+    /// <summary>The buy query and the buy process pages.</summary>
+    static MenuBuyProcessPanel BuyQuery(MenuRoot root, out MenuBuyPanel buy)
+    {
         buy = Ui.Page<MenuBuyPanel>(root, "MenuBuy");
+        buy.msgLabel = Ui.Label(buy.gameObject);
+        buy.locKeyMsg = new[] { "BUY_MSG_UNLOCK", "BUY_MSG_RESULT" };
         var process = Ui.Page<MenuBuyProcessPanel>(root, "MenuBuyProcess");
         process.loader = Ui.Add<LoadingPopup>("Loader", process.gameObject);
         process.loader.label = Ui.Label(process.loader.gameObject);
         process.timeOut = 0f;
-        root.gameObject.SetActive(true);
-        root.GoToNextPage("MenuGameModeSelection");
-        root.GoToNextPage("MenuBuy");
         return process;
     }
 
@@ -309,13 +316,8 @@ public class MenuTests
         return go;
     }
 
-    // Job 14: the requested game's models; gender toggle; sliders set the materials; choices saved.
-    [Fact]
-    public void CustomisationShowsTheGameModelsAndSavesTheChoices()
+    static MSCharacterCustomizationManager CharacterPage(MenuRoot root)
     {
-        GameContext ctx = Ui.Context();
-        ctx.CharacterMgr.requestedGameMode = "SkiGameMode";
-        MenuRoot root = Ui.Root();
         var c = Ui.Page<MSCharacterCustomizationManager>(root, "MenuCharacterCustomization");
         GameObject p = c.gameObject;
         c.skinSlider = Ui.Add<UISlider>("Skin", p);
@@ -326,6 +328,17 @@ public class MenuTests
         foreach (var f in typeof(MSCharacterCustomizationManager).GetFields().Where(f => f.FieldType == typeof(GameObject)))
             f.SetValue(c, Model(p, f.Name));
         c.skinSlider.onChange.Add(new EventDelegate(c.OnSkinValueChanged));
+        return c;
+    }
+
+    // Job 14: the requested game's models; gender toggle; sliders set the materials; choices saved.
+    [Fact]
+    public void CustomisationShowsTheGameModelsAndSavesTheChoices()
+    {
+        GameContext ctx = Ui.Context();
+        ctx.CharacterMgr.requestedGameMode = "SkiGameMode";
+        MenuRoot root = Ui.Root();
+        MSCharacterCustomizationManager c = CharacterPage(root);
         Ui.Page<BasePanel>(root, "MenuFaceCapture");
         root.gameObject.SetActive(true);
         root.GoToNextPage("MenuCharacterCustomization");
@@ -407,33 +420,70 @@ public class MenuTests
         return tips;
     }
 
-    // Job 19: the mode's tip is shown; once loaded the ready button appears; Ready starts the game.
+    // Jobs 19, 14, 11, 1: from the boot, the bought game's Ready on the character page goes through the loading
+    // screen (the game's tip, then its Ready button) into the game, which enters only once Ready is pressed there.
     [Fact]
-    public void LoadingScreenShowsTheTipThenReadyStartsTheGame()
+    public void ReadyOnTheCharacterPageLoadsTheGameBehindTheLoadingScreenThenReadyStartsIt()
     {
-        Ui.Context(true);
+        BillingStore.TestMarkBought("com.selmelix.motionsport.fullgame");
+        GameModeSelectionPanel carousel = null;
+        MSCharacterCustomizationManager looks = null;
+        MenuBuyPanel buy = null;
+        MenuBuyProcessPanel process = null;
         BKLoadingTipsManager tips = null;
-        bool skiLoaded = false;
-        Host.RegisterScene("Loading", () => tips = LoadingScreen());
-        Host.RegisterScene("SkiGameMode", () => skiLoaded = true);
-        LoadingMgr.LevelToLoad = LoadingMgr.context = "SkiGameMode";
-        Application.LoadLevel("Loading");
+        HUDManager hud = null;
+        Host.RegisterScene("MenuGameMode", () =>
+        {
+            Ui.MenuModeObject();
+            MenuRoot root = Ui.Root();
+            carousel = Carousel(root);
+            process = BuyQuery(root, out buy);
+            looks = CharacterPage(root);
+            root.gameObject.AddComponent<MenuEntryScene>();
+            root.gameObject.SetActive(true);
+        });
+        Host.RegisterScene(GameModeHandler.LoadingSceneName, () => tips = LoadingScreen());
+        Host.RegisterScene("PoolGameMode", () =>
+        {
+            GameObject go = Ui.Go("PoolGameMode", null, false);
+            go.AddComponent<MainMenuMode>().EntryState = go.AddComponent<CalibrationState>();
+            go.SetActive(true);
+            hud = GameScene.Hud();
+            hud.CalibrationPanel = Ui.Go("Calibration", hud.gameObject, false);
+        });
+        Ui.Add<EntryPoint>("EntryPoint").BootSceneSequence = new System.Collections.Generic.List<string>();
+        Assert.True(Host.RunUntil(() => carousel && carousel.gameObject.activeSelf, 10));
+        Host.Frame();
+        Ui.Click(carousel.Buttons[1]);                  // the pool race: not bought yet, the store sells it
+        buy.SendMessage("YesPushed");
+        Host.Frames(3);
+        Assert.True(ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsBought());
+        process.SendMessage("NoPushed");                  // back to the carousel, past the buy query
+        Host.Frame();
+        Ui.Click(carousel.Buttons[1]);
+        Assert.True(looks.gameObject.activeSelf);
+        Assert.True(looks.poolMaleModel.activeSelf || looks.poolFemaleModel.activeSelf);
+        looks.OnReadyButtonPressed();
         Host.Frames(2);
-        Assert.Equal(Localization.Get("MENU_SKIGAMEMODE_NAME").ToUpper(), tips.titleLabel.text);
-        Assert.Equal("HUD_SKIGAMEMODE_TUTO_SPRITE", tips.tutorialSprite.spriteName);
+        Assert.Equal(Localization.Get("MENU_POOLGAMEMODE_NAME").ToUpper(), tips.titleLabel.text);
+        Assert.Equal("HUD_POOLGAMEMODE_TUTO_SPRITE", tips.tutorialSprite.spriteName);
         Assert.False(tips.readyButton.gameObject.activeSelf);
         Assert.True(LoadingMgr.IsLoadingInProgress);
 
         Assert.True(Host.RunUntil(() => tips.readyButton.gameObject.activeSelf, 30));
-        Assert.True(skiLoaded);
+        Assert.NotNull(hud);
         Assert.False(tips.GyroButton.gameObject.activeSelf);
         Assert.False(LoadingMgr.IsLoadingInProgress);
         Assert.Equal(tips.readyButton.gameObject, UICamera.selectedObject);
+        Host.Frames(10);
+        Assert.Null(ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>());   // waits for Ready
+        Assert.False(hud.CalibrationPanel.activeSelf);
 
         tips.StartButtonPressed();
         Host.Frames(2);
-        Assert.True(LoadingMgr.Ready);
         Assert.False(tips);
+        Assert.Equal(1000, ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<MainMenuMode>().State);
+        Assert.True(hud.CalibrationPanel.activeSelf);
     }
 
     [Fact]
@@ -445,10 +495,9 @@ public class MenuTests
         ctx.Bonjour.StartSearch();
         Host.Frames(2);
         BKLoadingTipsManager tips = null;
-        Host.RegisterScene("Loading", () => tips = LoadingScreen());
+        Host.RegisterScene(GameModeHandler.LoadingSceneName, () => tips = LoadingScreen());
         Host.RegisterScene("SkiGameMode", () => { });
-        LoadingMgr.LevelToLoad = LoadingMgr.context = "SkiGameMode";
-        Application.LoadLevel("Loading");
+        ctx.Modes.ChangeMode("SkiGameMode", GameModeHandler.LoadingSceneName);
         Assert.True(Host.RunUntil(() => tips != null && tips.GyroButton.gameObject.activeSelf, 30));
         Assert.False(tips.readyButton.gameObject.activeSelf);
 

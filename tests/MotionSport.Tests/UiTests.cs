@@ -60,16 +60,20 @@ static class Ui
     public static MenuGameMode MenuMode()
     {
         MenuGameMode mode = null;
-        Host.RegisterScene("MenuGameMode", () =>
-        {
-            var go = Go("MenuGameMode", null, false);
-            var state = go.AddComponent<MSMenuState>();
-            mode = go.AddComponent<MenuGameMode>();
-            mode.EntryState = state;
-            go.SetActive(true);
-        });
+        Host.RegisterScene("MenuGameMode", () => mode = MenuModeObject());
         Context().Modes.ChangeMode("MenuGameMode");
         Host.Frames(3);
+        return mode;
+    }
+
+    /// <summary>The menu mode's object with its state, as the menu scene holds it.</summary>
+    public static MenuGameMode MenuModeObject()
+    {
+        var go = Go("MenuGameMode", null, false);
+        var state = go.AddComponent<MSMenuState>();
+        var mode = go.AddComponent<MenuGameMode>();
+        mode.EntryState = state;
+        go.SetActive(true);
         return mode;
     }
 

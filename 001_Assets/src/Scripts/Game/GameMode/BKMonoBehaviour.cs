@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the behaviours whose start waits for their scene: Start runs PreLoadStart then PostLoadStart,
-/// after which the behaviour is ready.
+/// Base of the behaviours whose start waits for their scene (and the loading screen shown over it): Start runs
+/// PreLoadStart then PostLoadStart, after which the behaviour is ready.
 /// </summary>
 public abstract class BKMonoBehaviour
 	: MonoBehaviour
@@ -36,7 +36,7 @@ public abstract class BKMonoBehaviour
 	/// </summary>
 	protected virtual void Start()
 	{
-		if (m_requiresSubSceneLoad && Application.isLoadingLevel)
+		if (m_requiresSubSceneLoad && (Application.isLoadingLevel || IsLoadingScreenUp()))
 		{
 			StartCoroutine(StartWhenLoaded());
 			return;
@@ -46,11 +46,19 @@ public abstract class BKMonoBehaviour
 
 	private System.Collections.IEnumerator StartWhenLoaded()
 	{
-		while (Application.isLoadingLevel)
+		while (Application.isLoadingLevel || IsLoadingScreenUp())
 		{
 			yield return null;
 		}
 		RunLoadSteps();
+	}
+
+	/// <summary>
+	/// True while a loading screen is shown and has not yet let the game start (LoadingMgr.Ready).
+	/// </summary>
+	private static bool IsLoadingScreenUp()
+	{
+		return !LoadingMgr.Ready && FindObjectOfType<LoadingMgr>() != null;
 	}
 
 	private void RunLoadSteps()

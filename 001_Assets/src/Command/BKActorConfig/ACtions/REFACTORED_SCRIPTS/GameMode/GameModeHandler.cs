@@ -14,6 +14,11 @@ namespace GameCore
 	{
 		private const string MenuModeName = "MenuGameMode";
 
+		/// <summary>
+		/// The loading screen's scene: it loads the mode's scene behind it and lets the game start.
+		/// </summary>
+		internal const string LoadingSceneName = "Loading";
+
 		private string[] m_modeNames;
 
 		/// <summary>
@@ -38,6 +43,7 @@ namespace GameCore
 
 		/// <summary>
 		/// Leaves the current mode and loads the scene of the asked one; the mode enters once loaded.
+		/// With a transition, loads the transition scene (the loading screen), which loads the mode's scene.
 		/// </summary>
 		internal override void ChangeMode(string modeName, string transitionName = null)
 		{
@@ -50,7 +56,13 @@ namespace GameCore
 			}
 
 			this.modeName = modeName;
-			Application.LoadLevel(modeName);
+			if (string.IsNullOrEmpty(transitionName))
+			{
+				Application.LoadLevel(modeName);
+				return;
+			}
+			LoadingMgr.LevelToLoad = LoadingMgr.context = modeName;
+			Application.LoadLevel(transitionName);
 		}
 
 		/// <summary>

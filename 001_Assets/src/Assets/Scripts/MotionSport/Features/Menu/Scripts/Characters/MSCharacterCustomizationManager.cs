@@ -384,6 +384,7 @@ public class MSCharacterCustomizationManager : BasePanel
         // Save
         StoreOptions(true);
         ServiceLocator<GameContext>.Instance.CharacterMgr.SetRequestedGameMode(GetRequestedGameMode());
+        ServiceLocator<GameContext>.Instance.Modes.ChangeMode(GetRequestedGameMode(), GameModeHandler.LoadingSceneName);
     }
 
     public void OnSkinValueChanged()
