@@ -39,7 +39,7 @@ public class HudTests
         return hud;
     }
 
-    static void Escape()
+    internal static void Escape()
     {
         Host.SetKey(KeyCode.Escape, true);
         Host.Frame();

@@ -43,7 +43,7 @@ public class PoolRaceTests
         intro.countdownDelay = 3;
 
         new GameObject("FinishLine").AddComponent<RaceFinishLine>();
-        GameScene.Hud();
+        ui.timerLabel.transform.parent = ui.rankingLabel.transform.parent = GameScene.Hud().HUDPanel.transform;
     }
 
     static ARacerMotor Swimmer(string name, float lane, float aiSpeed)
@@ -63,6 +63,9 @@ public class PoolRaceTests
     {
         PoolGameMode mode = GameScene.Start<PoolGameMode>("PoolGameMode");
         PoolUIManager ui = mode.GetComponent<PoolUIManager>();
+        HUDManager hud = UnityEngine.Object.FindObjectOfType<HUDManager>();
+        Assert.True(hud.IntroPanel.activeSelf);
+        Assert.False(hud.CalibrationPanel.activeSelf);
 
         Assert.Equal(new[] { "3", "2", "1", "GO" }, GameScene.CountdownCues(mode, ui.countdownLabel.gameObject, () => ui.countdownLabel.text));
         Assert.False(ui.countdownLabel.gameObject.activeSelf);
@@ -73,6 +76,12 @@ public class PoolRaceTests
         Assert.True(mode.racerTwo.transform.position.z > 0f);
         Assert.Equal("#4", ui.rankingLabel.text);
         Assert.StartsWith("0:0", ui.timerLabel.text);
+        // Timer and rank show under the HUD panel, hidden while paused (Escape), back on resume.
+        Assert.True(ui.timerLabel.gameObject.activeInHierarchy && ui.rankingLabel.gameObject.activeInHierarchy);
+        HudTests.Escape();
+        Assert.False(ui.timerLabel.gameObject.activeInHierarchy);
+        HudTests.Escape();
+        Assert.True(ui.timerLabel.gameObject.activeInHierarchy && ui.rankingLabel.gameObject.activeInHierarchy);
         // Tapping fast (the Activity input) makes the player swim.
         Host.SetTouches(new Touch(0, Vector2.zero, TouchPhase.Began));
         Host.Frames(15);
@@ -160,7 +169,8 @@ static class GameScene
         ui.floatingTextPrefab.AddComponent<MSFloatingTextMovement>();
     }
 
-    /// <summary>The main camera and the HUD root (built after the mode: HUDManager.Awake looks it up).</summary>
+    /// <summary>The main camera and the HUD root with its calibration, intro, HUD and pause panels (built after
+    /// the mode: HUDManager.Awake looks it up).</summary>
     internal static HUDManager Hud()
     {
         GameObject camera = new GameObject("MainCamera");
@@ -169,7 +179,12 @@ static class GameScene
         GameObject ui = new GameObject("UIManager");
         ui.tag = "UIManager";
         ui.AddComponent<ContextTicker>();
-        return ui.AddComponent<HUDManager>();
+        HUDManager hud = ui.AddComponent<HUDManager>();
+        hud.CalibrationPanel = Ui.Go("CalibrationPanel", ui);
+        hud.IntroPanel = Ui.Go("IntroPanel", ui);
+        hud.HUDPanel = Ui.Go("HUDPanel", ui);
+        hud.PausePanel = Ui.Go("PausePanel", ui);
+        return hud;
     }
 
     /// <summary>Changes to the mode, passes its calibration with the HUD's Continue and waits for the intro.</summary>

@@ -1,6 +1,6 @@
 /// <summary>
-/// The play state (1002) of a game mode: the mode's motion tracker runs while it plays; pausing and
-/// resuming it call the mode's pause hooks.
+/// The play state (1002) of a game mode: it shows the HUD panel and the mode's motion tracker runs while it
+/// plays; pausing and resuming it call the mode's pause hooks.
 /// </summary>
 abstract class GamePlayState : AGameState
 {
@@ -12,6 +12,10 @@ abstract class GamePlayState : AGameState
     internal override void EnterState()
     {
         base.EnterState();
+
+        if (HudManager)
+            HudManager.ShowPanel(HudManager.HUDPanel);
+
         GetComponent<GameMode>().Tracker.Resume();
     }
 

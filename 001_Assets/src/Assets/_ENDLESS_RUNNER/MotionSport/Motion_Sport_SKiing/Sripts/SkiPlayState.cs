@@ -15,9 +15,6 @@ internal class SkiPlayState : GamePlayState
         base.EnterState();
         pausesImmediately = true;
 
-        if (HudManager)
-            HudManager.ShowPanel(HudManager.HUDPanel);
-
         m_gameMode = GetComponent<SkiGameMode>();
         m_gameMode.StartCooldown();
         m_gameMode.playerVehicle.StartAnimation();

@@ -21,11 +21,6 @@ internal class FootIntroState : IntroState
 		m_timer = 0f;
 		m_countdown = -1;
 
-		if (HudManager)
-		{
-			HudManager.ShowPanel(HudManager.IntroPanel);
-		}
-
 		m_gameMode = GetComponent<FootGameMode>();
 		m_gameMode.OnIntroStateEnter();
 	}

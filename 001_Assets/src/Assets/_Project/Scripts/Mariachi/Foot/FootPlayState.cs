@@ -30,11 +30,6 @@ internal class FootPlayState : GamePlayState
 		m_timer = 0f;
 		m_score = 0;
 
-		if (HudManager)
-		{
-			HudManager.ShowPanel(HudManager.HUDPanel);
-		}
-
 		m_gameMode = GetComponent<FootGameMode>();
 		m_gameMode.StartCooldown();
 		m_gameMode.DisplayScore(m_score);
