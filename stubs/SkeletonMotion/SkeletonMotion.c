@@ -1,7 +1,8 @@
 /*
  * Stand-in for the native SkeletonMotion camera-tracking plug-in (libSkeletonMotion, a camera device that tracks
  * the player's head, hands and body). It exports the 40 functions MotionSkeleton.cs imports and reports the pose,
- * activity and capture rate that a host sets with the one extra function _SetPose (each call = one captured frame).
+ * activity and capture rate that a host sets with the extra function _SetPose (each call = one captured frame);
+ * after the host's _SetNoCamera(1) the start of capture fails, as on a device without a camera.
  *
  * Coordinates are normalised image coordinates: x 0..1 left to right, y 0..1 top to bottom (a hand above the head
  * has a smaller y than the head). Durations are counted in captured frames.
@@ -10,7 +11,8 @@
  *   "is up" = the hand was above the shoulders (y < headY + 0.1) in one of the last d frames;
  *   "is left/right" = the hand was more than a body width (0.25) beside the body in one of the last d frames;
  *   a hot spot reports the global activity when the head or a hand lies inside its rectangle, else 0;
- *   the bounds are the box around head and hands; _reset forgets the history but keeps the last pose.
+ *   the bounds are the box around head and hands, the body width is the width of that box;
+ *   _reset forgets the history but keeps the last pose.
  * Preview textures are 128x64 (high: 256x128, 2:1 as the device's) RGBA, a grey checker with the head and hands drawn white.
  */
 #include <stddef.h>
@@ -32,7 +34,7 @@ static int s_newest = 0;	/* index of the newest frame in s_history */
 static int s_count = 1;		/* frames kept */
 static float s_activity = 0.0f;
 static float s_fps = 30.0f;
-static int s_capturing = 0, s_high = 0, s_rotate = 0, s_displayType = 0;
+static int s_capturing = 0, s_high = 0, s_rotate = 0, s_displayType = 0, s_noCamera = 0;
 static HotSpot s_hotspots[MAX_HOTSPOTS];
 
 /* the frame 'back' frames before the newest (clamped to the oldest kept) */
@@ -76,6 +78,9 @@ EXPORT void _SetPose(float bodyX, float headX, float headY, float lHandX, float 
 	s_fps = captureFps;
 }
 
+/* 1: the device has no camera (the start of capture fails); 0: it has one (default). */
+EXPORT void _SetNoCamera(int none) { s_noCamera = none; }
+
 /* ---- pose ---- */
 
 EXPORT float _getBodyX(void) { return now()->bodyX; }
@@ -85,7 +90,6 @@ EXPORT float _getRHandX(void) { return now()->rHandX; }
 EXPORT float _getRHandY(void) { return now()->rHandY; }
 EXPORT float _getLHandX(void) { return now()->lHandX; }
 EXPORT float _getLHandY(void) { return now()->lHandY; }
-EXPORT float _getWidth(void) { return BODY_WIDTH; }
 EXPORT float _getCaptureFPS(void) { return s_capturing ? s_fps : 0.0f; }
 
 /* ---- activities over a duration ---- */
@@ -111,7 +115,7 @@ EXPORT void _reset(void)
 
 /* ---- capture and preview ---- */
 
-EXPORT int _StartDeviceCapture(void) { s_capturing = 1; return 0; }
+EXPORT int _StartDeviceCapture(void) { if (s_noCamera) return -1; s_capturing = 1; return 0; }
 EXPORT int _StopDeviceCapture(void) { s_capturing = 0; return 0; }
 EXPORT int _getOutputWidth(void) { return 128; }
 EXPORT int _getOutputHeight(void) { return 64; }
@@ -220,3 +224,4 @@ EXPORT float _getBoundX1(void) { const Pose *p = now(); return fminf(p->headX, f
 EXPORT float _getBoundX2(void) { const Pose *p = now(); return fmaxf(p->headX, fmaxf(p->lHandX, p->rHandX)); }
 EXPORT float _getBoundY1(void) { const Pose *p = now(); return fminf(p->headY, fminf(p->lHandY, p->rHandY)); }
 EXPORT float _getBoundY2(void) { const Pose *p = now(); return fmaxf(p->headY, fmaxf(p->lHandY, p->rHandY)); }
+EXPORT float _getWidth(void) { return _getBoundX2() - _getBoundX1(); }

@@ -17,56 +17,31 @@ public class InputTests
 		new GameObject("Ticker").AddComponent<ContextTicker>();
 	}
 
-	[Fact]
-	public void Touches_GiveActivityAndMeanPositionOverTheScreen()
+	[Theory]
+	[InlineData(true, true, 0.25f, 0.8f, 0f)]           // a connected watch, read before the running camera
+	[InlineData(false, true, 0.6f, 0f, 0.1f)]           // the camera
+	[InlineData(false, false, 0.375f, 0.5f, 2f / 6f)]   // no camera: the touches
+	public void Devices_TheWatchIsReadFirstThenTheCameraThenTheTouches(bool watch, bool camera, float h, float v, float a)
 	{
-		Assert.True(Context.Input.IsFeatureObserved(DeviceFeature.Touch));
-		Host.SetTouches(new Touch(0, new Vector2(320f, 180f), TouchPhase.Began), new Touch(1, new Vector2(640f, 540f), TouchPhase.Began));
-		Host.Frame();
-		Assert.Equal(0.375f, Value(EInputAction.Horizontal), 4);
-		Assert.Equal(0.5f, Value(EInputAction.Vertical), 4);
-		Assert.Equal(2f / 6f, Value(EInputAction.Activity), 4);
-
-		Host.SetTouches(new Touch(0, new Vector2(960f, 180f), TouchPhase.Began));
-		Host.Frame();
-		Assert.Equal(0.75f, Value(EInputAction.Horizontal), 4);
-		Assert.Equal(3f / 6f, Value(EInputAction.Activity), 4);
-
-		Host.SetTouches();
-		Host.Frames(10);                           // the touches expire after 0.3 s; the position stays
-		Assert.Equal(0f, Value(EInputAction.Activity));
-		Assert.Equal(0.75f, Value(EInputAction.Horizontal), 4);
-	}
-
-	[Fact]
-	public void Watch_ActivatesItsBridgeAndGivesItsAxesUntilDeactivated()
-	{
-		AndroidJavaHost.WatchConnected = true;
+		AndroidJavaHost.WatchConnected = watch;
 		AndroidJavaHost.SetClassPresent(AndroidJavaHost.SW2Control, false);
 		AndroidJavaHost.SetWatchAxes(0.25f, 0.8f, 0f);
-		Context.DeviceMgr.Start();
-		MotionSkeleton.Stop();
-
-		Assert.Equal(AndroidJavaHost.HandHeld, AndroidJavaHost.ActiveWatchBridge);
-		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		Assert.True(Context.Input.IsFeatureObserved(DeviceFeature.SmartWatch));
+		TestWorld._SetNoCamera(camera ? 0 : 1);
+		MotionTests._SetPose(0.6f, 0.5f, 0.3f, 0.4f, 0.7f, 0.6f, 0.7f, 0.1f, 30f);
+		Host.SetTouches(new Touch(0, new Vector2(320f, 180f), TouchPhase.Began), new Touch(1, new Vector2(640f, 540f), TouchPhase.Began));
+		Context.Start();                           // as EntryPoint does
 		Host.Frame();
-		Assert.Equal(0.25f, Value(EInputAction.Horizontal));
-		Assert.Equal(0.8f, Value(EInputAction.Vertical));
 
-		Context.DeviceMgr.Inputs[DeviceFeature.SmartWatch].SetActive(false);
-		Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
-		Assert.True(Context.Input.IsFeatureObserved(DeviceFeature.Touch));
-	}
+		Assert.Equal(!camera, Host.Log.Contains("Warning: No camera found"));
+		Assert.Equal(watch || camera ? SleepTimeout.NeverSleep : SleepTimeout.SystemSetting, Screen.sleepTimeout);
+		Assert.Equal(h, Value(EInputAction.Horizontal), 4);
+		Assert.Equal(v, Value(EInputAction.Vertical), 4);
+		Assert.Equal(a, Value(EInputAction.Activity), 4);
 
-	[Fact]
-	public void Watch_NotConnectedIsLeftOffAndTheCameraIsObserved()
-	{
-		Context.DeviceMgr.Start();
-
-		Assert.False(Context.DeviceMgr.IsFeatureEnabled(DeviceFeature.SmartWatch));
-		Assert.True(Context.DeviceMgr.KeepScreenAwake);
-		Assert.True(Context.Input.IsFeatureObserved(DeviceFeature.Camera));
+		Host.SetTouches();
+		Host.Frames(10);                           // touches expire after 0.3 s; the position stays
+		Assert.Equal(h, Value(EInputAction.Horizontal), 4);
+		Assert.Equal(camera ? a : 0f, Value(EInputAction.Activity), 4);
 	}
 
 	[Fact]

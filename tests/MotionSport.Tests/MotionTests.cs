@@ -112,7 +112,7 @@ public class MotionTests
 	}
 
 	[Fact]
-	public void OutOfBounds_LeftFiresAfterItsDelayAndIdleAfterSevenSeconds()
+	public void OutOfBounds_LeftFiresAfterItsDelayIdleAfterSevenSecondsAndTooCloseAtOnce()
 	{
 		List<MotionTracker.EOutOfBoundType> events = new List<MotionTracker.EOutOfBoundType>();
 		MotionTracker.OnOutOfBoundsHandler += events.Add;
@@ -132,6 +132,10 @@ public class MotionTests
 		float still = Time.time;
 		Assert.True(Host.RunUntil(() => events[events.Count - 1] == MotionTracker.EOutOfBoundType.Idle, 300));
 		Assert.InRange(Time.time - still, 6.8f, 7.1f);
+
+		_SetPose(0.5f, 0.5f, 0.3f, 0.1f, 0.7f, 0.9f, 0.7f, 0.1f, 30f);   // hands at the image's edges: too close
+		Host.Frame();
+		Assert.Equal(MotionTracker.EOutOfBoundType.TooClose, events[events.Count - 1]);
 	}
 
 	[Fact]

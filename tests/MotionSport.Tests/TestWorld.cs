@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 /// <summary>
 /// Puts the engine stand-in and the game's static state back to a fresh start: every test class calls
@@ -8,11 +9,16 @@ using System.Reflection;
 /// </summary>
 public static class TestWorld
 {
+    /// <summary>The native stand-in's host setter: 1 = the device has no camera.</summary>
+    [DllImport("SkeletonMotion")]
+    internal static extern void _SetNoCamera(int none);
+
     public static void Reset()
     {
         // Destroy the objects first: their OnDestroy may still reach the singletons.
         UnityEngine.Host.Reset();
         MotionSkeleton.Stop();
+        _SetNoCamera(0);
         BillingStore.TestReset();
         RemoteCompanion.TestReset();
         Localization.language = "English";

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace GameCore
 {
 	/// <summary>
-	/// The game inputs (EInputAction) read from the device in use: the camera skeleton while the capture runs,
-	/// else the watch when its input is active, else the touch screen. Evaluates their gestures once a frame.
+	/// The game inputs (EInputAction) read from the device in use: the watch when its input is active,
+	/// else the camera skeleton while the capture runs, else the touch screen. Evaluates their gestures once a frame.
 	/// </summary>
 	internal class InputManager
 	{
@@ -66,10 +66,10 @@ namespace GameCore
 		{
 			get
 			{
-				if (m_devices.IsFeatureEnabled(DeviceFeature.Camera))
-					return DeviceFeature.Camera;
 				if (m_devices.IsFeatureEnabled(DeviceFeature.SmartWatch))
 					return DeviceFeature.SmartWatch;
+				if (m_devices.IsFeatureEnabled(DeviceFeature.Camera))
+					return DeviceFeature.Camera;
 				return DeviceFeature.Touch;
 			}
 		}
