@@ -27,10 +27,6 @@ public class HudTests
         pause.layerToDeactive = "Game";
         pause.camerasToDeactive = new List<Camera> { m_gameCamera.GetComponent<Camera>() };
         hud.PausePanel = pause.gameObject;
-        var buy = Ui.Add<MenuBuyPanel>("Buy", ui);
-        buy.msgLabel = Ui.Label(buy.gameObject);
-        buy.locKeyMsg = new[] { "BUY_MSG_RESULT", "BUY_MSG_PAUSE" };
-        hud.buyPanel = buy.gameObject;
         hud.TutorialPanel = Ui.Add<HUDPanel>("Tuto", ui).gameObject;
         hud.MenuButton = Ui.Go("MenuButton", ui);
         hud.CameraPreview = Ui.Go("Preview", ui);
@@ -110,29 +106,6 @@ public class HudTests
         box.ShouldDestroyMessageBox(BKMessageBoxResult.MBR_Yes);
         Host.Frame();
         Assert.Equal(1, menuLoads);
-    }
-
-    [Fact]
-    public void ReplayShowsTheBuyPanelUntilBoughtThenRestartsTheMode()
-    {
-        HUDManager hud = Hud();
-        int reloads = 0;
-        Host.RegisterScene("MenuGameMode", () => reloads++);
-        hud.ShowPanel(hud.HUDPanel);
-
-        hud.OnReplay();
-        Assert.True(hud.buyPanel.activeSelf);
-        Assert.Equal(Localization.Get("BUY_MSG_PAUSE"), hud.buyPanel.GetComponent<MenuBuyPanel>().msgLabel.text);
-        hud.ExecuteOnBack();
-        Assert.True(hud.HUDPanel.activeSelf);
-        Assert.False(hud.buyPanel.activeSelf);
-        Host.Frame();
-        Assert.Equal(0, reloads);
-
-        Ui.Buy();
-        hud.OnReplay();
-        Host.Frame();
-        Assert.Equal(1, reloads);
     }
 
     [Fact]

@@ -160,22 +160,39 @@ static class GameScene
         ui.floatingTextPrefab.AddComponent<MSFloatingTextMovement>();
     }
 
-    /// <summary>The main camera and the HUD root (built after the mode: HUDManager.Awake looks it up).</summary>
+    /// <summary>The main camera and the HUD root (built after the mode: HUDManager.Awake looks it up) with its
+    /// game, pause, buy and buy process panels.</summary>
     internal static HUDManager Hud()
     {
-        GameObject camera = new GameObject("MainCamera");
+        Camera camera = new GameObject("MainCamera").AddComponent<Camera>();
         camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        GameObject ui = new GameObject("UIManager");
+        GameObject ui = Ui.Go("UIManager", null, false);
         ui.tag = "UIManager";
         ui.AddComponent<ContextTicker>();
-        return ui.AddComponent<HUDManager>();
+        HUDManager hud = ui.AddComponent<HUDManager>();
+        hud.HUDPanel = Ui.Add<HUDPanel>("Game", ui).gameObject;
+        PausePanel pause = Ui.Add<PausePanel>("Pause", ui, false);
+        pause.HUDCamera = camera;
+        pause.camerasToDeactive = new List<Camera>();
+        hud.PausePanel = pause.gameObject;
+        MenuBuyPanel buy = Ui.Add<MenuBuyPanel>("Buy", ui);
+        buy.msgLabel = Ui.Label(buy.gameObject);
+        buy.locKeyMsg = new[] { "BUY_MSG_RESULT", "BUY_MSG_PAUSE" };
+        hud.buyPanel = buy.gameObject;
+        MenuBuyProcessPanel process = Ui.Add<MenuBuyProcessPanel>("BuyProcess", ui, false);
+        process.loader = Ui.Add<LoadingPopup>("Loader", process.gameObject);
+        process.loader.label = Ui.Label(process.loader.gameObject);
+        process.timeOut = 0f;
+        hud.buyProcessPanel = process.gameObject;
+        ui.SetActive(true);
+        return hud;
     }
 
-    /// <summary>Changes to the mode, passes its calibration with the HUD's Continue and waits for the intro.</summary>
-    internal static T Start<T>(string modeName) where T : GameMode
+    /// <summary>Changes to the mode (unless the game did), passes its calibration with the HUD's Continue and waits for the intro.</summary>
+    internal static T Start<T>(string modeName = null) where T : GameMode
     {
-        ServiceLocator<GameContext>.Instance.Modes.ChangeMode(modeName);
+        if (modeName != null)
+            ServiceLocator<GameContext>.Instance.Modes.ChangeMode(modeName);
         Host.Frames(2);
         T mode = ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<T>();
         Assert.Equal(1000, mode.State);

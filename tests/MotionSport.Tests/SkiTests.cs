@@ -122,6 +122,50 @@ public class SkiTests
         Assert.Equal(skier.position, skis.transform.position);
     }
 
+    // Job 7: with the game bought (restored from the store), replay from the pause panel starts a new game that calibrates and plays.
+    [Fact]
+    public void ReplayFromPauseStartsANewGameThatCalibratesAndPlays()
+    {
+        BillingStore.TestMarkBought("com.selmelix.motionsport.fullgame");
+        Ui.Add<MenuSettingsPanel>("MenuSettings").SendMessage("RestorePushed");
+        SkiGameMode mode = GameScene.Start<SkiGameMode>("SkiGameMode");
+        Assert.True(Host.RunUntil(() => mode.State == 1002));
+        HUDManager hud = UnityEngine.Object.FindObjectOfType<HUDManager>();
+        hud.TogglePause();
+        Assert.True(hud.PausePanel.activeSelf);
+        hud.OnReplay();
+
+        SkiGameMode next = GameScene.Start<SkiGameMode>();
+        Assert.NotSame(mode, next);
+        Assert.True(Host.RunUntil(() => next.State == 1002));
+    }
+
+    // Jobs 7, 13: buying in the game: unpaid, No goes back to the game; once the store sells, the game restarts.
+    [Fact]
+    public void BuyingInTheGameGoesBackUnpaidAndRestartsWhenTheStoreSells()
+    {
+        SkiGameMode mode = GameScene.Start<SkiGameMode>("SkiGameMode");
+        Assert.True(Host.RunUntil(() => mode.State == 1002));
+        HUDManager hud = UnityEngine.Object.FindObjectOfType<HUDManager>();
+        MenuBuyProcessPanel process = hud.buyProcessPanel.GetComponent<MenuBuyProcessPanel>();
+        hud.OnReplay();
+        Assert.Equal(Localization.Get("BUY_MSG_PAUSE"), hud.buyPanel.GetComponent<MenuBuyPanel>().msgLabel.text);
+        hud.OnBuy();
+        Host.Frame();
+        Assert.Equal(Localization.Get("BUY_ERROR_TIMEOUT"), process.loader.label.text);
+        process.SendMessage("NoPushed");
+        Assert.True(hud.HUDPanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        BillingStore.TestMarkBought("com.selmelix.motionsport.fullgame");
+        hud.OnReplay();
+        hud.OnBuy();
+        Host.Frames(3);
+        Assert.Equal(1000, ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<SkiGameMode>().State);
+        Assert.False(mode);
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Fact]
     public void ComboStaysWithinOneAndMaxAndScoreNeverGoesBelowZero()
     {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using GameCore;
 using UnityEngine;
@@ -72,22 +73,28 @@ public class SoundTests
 		Assert.Equal(1f, source.volume);
 	}
 
+	// The HUD's mute button mutes and unmutes; the next start finds the mute (and the volumes) in Options.sav.
 	[Fact]
-	public void Mute_SetsTheListenerVolumeAndOptionsAreSavedAndLoaded()
+	public void MuteButton_MutesUnmutesAndTheNextStartLoadsItFromOptions()
 	{
-		Sound.SetMuted(true);
+		HUDManager hud = GameScene.Hud();
+		hud.OnMute();
 		Assert.Equal(0f, AudioListener.volume);
-		Sound.SaveSettings();
-		Sound.ToggleMute();
+		hud.OnMute();
 		Assert.Equal(1f, AudioListener.volume);
+		hud.OnMute();
 
-		OptionAudioManager reloaded = new OptionAudioManager();
-		reloaded.LoadSettings();
-		Assert.True(reloaded.IsMuted);
+		string saves = Host.PersistentDataPath;
+		TestWorld.Reset();
+		Host.PersistentDataPath = saves;
+		Host.RegisterScene("MenuGameMode", () => { });
+		new GameObject("EntryPoint").AddComponent<EntryPoint>().BootSceneSequence = new List<string>();
+		Host.Frame();
+		Assert.True(Sound.IsMuted);
 		Assert.Equal(0f, AudioListener.volume);
 		BaseOptionData options = new BaseOptionData();
 		options.Volume[2] = 0f;
-		options.Load(new TinyXmlReader(Path.Combine(Application.persistentDataPath, "Options.sav"), false));
+		options.Load(new TinyXmlReader(Path.Combine(saves, "Options.sav"), false));
 		Assert.Equal(new[] { 1f, 1f, 0.3f, 0.4f }, options.Volume);
 	}
 }

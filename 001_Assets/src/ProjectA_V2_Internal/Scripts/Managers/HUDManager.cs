@@ -421,6 +421,7 @@ public class HUDManager : MonoBehaviour
 		{
 			ownerGameMode.Unload();
 		}
+		Time.timeScale = 1f;
 		ServiceLocator<GameContext>.Instance.Modes.ChangeMode(a_GameModeToLoad);
 	}
 
@@ -522,6 +523,15 @@ public class HUDManager : MonoBehaviour
 	{
 		ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce(SoundName);
 	}
+
+	/// <summary>
+	/// Mutes or unmutes the sound (the mute button) and saves it in the options.
+	/// </summary>
+	public void OnMute()
+	{
+		ServiceLocator<GameContext>.Instance.SoundManager.ToggleMute();
+		ServiceLocator<GameContext>.Instance.SoundManager.SaveSettings();
+	}
 	
 	/// <summary>
 	/// Executes the replay process - but don't call it before to check if the demand can be processed.
@@ -589,6 +599,14 @@ public class HUDManager : MonoBehaviour
 	{
 		PausePanel.GetComponent<PausePanel>().SuppressCameraCulling = false;
 		Resume();
+	}
+
+	/// <summary>
+	/// "GoBack" of the buy process panel (error, No, Back): back to the panel shown before.
+	/// </summary>
+	void GoBack()
+	{
+		ExecuteOnBack();
 	}
 
 	public void ExecuteOnBackFromEphemerical()

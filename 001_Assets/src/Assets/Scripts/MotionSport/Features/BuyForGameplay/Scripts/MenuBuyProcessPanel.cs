@@ -115,7 +115,10 @@ internal class MenuBuyProcessPanel : BasePanel
 
     void OnPurchaseSucceed()
     {
-        MenuRootInstance.RemoveMenuInStack("MenuBuy");
+        if (MenuRootInstance != null)
+            MenuRootInstance.RemoveMenuInStack("MenuBuy");
+        else
+            SendMessageUpwards("OnBought");
         loader.SetDone(Localization.Get("BUY_VALIDATED"));
     }
 
