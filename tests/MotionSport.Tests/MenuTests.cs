@@ -449,7 +449,6 @@ public class MenuTests
             go.AddComponent<MainMenuMode>().EntryState = go.AddComponent<CalibrationState>();
             go.SetActive(true);
             hud = GameScene.Hud();
-            hud.CalibrationPanel = Ui.Go("Calibration", hud.gameObject, false);
         });
         Ui.Add<EntryPoint>("EntryPoint").BootSceneSequence = new System.Collections.Generic.List<string>();
         Assert.True(Host.RunUntil(() => carousel && carousel.gameObject.activeSelf, 10));
