@@ -249,17 +249,10 @@ public class MenuTests
         return process;
     }
 
-    /// <summary>The buy query and the buy process pages.</summary>
+    /// <summary>The menu's buy query and buy process pages.</summary>
     static MenuBuyProcessPanel BuyQuery(MenuRoot root, out MenuBuyPanel buy)
     {
-        buy = Ui.Page<MenuBuyPanel>(root, "MenuBuy");
-        buy.msgLabel = Ui.Label(buy.gameObject);
-        buy.locKeyMsg = new[] { "BUY_MSG_UNLOCK", "BUY_MSG_RESULT" };
-        var process = Ui.Page<MenuBuyProcessPanel>(root, "MenuBuyProcess");
-        process.loader = Ui.Add<LoadingPopup>("Loader", process.gameObject);
-        process.loader.label = Ui.Label(process.loader.gameObject);
-        process.timeOut = 0f;
-        return process;
+        return Ui.BuyPanels(root.gameObject, new[] { "BUY_MSG_UNLOCK", "BUY_MSG_RESULT" }, out buy);
     }
 
     // Job 13: Yes asks the store, which answers unpaid: the panel ends in the timeout message.

@@ -186,15 +186,8 @@ static class GameScene
         pause.HUDCamera = camera;
         pause.camerasToDeactive = new List<Camera>();
         hud.PausePanel = pause.gameObject;
-        MenuBuyPanel buy = Ui.Add<MenuBuyPanel>("Buy", ui);
-        buy.msgLabel = Ui.Label(buy.gameObject);
-        buy.locKeyMsg = new[] { "BUY_MSG_RESULT", "BUY_MSG_PAUSE" };
+        hud.buyProcessPanel = Ui.BuyPanels(ui, new[] { "BUY_MSG_RESULT", "BUY_MSG_PAUSE" }, out MenuBuyPanel buy).gameObject;
         hud.buyPanel = buy.gameObject;
-        MenuBuyProcessPanel process = Ui.Add<MenuBuyProcessPanel>("BuyProcess", ui, false);
-        process.loader = Ui.Add<LoadingPopup>("Loader", process.gameObject);
-        process.loader.label = Ui.Label(process.loader.gameObject);
-        process.timeOut = 0f;
-        hud.buyProcessPanel = process.gameObject;
         ui.SetActive(true);
         return hud;
     }

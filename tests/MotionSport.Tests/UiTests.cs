@@ -41,6 +41,19 @@ static class Ui
         return b;
     }
 
+    /// <summary>The buy query (its two messages' keys) and the buy process panels under parent, hidden; the process times out at once.</summary>
+    public static MenuBuyProcessPanel BuyPanels(GameObject parent, string[] messages, out MenuBuyPanel buy)
+    {
+        buy = Add<MenuBuyPanel>("MenuBuy", parent, false);
+        buy.msgLabel = Label(buy.gameObject);
+        buy.locKeyMsg = messages;
+        var process = Add<MenuBuyProcessPanel>("MenuBuyProcess", parent, false);
+        process.loader = Add<LoadingPopup>("Loader", process.gameObject);
+        process.loader.label = Label(process.loader.gameObject);
+        process.timeOut = 0f;
+        return process;
+    }
+
     public static UILabel Label(GameObject parent, string name = "Label") { return Add<UILabel>(name, parent); }
 
     public static void Click(Component c) { c.gameObject.SendMessage("OnClick"); }
