@@ -2,16 +2,17 @@
  * Stand-in for the native SkeletonMotion camera-tracking plug-in (libSkeletonMotion, a camera device that tracks
  * the player's head, hands and body). It exports the 40 functions MotionSkeleton.cs imports and reports the pose,
  * activity and capture rate that a host sets with the extra function _SetPose (each call = one captured frame);
- * after the host's _SetNoCamera(1) the start of capture fails, as on a device without a camera.
+ * after the host's _SetNoCamera(1) the start of capture fails, as on a device without a camera. The player's
+ * body width, which the device measures beside the joints, is set by the host with _SetBodyWidth (0.25 until then).
  *
  * Coordinates are normalised image coordinates: x 0..1 left to right, y 0..1 top to bottom (a hand above the head
  * has a smaller y than the head). Durations are counted in captured frames.
  *   activity of a joint over d frames = its position d frames ago minus its position now
  *     (> 0: moved left / up), _getActBodyC = |body x moved| + |head y moved|;
  *   "is up" = the hand was above the shoulders (y < headY + 0.1) in one of the last d frames;
- *   "is left/right" = the hand was more than a body width (0.25) beside the body in one of the last d frames;
+ *   "is left/right" = the hand was more than the body width beside the body in one of the last d frames;
  *   a hot spot reports the global activity when the head or a hand lies inside its rectangle, else 0;
- *   the bounds are the box around head and hands, the body width is the width of that box;
+ *   the bounds are the box around head and hands; _getWidth is the body width the host set;
  *   _reset forgets the history but keeps the last pose.
  * Preview textures are 128x64 (high: 256x128, 2:1 as the device's) RGBA, a grey checker with the head and hands drawn white.
  */
@@ -23,7 +24,6 @@
 
 #define HISTORY 64
 #define MAX_HOTSPOTS 32
-#define BODY_WIDTH 0.25f
 #define SHOULDER 0.1f
 
 typedef struct { float bodyX, headX, headY, lHandX, lHandY, rHandX, rHandY; } Pose;
@@ -34,6 +34,7 @@ static int s_newest = 0;	/* index of the newest frame in s_history */
 static int s_count = 1;		/* frames kept */
 static float s_activity = 0.0f;
 static float s_fps = 30.0f;
+static float s_bodyWidth = 0.25f;
 static int s_capturing = 0, s_high = 0, s_rotate = 0, s_displayType = 0, s_noCamera = 0;
 static HotSpot s_hotspots[MAX_HOTSPOTS];
 
@@ -51,8 +52,8 @@ static const Pose *now(void) { return frame(0); }
 
 static int lhand_up(const Pose *p) { return p->lHandY < p->headY + SHOULDER; }
 static int rhand_up(const Pose *p) { return p->rHandY < p->headY + SHOULDER; }
-static int lhand_left(const Pose *p) { return p->bodyX - p->lHandX > BODY_WIDTH; }
-static int rhand_right(const Pose *p) { return p->rHandX - p->bodyX > BODY_WIDTH; }
+static int lhand_left(const Pose *p) { return p->bodyX - p->lHandX > s_bodyWidth; }
+static int rhand_right(const Pose *p) { return p->rHandX - p->bodyX > s_bodyWidth; }
 
 /* 1 if 'test' held in one of the last 'duration' frames */
 static int held(int (*test)(const Pose *), int duration)
@@ -80,6 +81,9 @@ EXPORT void _SetPose(float bodyX, float headX, float headY, float lHandX, float 
 
 /* 1: the device has no camera (the start of capture fails); 0: it has one (default). */
 EXPORT void _SetNoCamera(int none) { s_noCamera = none; }
+
+/* The width of the player's body (a player close to the camera is wide). */
+EXPORT void _SetBodyWidth(float width) { s_bodyWidth = width; }
 
 /* ---- pose ---- */
 
@@ -224,4 +228,4 @@ EXPORT float _getBoundX1(void) { const Pose *p = now(); return fminf(p->headX, f
 EXPORT float _getBoundX2(void) { const Pose *p = now(); return fmaxf(p->headX, fmaxf(p->lHandX, p->rHandX)); }
 EXPORT float _getBoundY1(void) { const Pose *p = now(); return fminf(p->headY, fminf(p->lHandY, p->rHandY)); }
 EXPORT float _getBoundY2(void) { const Pose *p = now(); return fmaxf(p->headY, fmaxf(p->lHandY, p->rHandY)); }
-EXPORT float _getWidth(void) { return _getBoundX2() - _getBoundX1(); }
+EXPORT float _getWidth(void) { return s_bodyWidth; }

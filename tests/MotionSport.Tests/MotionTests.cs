@@ -90,6 +90,10 @@ public class MotionTests
 			Pose(0.9f, 0.9f);
 		Assert.Equal(0f, tracker.IsActionDone((int)EMotionAction.HANDS_ARE_STRICT_UP, 0));
 		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.HANDS_ARE_STRICT_DOWN, 0));
+		Assert.Equal(0f, tracker.IsActionDone((int)EMotionAction.HANDS_ARE_LEFT_RIGHT, 0));   // hands near the body
+		_SetPose(0.5f, 0.5f, 0.3f, 0.1f, 0.5f, 0.9f, 0.5f, 0.1f, 30f);   // arms spread wide
+		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.HANDL_IS_LEFT, 0));
+		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.HANDS_ARE_LEFT_RIGHT, 0));
 		Assert.Equal(0f, tracker.IsActionDone(999, 0));
 	}
 
@@ -133,7 +137,8 @@ public class MotionTests
 		Assert.True(Host.RunUntil(() => events[events.Count - 1] == MotionTracker.EOutOfBoundType.Idle, 300));
 		Assert.InRange(Time.time - still, 6.8f, 7.1f);
 
-		_SetPose(0.5f, 0.5f, 0.3f, 0.1f, 0.7f, 0.9f, 0.7f, 0.1f, 30f);   // hands at the image's edges: too close
+		TestWorld._SetBodyWidth(0.6f);            // the player close to the camera: a wide body
+		Pose(0.7f, 0.7f);
 		Host.Frame();
 		Assert.Equal(MotionTracker.EOutOfBoundType.TooClose, events[events.Count - 1]);
 	}

@@ -13,12 +13,17 @@ public static class TestWorld
     [DllImport("SkeletonMotion")]
     internal static extern void _SetNoCamera(int none);
 
+    /// <summary>The native stand-in's host setter: the width of the player's body.</summary>
+    [DllImport("SkeletonMotion")]
+    internal static extern void _SetBodyWidth(float width);
+
     public static void Reset()
     {
         // Destroy the objects first: their OnDestroy may still reach the singletons.
         UnityEngine.Host.Reset();
         MotionSkeleton.Stop();
         _SetNoCamera(0);
+        _SetBodyWidth(0.25f);
         BillingStore.TestReset();
         RemoteCompanion.TestReset();
         Localization.language = "English";
