@@ -94,6 +94,7 @@ EXPORT float _getRHandX(void) { return now()->rHandX; }
 EXPORT float _getRHandY(void) { return now()->rHandY; }
 EXPORT float _getLHandX(void) { return now()->lHandX; }
 EXPORT float _getLHandY(void) { return now()->lHandY; }
+EXPORT float _getWidth(void) { return s_bodyWidth; }
 EXPORT float _getCaptureFPS(void) { return s_capturing ? s_fps : 0.0f; }
 
 /* ---- activities over a duration ---- */
@@ -228,4 +229,3 @@ EXPORT float _getBoundX1(void) { const Pose *p = now(); return fminf(p->headX, f
 EXPORT float _getBoundX2(void) { const Pose *p = now(); return fmaxf(p->headX, fmaxf(p->lHandX, p->rHandX)); }
 EXPORT float _getBoundY1(void) { const Pose *p = now(); return fminf(p->headY, fminf(p->lHandY, p->rHandY)); }
 EXPORT float _getBoundY2(void) { const Pose *p = now(); return fmaxf(p->headY, fmaxf(p->lHandY, p->rHandY)); }
-EXPORT float _getWidth(void) { return s_bodyWidth; }
