@@ -52,6 +52,8 @@ public class MotionTests
 	public void Calibration_HandsUpAboveTheHeadThenDownLeadsToOutState()
 	{
 		Pose(0.7f, 0.7f);
+		Context.Start();                          // as EntryPoint does, and ticks the context
+		new GameObject("Ticker").AddComponent<ContextTicker>();
 		GameObject modeObject = new GameObject("CalibrationMode");
 		CalibrationState calibration = modeObject.AddComponent<CalibrationState>();
 		TestState next = modeObject.AddComponent<TestState>();
@@ -77,6 +79,7 @@ public class MotionTests
 			Host.Frame();
 		}
 		Assert.Same(next, mode.GetCurrentGameState());
+		Assert.InRange(mode.Tracker.getPercentActivity(), 0.9f, 1f);   // the player moved all along
 	}
 
 	[Fact]
@@ -95,6 +98,11 @@ public class MotionTests
 		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.HANDL_IS_LEFT, 0));
 		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.HANDS_ARE_LEFT_RIGHT, 0));
 		Assert.Equal(0f, tracker.IsActionDone(999, 0));
+		for (int i = 0; i < 6; i++)
+			Pose(0.1f, 0.1f);                     // hands up, the body still: not both
+		Assert.Equal(0f, tracker.IsActionDone((int)EMotionAction.ANYBODY_MOVES_ANYHAND_IS_STRICT_UP_OR_UP, 3));
+		Pose(0.1f, 0.1f, 0.4f);                   // and the body moving
+		Assert.Equal(1f, tracker.IsActionDone((int)EMotionAction.ANYBODY_MOVES_ANYHAND_IS_STRICT_UP_OR_UP, 3));
 	}
 
 	[Fact]
@@ -154,18 +162,20 @@ public class MotionTests
 		TrackAction both = new TrackAction(10f, (int)EMotionAction.HANDL_IS_STRICT_UP);
 		both.TrackSecondaryEventId = (int)EMotionAction.HANDR_IS_STRICT_UP;
 
-		Pose(0.1f, 0.1f);                         // 1: Mellatro in its window
+		Pose(0.1f, 0.1f);                         // 1
 		Assert.Equal(9.5f, both.ActivationTime);
-		Assert.False(both.ActiveUpdate(9.8f));    // early: not scored yet
-		Assert.True(both.ActiveUpdate(10.05f));
-		Pose(0.1f, 0.9f);                         // 0.5: Hot after the Mellatro window
-		Assert.False(both.ActiveUpdate(10.05f));
+		Assert.False(both.ActiveUpdate(9.4f));    // before its windows: not scored
+		Assert.True(both.ActiveUpdate(9.8f));     // early in the Hot window: Hot at once
+		Assert.True(both.ActiveUpdate(10.05f));   // Mellatro in its window
+		Pose(0.1f, 0.9f);                         // 0.5: Hot in the Mellatro window, and after it
+		Assert.True(both.ActiveUpdate(10f));
 		Assert.True(both.ActiveUpdate(10.2f));
-		Pose(0.9f, 0.1f);                         // 0.25: Nice after the Hot window
+		Pose(0.9f, 0.1f);                         // 0.25: Nice early and after the Hot window
+		Assert.True(both.ActiveUpdate(9.6f));
 		Assert.True(both.ActiveUpdate(10.4f));
 		Pose(0.9f, 0.9f);                         // nothing by the end: Miss
 		Assert.False(both.ActiveUpdate(10.45f));
 		Assert.True(both.ActiveUpdate(10.5f));
-		Assert.Equal(new[] { EScore.Mellatro, EScore.Hot, EScore.Nice, EScore.Miss }, scores);
+		Assert.Equal(new[] { EScore.Hot, EScore.Mellatro, EScore.Hot, EScore.Hot, EScore.Nice, EScore.Nice, EScore.Miss }, scores);
 	}
 }

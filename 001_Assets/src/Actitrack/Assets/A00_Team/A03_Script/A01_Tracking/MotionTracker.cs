@@ -317,6 +317,10 @@ public class MotionTracker
 	/// <param name="bcheckIdle">If set to <c>true</c> bcheck idle.</param>
 	public void Update(bool bcheckIdle)
 	{
+		m_elapsedTime += Time.deltaTime;
+		if(ServiceLocator<GameContext>.Instance.Input.GetAction(ServiceLocator<GameContext>.Instance.Input.ActivePlayer, EInputAction.Activity).GetValue()>=0.004f)
+			m_activeTime += Time.deltaTime;
+
 		if(!m_bEnable)
 			return;
 		// update gestures
@@ -899,7 +903,7 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_MOVES_ANYHAND_IS_UP:
 			if(getLegacyActionState(EMotionAction.BODY_MOVES_ANY, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f)
+			   && getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f)
 			{
 				res = 1.0f;
 			}
@@ -907,7 +911,7 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_MOVES_ANYHAND_IS_STRICT_UP:
 			if(getLegacyActionState(EMotionAction.BODY_MOVES_ANY, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
+			   && getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
 			{
 				res = 1.0f;
 			}
@@ -915,8 +919,8 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_MOVES_ANYHAND_IS_STRICT_UP_OR_UP:
 			if(getLegacyActionState(EMotionAction.BODY_MOVES_ANY, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
+			   && (getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f
+			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f))
 			{
 				res = 1.0f;
 			}
@@ -924,7 +928,7 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_STRICT_MOVES_ANYHAND_IS_UP:
 			if(getLegacyActionState(EMotionAction.ANYBODY_STRICT_MOVES, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f)
+			   && getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f)
 			{
 				res = 1.0f;
 			}
@@ -932,7 +936,7 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_STRICT_MOVES_ANYHAND_IS_STRICT_UP:
 			if(getLegacyActionState(EMotionAction.ANYBODY_STRICT_MOVES, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
+			   && getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
 			{
 				res = 1.0f;
 			}
@@ -940,8 +944,8 @@ public class MotionTracker
 			
 		case EMotionAction.ANYBODY_STRICT_MOVES_ANYHAND_IS_STRICT_UP_OR_UP:
 			if(getLegacyActionState(EMotionAction.ANYBODY_STRICT_MOVES, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f
-			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f)
+			   && (getLegacyActionState(EMotionAction.ANYHAND_IS_UP, evalDuration) > .5f
+			   || getLegacyActionState(EMotionAction.ANYHAND_IS_STRICT_UP, evalDuration) > .5f))
 			{
 				res = 1.0f;
 			}

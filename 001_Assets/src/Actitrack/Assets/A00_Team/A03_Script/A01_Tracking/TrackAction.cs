@@ -99,7 +99,7 @@ public class TrackAction : TrackEvent
 				TrackAction.OnActionScore(EScore.Mellatro, TrackEventId, _trackTime);
 				return true;
 			}
-			if(delta >= HotBeforeSec && delta <= HotAfterSec && delta > MellatroAfterSec)
+			if(delta >= HotBeforeSec && delta <= HotAfterSec)
 			{
 				if(actionState > 0.4f)
 				{
@@ -113,7 +113,7 @@ public class TrackAction : TrackEvent
 				}
 				return true;
 			}
-			if(delta >= NiceBeforeSec && delta <= NiceAfterSec && delta > HotAfterSec)
+			if(delta >= NiceBeforeSec && delta <= NiceAfterSec)
 			{
 				DebugMgr.Log("NICE " + TrackEventId + " at " + _trackTime, EDbgCategory.ANNOTATION);
 				TrackAction.OnActionScore(EScore.Nice, TrackEventId, _trackTime);
