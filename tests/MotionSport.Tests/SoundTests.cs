@@ -26,15 +26,44 @@ public class SoundTests
 		Host.Frames(6);
 		Assert.False(source.isPlaying);
 		Assert.Equal(-1, Sound.PlayOnce("SFX_Unknown"));
+		Assert.Equal(-1, Sound.PlaySoundOn("SFX_Unknown", false, new GameObject("Ball")));
+		Sound.StopAll();                               // nothing kept for the sound that did not play
+	}
+
+	// The volumes saved in Options.sav apply to the sounds of their category; a source moves alone.
+	[Fact]
+	public void Volumes_FromOptionsApplyToNewSoundsAndASourceMovesAlone()
+	{
+		BaseOptionData options = new BaseOptionData();
+		options.Volume[(int)AudioCategory.Sfx] = 0.5f;
+		TinyXmlWriter writer = new TinyXmlWriter(Path.Combine(Host.PersistentDataPath, "Options.sav"), false);
+		options.Save(writer);
+		writer.Flush(false);
+		ServiceLocator<GameContext>.Instance.Start();  // as EntryPoint does
+
+		int id = Sound.PlayOnce("SFX_Go");
+		Assert.Equal(0.5f, Sound.GetSource(id).volume);
+		int clip = Sound.PlayClip(AudioClip.Create("beep", 44100, 1, 44100, false), AudioCategory.Voice);
+		Assert.Equal(1f, Sound.GetSource(clip).volume);
+		Sound.SetSourcePosition(clip, new Vector3(3f, 0f, 0f));
+		Assert.Equal(Vector3.zero, Sound.GetSource(id).transform.position);
 	}
 
 	[Fact]
 	public void Loop_ReplaysUntilStopped()
 	{
-		int id = Sound.PlaySound("SFX_Skiing", true);  // two clips of 1.5 s
+		Sound.PlayOnce("SFX_Go");                      // another source, free again after 0.5 s
+		int id = Sound.PlaySound("SFX_Skiing", true);  // two clips of 1.5 s, one picked at random each time
 		AudioSource source = Sound.GetSource(id);
-		Host.Frames(100);
+		HashSet<string> clips = new HashSet<string>();
+		for (int i = 0; i < 300; i++)
+		{
+			Host.Frame();
+			clips.Add(source.clip.name);
+		}
 		Assert.True(source.isPlaying);
+		Assert.Equal(2, clips.Count);
+		Assert.Single(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying);
 		Assert.True(Sound.Stop(id));
 		Assert.False(source.isPlaying);
 		Assert.Null(source.clip);

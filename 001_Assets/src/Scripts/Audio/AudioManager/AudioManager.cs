@@ -89,7 +89,7 @@ namespace GameCore
 					MSoundSources[counter].clip = p_clip;
 					
 					MSoundSources[counter].SetCategory(_category);
-					MSoundSources[counter].volume = 1;
+					MSoundSources[counter].volume = Options.Volume[(int)_category];
 					MSoundSources[counter].Play();
 					m_currentAudioSource = counter;
 					return counter;
@@ -104,7 +104,7 @@ namespace GameCore
 					MSoundSources[counter].clip = p_clip;
 					
 					MSoundSources[counter].SetCategory(_category);
-					MSoundSources[counter].volume = 1;
+					MSoundSources[counter].volume = Options.Volume[(int)_category];
 					MSoundSources[counter].Play();
 					m_currentAudioSource = counter;		
 					return counter;
@@ -120,12 +120,15 @@ namespace GameCore
 			if (audioHolder == null)
                 CreateHolderObject();
 
-			AudioSource audioSource = audioHolder.AddComponent<AudioSource>();
+			GameObject tempObj = new GameObject("AudioSource");
+			tempObj.transform.parent = audioHolder.transform;
+
+			AudioSource audioSource = tempObj.AddComponent<AudioSource>();
 			audioSource.clip = p_clip;
 			
 			audioSource.SetCategory(_category);
 			
-			audioSource.volume = 1;
+			audioSource.volume = Options.Volume[(int)_category];
 			audioSource.Play();
 			
 			MSoundSources.Add(audioSource);			
@@ -184,7 +187,7 @@ namespace GameCore
 					}
 				}
 				
-				MSoundSources[sourceId].loop = loop;
+				MSoundSources[sourceId].loop = loop && fxdata.GetClipCount() == 1;
 				
 				if (needCrossFade)
 				{
@@ -194,7 +197,7 @@ namespace GameCore
 				}
 				else
 				{
-					MSoundSources[sourceId].volume = 1;
+					MSoundSources[sourceId].volume = Options.Volume[(int)fxdata.clipCategory];
 					MSoundSources[sourceId].Play();
 				}
 				
@@ -282,6 +285,10 @@ namespace GameCore
 			}
 			
 			int fxId = PlaySound(fxname, loop, needCrossFade);
+			if (fxId == -1)
+			{
+				return -1;
+			}
 			SetSourcePosition(fxId, _obj.transform.position);
 			
 			FollowRecord src = new FollowRecord();
@@ -405,6 +412,7 @@ namespace GameCore
 				if (localsource == null)
 				{
 					waitingvalue = -1;
+					fadingdone = true;
 				}
 				else
 				{
@@ -619,7 +627,8 @@ namespace GameCore
 			{
 				if (MSoundSources[sourcefx.sourceIndex].clip != null && !MSoundSources[sourcefx.sourceIndex].isPlaying)
 				{
-					int source = PlayOnce(sourcefx.soundName);
+					MSoundSources[sourcefx.sourceIndex].clip = library.GetFxs(sourcefx.soundName).GetClip();
+					MSoundSources[sourcefx.sourceIndex].Play();
 				}
 			}
 			
