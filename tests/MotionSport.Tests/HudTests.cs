@@ -86,7 +86,7 @@ public class HudTests
     }
 
     [Fact]
-    public void QuitAsksYesNoAndOnlyYesGoesToTheMenuMode()
+    public void QuitAndRestartAskYesNoAndOnlyYesLeavesTheMode()
     {
         HUDManager hud = Hud();
         int menuLoads = 0;
@@ -95,6 +95,13 @@ public class HudTests
         Host.RegisterScene("MessageBox", () => box = Ui.Add<BKMessageBox>("MessageBox"));
 
         hud.SendMessage("Quit");
+        Host.Frame();
+        Assert.Equal(BKMessageBoxType.MBT_YesNo, BKMessageBox.CurrentData.Type);
+        box.ShouldDestroyMessageBox(BKMessageBoxResult.MBR_No);
+        Host.Frame();
+        Assert.Equal(0, menuLoads);
+
+        hud.SendMessage("Restart");                   // would reload the current mode, MenuGameMode
         Host.Frame();
         Assert.Equal(BKMessageBoxType.MBT_YesNo, BKMessageBox.CurrentData.Type);
         box.ShouldDestroyMessageBox(BKMessageBoxResult.MBR_No);

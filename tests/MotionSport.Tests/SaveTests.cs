@@ -64,12 +64,12 @@ public class SaveTests
 	{
 		string path = Application.persistentDataPath + "/Span.sav";
 		TinyXmlWriter writer = new TinyXmlWriter(path, false);
-		new SerializableTimeSpan(new TimeSpan(5, 4, 3)).Save(writer);
+		new SerializableTimeSpan(new TimeSpan(1, 5, 4, 3)).Save(writer);   // a day and more
 		writer.Flush(false);
 
 		SerializableTimeSpan span = new SerializableTimeSpan();
 		span.Load(new TinyXmlReader(path, false));
-		Assert.Equal(new TimeSpan(5, 4, 3), SerializableTimeSpan.ToTimeSpan(span));
+		Assert.Equal(new TimeSpan(1, 5, 4, 3), SerializableTimeSpan.ToTimeSpan(span));
 	}
 
 	[Fact]

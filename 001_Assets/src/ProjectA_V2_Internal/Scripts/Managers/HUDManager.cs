@@ -398,7 +398,6 @@ public class HUDManager : MonoBehaviour
 	{
 		OnCustomExit+= ExitToRestart;
 		AskGameExitConfirmation();
-		ExitToRestart();
 	}
 
 	void ExitToRestart()
@@ -508,11 +507,11 @@ public class HUDManager : MonoBehaviour
 	{
 		if (Hps != null)
 		{
-			for (int i = 0; i < hp; ++i)
+			for (int i = 0; i < Hps.Length; ++i)
 			{
 				if(Hps[i] != null)
 				{
-					Hps[i].enabled = true;
+					Hps[i].enabled = i < hp;
 					TweenScale.Begin(Hps[i].gameObject, 1.0f, Vector3.one);
 				}
 			}

@@ -31,7 +31,7 @@ public class SerializableTimeSpan : OptionsBase
     /// </param>
 	public SerializableTimeSpan(TimeSpan pTimeSpan)
 	{
-		itHr = pTimeSpan.Hours;
+		itHr = (int)pTimeSpan.TotalHours;
 		itMs = pTimeSpan.Minutes;
 		itSs = pTimeSpan.Seconds;
 	}
@@ -128,7 +128,7 @@ public class SerializableTimeSpan : OptionsBase
     /// </param>
 	public void SetTime(TimeSpan pTimeSpan)
 	{
-		itHr = pTimeSpan.Hours;
+		itHr = (int)pTimeSpan.TotalHours;
 		itMs = pTimeSpan.Minutes;
 		itSs = pTimeSpan.Seconds;
 	}
