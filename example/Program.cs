@@ -44,6 +44,21 @@ static class Program
 			return 1;
 		}
 
+		// At the first start the player chooses a language (the flag in the centre): it is saved and the menu comes again.
+		if (page.name == "MenuLanguageSelection")
+		{
+			Host.Frames(2);
+			CarouselButton flag = page.GetComponent<LanguageSelectionPanel>().Buttons[2];
+			Console.WriteLine("language picked: " + flag.GetComponentInChildren<UISprite>().spriteName);
+			flag.gameObject.SendMessage("OnClick");
+			for (int frame = 0; frame < 60 && (page || MenuPage() == null); frame++)
+			{
+				Host.Frame();
+			}
+			page = MenuPage();
+			Console.WriteLine("menu page shown: " + page.name);
+		}
+
 		// The player picks the game in the carousel's centre: not bought, so the buy query shows, with the button's sound.
 		Host.Frames(2);
 		GameModeSelectionPanel carousel = page.GetComponent<GameModeSelectionPanel>();
@@ -80,7 +95,7 @@ static class Program
 		boot.AddComponent<BootMoviePlayer>().clipLength = 2f;
 	}
 
-	/// <summary>The menu mode's scene: the mode with its state, the UI root with MenuRoot, the game carousel and the buy query.</summary>
+	/// <summary>The menu mode's scene: the mode with its state, the UI root with MenuRoot, the language carousel, the game carousel and the buy query.</summary>
 	static void BuildMenuScene()
 	{
 		GameObject modeObject = new GameObject("MenuGameMode");
@@ -92,8 +107,19 @@ static class Program
 		GameObject ui = new GameObject("UIRoot");
 		ui.SetActive(false);
 		ui.tag = "UIManager";
-		ui.AddComponent<MenuRoot>();
+		MenuRoot root = ui.AddComponent<MenuRoot>();
 		ui.AddComponent<MenuEntryScene>();
+		root.ExitButtonObject = Child("Exit", ui);
+
+		GameObject languagePage = Child("MenuLanguageSelection", ui);
+		languagePage.SetActive(false);
+		CarouselButton[] flags = new CarouselButton[5];
+		for (int i = 0; i < flags.Length; i++)
+		{
+			flags[i] = Child("Flag" + i, languagePage).AddComponent<LanguageSelectionButton>();
+			Child("Flag", flags[i].gameObject).AddComponent<UISprite>();
+		}
+		languagePage.AddComponent<LanguageSelectionPanel>().Buttons = flags;
 
 		GameObject page = Child("MenuGameModeSelection", ui);
 		page.SetActive(false);

@@ -22,7 +22,7 @@ public class MenuTests
     [Fact]
     public void EntrySceneOpensFirstPageButtonsGoOnAndTheExitButtonGoesBackPageByPage()
     {
-        Ui.Context();
+        Ui.Context().Profile.GetGameModeState().SetLanguage("English");   // chosen at an earlier start
         MenuRoot root = Ui.Root();
         var main = Ui.Page<BasePanel>(root, "MenuGameModeSelection");
         var settings = Ui.Page<BasePanel>(root, "MenuSettings");
@@ -197,7 +197,7 @@ public class MenuTests
         Assert.False(panel.remoteFeedback.foundObject.activeSelf);
     }
 
-    // Job 12: languages listed current first; choosing one saves it and re-enters the menu mode.
+    // Job 12: the first start opens the language page; languages listed current first; choosing one saves it and re-enters the menu mode.
     [Fact]
     public void LanguageSelectionSavesTheChosenLanguageAndReentersTheMenu()
     {
@@ -206,23 +206,17 @@ public class MenuTests
         bool reloaded = false;
         Host.RegisterScene("MenuGameMode", () => reloaded = true);
         MenuRoot root = Ui.Root();
-        root.ExitButtonObject = Ui.Go("Exit", root.gameObject);
         UILabel title = Ui.Label(root.gameObject, "Title");
         title.gameObject.AddComponent<UILocalize>();
         title.gameObject.AddComponent<MenuTitle>();
         root.MenuTitle = title.gameObject;
-        var panel = Ui.Page<LanguageSelectionPanel>(root, "MenuLanguageSelection");
-        panel.TitleLocKey = "MENU_LANGUAGE_TITLE";
-        panel.Buttons = Enumerable.Range(0, 5).Select(i =>
-        {
-            var b = Ui.Add<LanguageSelectionButton>("Lang" + i, panel.gameObject);
-            Ui.Add<UISprite>("Flag", b.gameObject);
-            return (CarouselButton)b;
-        }).ToArray();
+        var panel = LanguagePage(root);
         var settings = Ui.Page<MenuSettingsPanel>(root, "MenuSettings");
+        Ui.Page<BasePanel>(root, "MenuGameModeSelection");
+        root.gameObject.AddComponent<MenuEntryScene>();   // first start: no language yet
         root.gameObject.SetActive(true);
-        root.GoToNextPage("MenuLanguageSelection");
         Host.Frames(2);
+        Assert.Equal("MenuLanguageSelection", root.CurrentPage.name);
         Assert.False(root.ExitButtonObject.activeSelf);
         Assert.Equal("Flag_English", panel.Buttons[2].GetComponentInChildren<UISprite>().spriteName);
         Assert.Equal("Choose your language", title.text);
@@ -237,6 +231,21 @@ public class MenuTests
         Assert.False(ctx.Profile.GetGameModeState().IsLanguageDef());
         Host.Frame();
         Assert.True(reloaded);
+    }
+
+    /// <summary>The language carousel (five flag buttons) and the root's exit button that it hides.</summary>
+    static LanguageSelectionPanel LanguagePage(MenuRoot root)
+    {
+        root.ExitButtonObject = Ui.Go("Exit", root.gameObject);
+        var panel = Ui.Page<LanguageSelectionPanel>(root, "MenuLanguageSelection");
+        panel.TitleLocKey = "MENU_LANGUAGE_TITLE";
+        panel.Buttons = Enumerable.Range(0, 5).Select(i =>
+        {
+            var b = Ui.Add<LanguageSelectionButton>("Lang" + i, panel.gameObject);
+            Ui.Add<UISprite>("Flag", b.gameObject);
+            return (CarouselButton)b;
+        }).ToArray();
+        return panel;
     }
 
     static MenuBuyProcessPanel BuyPages(MenuRoot root, out MenuBuyPanel buy)
@@ -420,6 +429,7 @@ public class MenuTests
     {
         BillingStore.TestMarkBought("com.selmelix.motionsport.fullgame");
         GameModeSelectionPanel carousel = null;
+        LanguageSelectionPanel languages = null;
         MSCharacterCustomizationManager looks = null;
         MenuBuyPanel buy = null;
         MenuBuyProcessPanel process = null;
@@ -432,6 +442,7 @@ public class MenuTests
             carousel = Carousel(root);
             process = BuyQuery(root, out buy);
             looks = CharacterPage(root);
+            languages = LanguagePage(root);
             root.gameObject.AddComponent<MenuEntryScene>();
             root.gameObject.SetActive(true);
         });
@@ -444,6 +455,9 @@ public class MenuTests
             hud = GameScene.Hud();
         });
         Ui.Add<EntryPoint>("EntryPoint").BootSceneSequence = new System.Collections.Generic.List<string>();
+        Assert.True(Host.RunUntil(() => languages && languages.gameObject.activeSelf, 10));   // the first start
+        Host.Frame();
+        Ui.Click(languages.Buttons[2]);                 // English: saved, the menu again
         Assert.True(Host.RunUntil(() => carousel && carousel.gameObject.activeSelf, 10));
         Host.Frame();
         Ui.Click(carousel.Buttons[1]);                  // the pool race: not bought yet, the store sells it

@@ -29,7 +29,7 @@ public class MenuEntryScene : BasePanel
         }
         else
         {
-            GoToNextPage(MenuMainScene);
+            GoToNextPage(MenuLanguageScene);
         }
     }
 
