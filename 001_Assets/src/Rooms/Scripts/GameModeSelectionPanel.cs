@@ -282,8 +282,8 @@ public class GameModeSelectionPanel : CarouselBase
     {
         base.Update();
 
-        //if the remote isn't connected, we retry periodically
-        if (!ServiceLocator<GameContext>.Instance.Modes.IsRemoteConnected())
+        //if the remote isn't connected and no room was found, we retry periodically
+        if (!ServiceLocator<GameContext>.Instance.Modes.IsRemoteConnected() && !m_roomFound)
         {
             m_refreshAutoConnectDelay -= Time.deltaTime;
             if (m_refreshAutoConnectDelay <= 0f)

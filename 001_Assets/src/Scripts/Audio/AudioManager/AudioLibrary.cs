@@ -1,7 +1,6 @@
 #define DEBUG_MGR
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 namespace GameCore
 {
@@ -18,14 +17,14 @@ namespace GameCore
 
 		public AudioLibrary()
 		{
-			string path = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Audio", "AudioLibrary.txt");
-			if (!File.Exists(path))
+			TextAsset library = (TextAsset)Resources.Load("Audio/AudioLibrary");
+			if (library == null)
 			{
-				DebugMgr.LogError("Audio library not found: " + path);
+				DebugMgr.LogError("Audio library not found: Resources/Audio/AudioLibrary.txt");
 				return;
 			}
 
-			foreach (string line in File.ReadAllLines(path))
+			foreach (string line in library.text.Split('\n'))
 			{
 				string[] fields = line.Trim().Split(';');
 				if (fields.Length < 3 || fields[0].StartsWith("#"))

@@ -38,15 +38,15 @@ public class CustomRenderSettings : MonoBehaviour
     /// </summary>
     void Reset()
     {
-        RenderSettings.fog = Fog;
-        RenderSettings.fogColor = FogColor;
-        RenderSettings.fogMode = CustomFogMode;
-        RenderSettings.fogDensity = FogDensity;
-        RenderSettings.fogStartDistance = LinearFogStart;
-        RenderSettings.fogEndDistance = LinearFogEnd;
-        RenderSettings.ambientLight = AmbientLight;
-        RenderSettings.haloStrength = HaloStrength;
-        RenderSettings.flareStrength = FlareStrength;
-        RenderSettings.skybox = SkyboxMaterial;
+        Fog = RenderSettings.fog;
+        FogColor = RenderSettings.fogColor;
+        CustomFogMode = RenderSettings.fogMode;
+        FogDensity = RenderSettings.fogDensity;
+        LinearFogStart = RenderSettings.fogStartDistance;
+        LinearFogEnd = RenderSettings.fogEndDistance;
+        AmbientLight = RenderSettings.ambientLight;
+        HaloStrength = RenderSettings.haloStrength;
+        FlareStrength = RenderSettings.flareStrength;
+        SkyboxMaterial = RenderSettings.skybox;
     }
 }

@@ -281,19 +281,19 @@ class InputVerification : MonoBehaviour
     Vector2 CalculateAverageTouchPoint()
     {
         Vector2 v_average = new Vector2(-1, -1);
+        int v_count = 0;
 
         foreach (Touch iteratorOnAllTouch in Input.touches)
         {
+            v_count++;
             if (v_average.x == -1 && v_average.y == -1)
             {
                 v_average = iteratorOnAllTouch.position;
             }
             else
             {
-                v_average.x += iteratorOnAllTouch.position.x;
-                v_average.y += iteratorOnAllTouch.position.y;
-                v_average.x = v_average.x / 2.0f;
-                v_average.y = v_average.y / 2.0f;
+                v_average.x += (iteratorOnAllTouch.position.x - v_average.x) / v_count;
+                v_average.y += (iteratorOnAllTouch.position.y - v_average.y) / v_count;
             }
         }
 
@@ -319,11 +319,11 @@ class InputVerification : MonoBehaviour
 
         if (a_way == WayOfTouch.BOTTOM2T || a_way == WayOfTouch.TOP2B)
         {
-            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.height;
+            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.width;
         }
         else if (a_way == WayOfTouch.LEFT2R || a_way == WayOfTouch.RIGHT2L)
         {
-            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.width;
+            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.height;
         }
 
         if (a_valueTransversalAxis > a_margin)

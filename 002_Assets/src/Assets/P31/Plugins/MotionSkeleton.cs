@@ -315,6 +315,7 @@ public class MotionSkeleton
 	private static void ReleaseLowVideoCapture() {
 		if (m_LowTexture != null) {
 			m_LowPixelsHandle.Free();
+			UnityEngine.Object.Destroy(m_LowTexture);
 		}
 		m_LowPixels = null;
 		m_LowTexture = null;
@@ -323,6 +324,7 @@ public class MotionSkeleton
 	private static void ReleaseHighVideoCapture() {
 		if (m_HighTexture != null) {
 			m_HighPixelsHandle.Free();
+			UnityEngine.Object.Destroy(m_HighTexture);
 		}
 		m_HighPixels = null;
 		m_HighTexture = null;

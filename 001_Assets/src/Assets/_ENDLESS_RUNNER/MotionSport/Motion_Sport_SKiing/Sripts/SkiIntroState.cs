@@ -22,10 +22,12 @@ internal class SkiIntroState : IntroState
             enabled = false;
             Debug.LogError("Unlinked properties");
         }
-
-        //enable the cameraMover animator
-        cameraToActivate.gameObject.SetActive(true);
-        cameraMover.GetComponent<Animator>().enabled = true;
+        else
+        {
+            //enable the cameraMover animator
+            cameraToActivate.gameObject.SetActive(true);
+            cameraMover.GetComponent<Animator>().enabled = true;
+        }
 
         ResetVariables();
 

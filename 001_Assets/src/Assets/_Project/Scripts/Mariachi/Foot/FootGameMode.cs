@@ -146,19 +146,15 @@ internal class FootGameMode : MSAGameMode, IStateManager
 		switch (medal)
 		{
 		case 1:
-			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
 			Invoke("PlayFirstVO", 2f);
 			break;
 		case 2:
-			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
 			Invoke("PlaySecondVO", 2f);
 			break;
 		case 3:
-			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
 			Invoke("PlayThirdVO", 2f);
 			break;
 		case 4:
-			ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
 			Invoke("PlayFourthVO", 2f);
 			break;
 		}

@@ -123,7 +123,7 @@ public class FootGoalKeeperMotor : MonoBehaviour
 	{
 		float num = ServiceLocator<GameContext>.Instance.Input.GetAction(ServiceLocator<GameContext>.Instance.Input.ActivePlayer, EInputAction.Horizontal).GetValue();
 		float num2 = num - lastMouseX;
-		animator.SetFloat("Offset", num2 * 1f / Time.deltaTime);
+		animator.SetFloat("Offset", Time.deltaTime > 0f ? num2 * 1f / Time.deltaTime : 0f);
 		if (Mathf.Abs(num2) > dampener * Time.deltaTime * speed * 3f)
 		{
 			num = Mathf.Lerp(lastMouseX, num, dampener * Time.deltaTime * speed * 3f);

@@ -1,6 +1,5 @@
 #define DEBUG_MGR
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 namespace GameCore
@@ -29,9 +28,9 @@ namespace GameCore
 		public GameModeHandler()
 		{
 			// The modes of the game, one a line: Resources/Settings/GameModes.txt
-			string path = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Settings", "GameModes.txt");
+			TextAsset modes = (TextAsset)Resources.Load("Settings/GameModes");
 			List<string> names = new List<string>();
-			foreach (string line in File.ReadAllLines(path))
+			foreach (string line in modes.text.Split('\n'))
 			{
 				if (line.Trim().Length > 0)
 				{

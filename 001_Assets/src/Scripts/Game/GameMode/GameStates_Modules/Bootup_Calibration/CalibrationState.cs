@@ -90,6 +90,6 @@ public class CalibrationState
 
 		ServiceLocator<GameContext>.Instance.Modes.GetCurrentMode<GameMode>().Tracker.StopActivity();
 
-		MotionSkeleton.EnableHighPreview(true);
+		MotionSkeleton.EnableHighPreview(false);
 	}
 }

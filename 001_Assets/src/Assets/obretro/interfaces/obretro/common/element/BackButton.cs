@@ -98,7 +98,7 @@ public class BackButton : RootElement, IInputFreezerWidget {
 			{
 				if(Input.GetKeyDown(KeyCode.Escape))
 				{
-					this.gameObject.SendMessageUpwards("GoBack");
+					OnClick();
 				}
 			}
 		}

@@ -96,6 +96,7 @@ public class MSFaceCapturePanel : BasePanel
              int startX = Mathf.FloorToInt(facePosition);
              Color[] pixels = capture.GetPixels(startX, 0, capture.height, capture.height);
              snapshot = new Texture2D(capture.height, capture.height);
+             Destroy(capture);
              snapshot.SetPixels(pixels);
              snapshot.Apply();
         }
