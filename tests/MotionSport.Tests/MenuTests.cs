@@ -186,7 +186,7 @@ public class MenuTests
         Ui.Click(centre);
         Assert.Equal("MenuCharacterCustomization", root.CurrentPage.name);
         Assert.Equal("PoolGameMode", ctx.CharacterMgr.requestedGameMode);
-        Assert.True(ctx.Profile.GetGameModeState().byGameMode["PoolGameMode"].accountOption.m_storeOption);
+        Assert.True(ctx.Profile.GetGameModeState().byGameMode["PoolGameMode"].maleLook.m_storeOption);
 
         RemoteCompanion.TestAnnounceRoom("Living room");
         root.GoBack();
@@ -360,7 +360,7 @@ public class MenuTests
         Assert.Equal("MotionSport_takephoto", c.photoButtonSprite.spriteName);
 
         c.OnReadyButtonPressed();
-        CharacterLook look = male ? record.accountOption : record.personalOption;
+        CharacterLook look = male ? record.maleLook : record.femaleLook;
         Assert.Equal(0.9f, look.skin);
         look.ForceSave(new Texture2D(2, 2));
         c.OnPhotoButtonPressed();                       // a face mask: deleted
@@ -386,7 +386,7 @@ public class MenuTests
         Assert.True(capture.feedbackObject.activeSelf);
 
         capture.OnReadyButtonPressed();
-        CharacterLook male = ctx.Profile.GetGameModeState().byGameMode["FootGameMode"].accountOption;
+        CharacterLook male = ctx.Profile.GetGameModeState().byGameMode["FootGameMode"].maleLook;
         Assert.True(male.hasFacemask);
         int side = MotionSkeleton.GetPreviewTexture().height;
         Assert.Equal(side, male.facemask.width);
@@ -511,7 +511,7 @@ public class MenuTests
         Host.Frames(2);
         Assert.False(ctx.Modes.UseMotionInput);
         var sent = RemoteCompanion.SentEvents.Select(e => e.Key + "=" + e.Value).ToList();
-        Assert.Contains("GameModeSelected=" + (int)GameMode2.SkiModeSelected, sent);
+        Assert.Contains("GameModeSelected=" + (int)RemoteGameMode.SkiModeSelected, sent);
         Assert.Contains("ChangeInputType=False", sent);
         Assert.True(LoadingMgr.Ready);
     }

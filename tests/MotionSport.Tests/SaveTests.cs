@@ -83,10 +83,10 @@ public class SaveTests
 		ProfileRecord ski = state.byGameMode["SkiGameMode"];
 		ski.gender = EGender.Female;
 		ski.bestScore = new ScoreEntry("512", 2);
-		ski.personalOption.skin = 0.25f;
+		ski.femaleLook.skin = 0.25f;
 		Texture2D snapshot = new Texture2D(2, 1);
 		snapshot.SetPixels32(new[] { new Color32(1, 2, 3, 4), new Color32(5, 6, 7, 8) });
-		ski.personalOption.ForceSave(snapshot);
+		ski.femaleLook.ForceSave(snapshot);
 		profile.Save();
 
 		ServiceLocator<GameContext>.Instance.Start();
@@ -98,9 +98,9 @@ public class SaveTests
 		Assert.Equal(EGender.Female, ski.gender);
 		Assert.Equal("512", ski.bestScore.m_scoreStr);
 		Assert.Equal("MotionSport_hud_trophee_argent", ski.bestScore.GetMedalSpriteName());
-		Assert.Equal(0.25f, ski.personalOption.skin);
-		Assert.True(ski.personalOption.hasFacemask);
-		Assert.False(ski.accountOption.hasFacemask);
-		Assert.Equal(8, ski.personalOption.facemask.GetPixels32()[1].a);
+		Assert.Equal(0.25f, ski.femaleLook.skin);
+		Assert.True(ski.femaleLook.hasFacemask);
+		Assert.False(ski.maleLook.hasFacemask);
+		Assert.Equal(8, ski.femaleLook.facemask.GetPixels32()[1].a);
 	}
 }

@@ -51,7 +51,7 @@ public class BKLoadingTipsManager : LoadingMgr {
         {
             if (GameCore.ServiceLocator<GameCore.GameContext>.Instance.Bonjour.OffersInputChoice())
             {
-                GameCore.GameMode2 l_gameMode = GameCore.GameMode2.OSModeSelected;
+                GameCore.RemoteGameMode l_gameMode = GameCore.RemoteGameMode.OSModeSelected;
 
                 if (LoadingMgr.context.ToUpper() != null)
                 {
@@ -67,13 +67,13 @@ public class BKLoadingTipsManager : LoadingMgr {
                         switch (result)
                         {
                             case 0:
-                                l_gameMode = GameCore.GameMode2.RunModeSelected;
+                                l_gameMode = GameCore.RemoteGameMode.RunModeSelected;
                                 break;
                             case 1:
-                                l_gameMode = GameCore.GameMode2.FootModeSelected;
+                                l_gameMode = GameCore.RemoteGameMode.FootModeSelected;
                                 break;
                             case 2:
-                                l_gameMode = GameCore.GameMode2.SkiModeSelected;
+                                l_gameMode = GameCore.RemoteGameMode.SkiModeSelected;
                                 break;
                             default:
                                 break;

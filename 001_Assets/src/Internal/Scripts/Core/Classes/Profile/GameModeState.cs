@@ -154,8 +154,8 @@ internal class GameModeState : LanguageService
 			reader.ReadStringTag("Score", out score);
 			reader.ReadIntTag("Medal", out value);
 			record.bestScore = new ScoreEntry(score, value);
-			LoadLook(reader, "Male", record.accountOption);
-			LoadLook(reader, "Female", record.personalOption);
+			LoadLook(reader, "Male", record.maleLook);
+			LoadLook(reader, "Female", record.femaleLook);
 			byGameMode[modeName] = record;
 		}
 		reader.ExpectCloseTag("Profile");
@@ -186,8 +186,8 @@ internal class GameModeState : LanguageService
 			writer.WriteIntElement("Gender", (int)record.Value.gender);
 			writer.WriteStringElement("Score", record.Value.bestScore.m_scoreStr);
 			writer.WriteIntElement("Medal", record.Value.bestScore.medal);
-			SaveLook(writer, "Male", record.Value.accountOption);
-			SaveLook(writer, "Female", record.Value.personalOption);
+			SaveLook(writer, "Male", record.Value.maleLook);
+			SaveLook(writer, "Female", record.Value.femaleLook);
 		}
 		writer.WriteCloseTag("Profile");
 	}

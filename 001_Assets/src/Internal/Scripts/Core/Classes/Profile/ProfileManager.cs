@@ -45,10 +45,10 @@ namespace GameCore
 			Texture2D female = LoadFacemask(EGender.Female);
 			foreach (ProfileRecord record in m_state.byGameMode.Values)
 			{
-				record.accountOption.facemask = male;
-				record.accountOption.hasFacemask = male != null;
-				record.personalOption.facemask = female;
-				record.personalOption.hasFacemask = female != null;
+				record.maleLook.facemask = male;
+				record.maleLook.hasFacemask = male != null;
+				record.femaleLook.facemask = female;
+				record.femaleLook.hasFacemask = female != null;
 			}
 		}
 
@@ -63,8 +63,8 @@ namespace GameCore
 
 			foreach (ProfileRecord record in m_state.byGameMode.Values)
 			{
-				SaveFacemask(record.accountOption, EGender.Male);
-				SaveFacemask(record.personalOption, EGender.Female);
+				SaveFacemask(record.maleLook, EGender.Male);
+				SaveFacemask(record.femaleLook, EGender.Female);
 			}
 			DebugMgr.Log("Profile saved");
 		}

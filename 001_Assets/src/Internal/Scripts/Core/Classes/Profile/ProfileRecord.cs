@@ -8,12 +8,12 @@ internal class ProfileRecord
 	/// <summary>
 	/// The male look.
 	/// </summary>
-	internal CharacterLook accountOption = new CharacterLook(0.5f, 0.5f);
+	internal CharacterLook maleLook = new CharacterLook(0.5f, 0.5f);
 
 	/// <summary>
 	/// The female look.
 	/// </summary>
-	internal CharacterLook personalOption = new CharacterLook(0.5f, 0.5f);
+	internal CharacterLook femaleLook = new CharacterLook(0.5f, 0.5f);
 
 	internal ScoreEntry bestScore = new ScoreEntry(string.Empty, 0);
 }

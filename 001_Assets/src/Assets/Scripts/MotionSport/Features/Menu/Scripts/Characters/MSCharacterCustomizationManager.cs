@@ -159,11 +159,11 @@ public class MSCharacterCustomizationManager : BasePanel
 
     internal void SeekRendererAndFaceTexture()
     {
-        if (characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.hasFacemask)
+        if (characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.hasFacemask)
         {
             characterMale.SetActive(false);
             modelMaleRenderer = characterMaleFacemask.GetComponentInChildren<SkinnedMeshRenderer>();
-            maleSnapshot = characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.facemask;
+            maleSnapshot = characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.facemask;
         }
         else
         {
@@ -171,11 +171,11 @@ public class MSCharacterCustomizationManager : BasePanel
             modelMaleRenderer = characterMale.GetComponentInChildren<SkinnedMeshRenderer>();
         }
 
-        if (characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.hasFacemask)
+        if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.hasFacemask)
         {
             characterFemale.SetActive(false);
             modelFemaleRenderer = characterFemaleFacemask.GetComponentInChildren<SkinnedMeshRenderer>();
-            femaleSnapshot = characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.facemask;
+            femaleSnapshot = characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.facemask;
         }
         else
         {
@@ -217,8 +217,8 @@ public class MSCharacterCustomizationManager : BasePanel
 
         UpdatePhotoButtonIcon();
 
-        CharacterLook maleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption;
-        CharacterLook femaleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption;
+        CharacterLook maleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook;
+        CharacterLook femaleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook;
 
         if (maleOption.m_storeOption == true)
         {
@@ -242,7 +242,7 @@ public class MSCharacterCustomizationManager : BasePanel
         {
             currentSkinMale = modelMaleRenderer.materials[maleSkinIndex].GetFloat("_vSkin");
             currentSecondaryMale = modelMaleRenderer.materials[maleSkinIndex].GetFloat("_vCloth");
-            characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption = new CharacterLook(currentSkinMale, currentSecondaryMale);
+            characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook = new CharacterLook(currentSkinMale, currentSecondaryMale);
         }
 
         if (femaleOption.m_storeOption == true)
@@ -267,7 +267,7 @@ public class MSCharacterCustomizationManager : BasePanel
         {
             currentSkinFemale = modelFemaleRenderer.materials[femaleSkinIndex].GetFloat("_vSkin");
             currentSecondaryFemale = modelFemaleRenderer.materials[femaleSkinIndex].GetFloat("_vCloth");
-            characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption = new CharacterLook(currentSkinFemale, currentSecondaryFemale);
+            characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook = new CharacterLook(currentSkinFemale, currentSecondaryFemale);
         }
 
         setBySwitch = false;
@@ -316,7 +316,7 @@ public class MSCharacterCustomizationManager : BasePanel
     {
         if (isMale == true)
         {
-            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.hasFacemask)
+            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook != null && characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.hasFacemask)
             {
                 photoButtonSprite.spriteName = "MotionSport_suppphoto";
             }
@@ -327,9 +327,9 @@ public class MSCharacterCustomizationManager : BasePanel
         }
         else
         {
-            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption != null)
+            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook != null)
             {
-                if (characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.hasFacemask)
+                if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.hasFacemask)
                 {
                     photoButtonSprite.spriteName = "MotionSport_suppphoto";
                     return;
@@ -343,9 +343,9 @@ public class MSCharacterCustomizationManager : BasePanel
     {
         if (isMale == true)
         {
-            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.hasFacemask)
+            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.hasFacemask)
             {
-                characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.DeleteFacemask();
+                characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.DeleteFacemask();
                 File.Delete(Application.persistentDataPath + EGender.Male.ToString() + ((LanguageService)characterProfiles).fileExtension);
                 float time = characterMaleFacemask.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime % 1;
                 SeekAndLoadModels();
@@ -359,11 +359,11 @@ public class MSCharacterCustomizationManager : BasePanel
                 GoToNextPage("MenuFaceCapture");
             }
         }
-        else if (characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption != null)
+        else if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook != null)
         {
-            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.hasFacemask)
+            if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.hasFacemask)
             {
-                characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.DeleteFacemask();
+                characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.DeleteFacemask();
                 File.Delete(Application.persistentDataPath + EGender.Female.ToString() + ((LanguageService)characterProfiles).fileExtension);
                 float time = characterFemaleFacemask.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime % 1;
                 SeekAndLoadModels();
@@ -391,7 +391,7 @@ public class MSCharacterCustomizationManager : BasePanel
     {
         if (isMale == true)//is managing male character
         {
-            CharacterLook maleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption;
+            CharacterLook maleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook;
             currentSkinMale = skinSlider.value;
             modelMaleRenderer.materials[maleSkinIndex].SetFloat("_vSkin", currentSkinMale);
 
@@ -402,7 +402,7 @@ public class MSCharacterCustomizationManager : BasePanel
         }
         else
         {
-            CharacterLook femaleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption;
+            CharacterLook femaleOption = characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook;
             currentSkinFemale = skinSlider.value;
             modelFemaleRenderer.materials[femaleSkinIndex].SetFloat("_vSkin", currentSkinFemale);
 
@@ -441,13 +441,13 @@ public class MSCharacterCustomizationManager : BasePanel
         {
             characterProfiles.byGameMode[ GetRequestedGameMode() ].gender = EGender.Female;
         }
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.skin = currentSkinMale;
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.top = currentSecondaryMale;
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].accountOption.m_storeOption = true;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.skin = currentSkinMale;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.top = currentSecondaryMale;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.m_storeOption = true;
 
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.skin = currentSkinFemale;
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.top = currentSecondaryFemale;
-        characterProfiles.byGameMode[ GetRequestedGameMode() ].personalOption.m_storeOption = true;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.skin = currentSkinFemale;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.top = currentSecondaryFemale;
+        characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.m_storeOption = true;
 
         if ( a_saveNow )
             ServiceLocator<GameContext>.Instance.Profile.Save();

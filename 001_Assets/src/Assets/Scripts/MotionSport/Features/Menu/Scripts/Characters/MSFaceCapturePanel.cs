@@ -113,11 +113,11 @@ public class MSFaceCapturePanel : BasePanel
 
             if (gameModeState.byGameMode[GetRequestedGameMode()].gender == EGender.Male)
             {
-                gameModeState.byGameMode[GetRequestedGameMode()].accountOption.ForceSave(snapshot);
+                gameModeState.byGameMode[GetRequestedGameMode()].maleLook.ForceSave(snapshot);
             }
             else
             {
-                gameModeState.byGameMode[GetRequestedGameMode()].personalOption.ForceSave(snapshot);
+                gameModeState.byGameMode[GetRequestedGameMode()].femaleLook.ForceSave(snapshot);
             }
             ServiceLocator<GameContext>.Instance.Profile.Save();
         }

@@ -33,13 +33,13 @@ internal class MSMenuGameSelectionButton : CarouselButton
             else
                 profile.byGameMode[GetGameModeName()].gender = EGender.Female;
 
-            profile.byGameMode[GetGameModeName()].accountOption.skin = UnityEngine.Random.Range(0f, 1f);
-            profile.byGameMode[GetGameModeName()].accountOption.top = UnityEngine.Random.Range(0f, 1f);
-            profile.byGameMode[GetGameModeName()].accountOption.m_storeOption = true;
+            profile.byGameMode[GetGameModeName()].maleLook.skin = UnityEngine.Random.Range(0f, 1f);
+            profile.byGameMode[GetGameModeName()].maleLook.top = UnityEngine.Random.Range(0f, 1f);
+            profile.byGameMode[GetGameModeName()].maleLook.m_storeOption = true;
 
-            profile.byGameMode[GetGameModeName()].personalOption.skin = UnityEngine.Random.Range(0f, 1f);
-            profile.byGameMode[GetGameModeName()].personalOption.top = UnityEngine.Random.Range(0f, 1f);
-            profile.byGameMode[GetGameModeName()].personalOption.m_storeOption = true;
+            profile.byGameMode[GetGameModeName()].femaleLook.skin = UnityEngine.Random.Range(0f, 1f);
+            profile.byGameMode[GetGameModeName()].femaleLook.top = UnityEngine.Random.Range(0f, 1f);
+            profile.byGameMode[GetGameModeName()].femaleLook.m_storeOption = true;
 
             ServiceLocator<GameContext>.Instance.Profile.Save();
 

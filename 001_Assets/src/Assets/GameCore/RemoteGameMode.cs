@@ -3,7 +3,7 @@ namespace GameCore
 	/// <summary>
 	/// The game selected, as told to the remote companion ("GameModeSelected" event, sent as its number)
 	/// </summary>
-	internal enum GameMode2
+	internal enum RemoteGameMode
 	{
 		OSModeSelected,
 		RunModeSelected,
