@@ -15,7 +15,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
     int finishPosition;
     List<ARacerMotor> m_sortedRacersList;
     bool m_playerFinished;
-    ARaceGame m_IRaceController;
+    ARaceGame m_raceGame;
     Vector3 originalCameraPos = Vector3.zero;
 
     IComparer<ARacerMotor> comparison = new RacerPositionComparer();
@@ -40,21 +40,21 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
 
         cameraToActivate.transform.position = originalCameraPos;
         cameraToActivate.gameObject.SetActive(true);
-        m_IRaceController = GetComponent<ARaceGame>();
-        m_sortedRacersList = new List<ARacerMotor>(m_IRaceController.Racers);
-        m_IRaceController.OnPlayStateEnter();
+        m_raceGame = GetComponent<ARaceGame>();
+        m_sortedRacersList = new List<ARacerMotor>(m_raceGame.Racers);
+        m_raceGame.OnPlayStateEnter();
     }
 
     internal override int ResolveNextState()
     {
         totalTime += Time.deltaTime;
-        m_IRaceController.ShowRaceTimer(totalTime);
+        m_raceGame.ShowRaceTimer(totalTime);
         if (m_playerFinished)
         {
             return STATE_OUTRO;
         }
         UpdatePlayerRank();
-        m_IRaceController.ShowRanking(finishPosition);
+        m_raceGame.ShowRanking(finishPosition);
 
         return STATE_PLAY;
     }
@@ -66,7 +66,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         if (cameraToDeactivate != null)
             cameraToDeactivate.gameObject.SetActive(false);
 
-        m_IRaceController.OnPlayStateExit();
+        m_raceGame.OnPlayStateExit();
     }
 
     // IFinishLineCallBack
@@ -75,7 +75,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         if (other.tag.Equals("Player"))
         {
             m_playerFinished = true;
-            m_IRaceController.OnPlayerFinished(totalTime);
+            m_raceGame.OnPlayerFinished(totalTime);
         }
 
         return 0;
@@ -89,8 +89,8 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         {
             if (m_sortedRacersList[i].tag.Equals("Player"))
             {
-                if (i + 1 <= m_IRaceController.FinishCount)
-                    finishPosition = m_IRaceController.FinishCount + 1;
+                if (i + 1 <= m_raceGame.FinishCount)
+                    finishPosition = m_raceGame.FinishCount + 1;
                 else
                     finishPosition = i + 1;
             }

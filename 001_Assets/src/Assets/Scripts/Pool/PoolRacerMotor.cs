@@ -39,7 +39,7 @@ class PoolRacerMotor : ARacerMotor
 
     public override void OnFinishLineTrigger()
     {
-        ExitState();
+        StopRace();
         ApplySpeed(0f);
         isSpeedLocked = true;
     }
@@ -57,12 +57,12 @@ class PoolRacerMotor : ARacerMotor
     /// <summary>
     /// The start signal: swim.
     /// </summary>
-    internal override void EnterState()
+    internal override void StartRace()
     {
         m_racing = true;
     }
 
-    internal override void ExitState()
+    internal override void StopRace()
     {
         m_racing = false;
     }
@@ -75,9 +75,9 @@ class PoolRacerMotor : ARacerMotor
     /// <summary>
     /// On the podium: still, the animation at its normal speed.
     /// </summary>
-    internal override void UpdateState()
+    internal override void OnResultEnter()
     {
-        ExitState();
+        StopRace();
         isSpeedLocked = false;
         ApplySpeed(1f);
     }

@@ -92,7 +92,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
     {
         foreach (ARacerMotor racer in racerList)
         {
-            racer.EnterState();
+            racer.StartRace();
         }
     }
 
@@ -124,7 +124,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
 
     public virtual void OnOutroStateEnter()
     {
-        int soundOUTRO = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
+        ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
 
         foreach (ARacerMotor racer in racerList)
         {
@@ -136,7 +136,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
     {
         foreach (ARacerMotor racer in racerList)
         {
-            racer.UpdateState();
+            racer.OnResultEnter();
         }
 
         podium.SetActive(true);
@@ -223,7 +223,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
 
     internal void PlayPlacementAudio()
     {
-        int songPlaying = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound(ambientSong, true);
+        ServiceLocator<GameContext>.Instance.SoundManager.PlaySound(ambientSong, true);
         switch (finishPlace)
         {
             case 1:     // 1st
@@ -350,8 +350,8 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IStateManager
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
         String modeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
         ProfileRecord racingMode = profile.byGameMode[modeName];
-        ScoreEntry records = racingMode.bestScore;
-        if (records.m_scoreStr.Equals(string.Empty) || float.Parse(records.m_scoreStr) > finishTime)
+        ScoreEntry bestScore = racingMode.bestScore;
+        if (bestScore.m_scoreStr.Equals(string.Empty) || float.Parse(bestScore.m_scoreStr) > finishTime)
         {
             isNewBest = true;
             racingMode.bestScore = new ScoreEntry(finishTime.ToString(), finishPlace);

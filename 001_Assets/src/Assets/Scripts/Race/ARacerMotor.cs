@@ -23,12 +23,12 @@ abstract class ARacerMotor : MonoBehaviour
     }
 
     internal abstract void PrepareRace();
-    internal abstract void ExitState();
-    internal abstract void EnterState();
+    internal abstract void StopRace();
+    internal abstract void StartRace();
     internal abstract void OnIntroEnter();
     internal abstract void OnPlayEnter();
     internal abstract void OnOutroEnter();
-    internal abstract void UpdateState();
+    internal abstract void OnResultEnter();
     internal abstract void OnPauseEnter();
     internal abstract void OnIntroExit();
     internal abstract void OnPlayExit();

@@ -50,7 +50,7 @@ abstract class MSAGameMode : GameMode
         GameModeState state = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
         if (state.IsCooldownAvailable(name))
         {
-            state.SaveCooldown(name, 0d, 0d, 0d, (double)Cooldown);
+            state.SaveCooldown(name, 0d, 0d, 0d, Cooldown);
             ServiceLocator<GameContext>.Instance.Profile.Save();
         }
     }

@@ -15,7 +15,7 @@ class RaceIntroState : IntroState
     int countDownValue;
     float currentTotalTime;
     bool isRaceStart;
-    ARaceGame m_IRaceController;
+    ARaceGame m_raceGame;
 
     internal override void EnterState()
     {
@@ -35,10 +35,10 @@ class RaceIntroState : IntroState
             ResetVariables();
         else
         {
-            m_IRaceController = GetComponent<ARaceGame>();
+            m_raceGame = GetComponent<ARaceGame>();
         }
 
-        m_IRaceController.OnIntroStateEnter();
+        m_raceGame.OnIntroStateEnter();
     }
 
     internal override int ResolveNextState()
@@ -53,7 +53,7 @@ class RaceIntroState : IntroState
             if (IsRaceStartDue())
             {
                 // Start the game when Play phase begins
-                m_IRaceController.OnRaceStart();
+                m_raceGame.OnRaceStart();
                 isRaceStart = true;
             }
                 
@@ -64,7 +64,7 @@ class RaceIntroState : IntroState
         if (IsCountdownActive() && countDownValue != currentCountDown)
         {
             countDownValue = currentCountDown;
-            m_IRaceController.ShowCountdownCue(countDownValue);
+            m_raceGame.ShowCountdownCue(countDownValue);
         }
 
         return StateId;
@@ -87,14 +87,14 @@ class RaceIntroState : IntroState
             }
         }
 
-        if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsCooldownAvailable(m_IRaceController.name))
+        if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsCooldownAvailable(m_raceGame.name))
         {
-            ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().SaveCooldown(this.name, 0d, 0d, 0d, (double)m_IRaceController.Cooldown);
+            ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().SaveCooldown(this.name, 0d, 0d, 0d, m_raceGame.Cooldown);
             ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         
-        m_IRaceController.ShowCountdownCue(-1);
-        m_IRaceController.OnIntroStateExit();
+        m_raceGame.ShowCountdownCue(-1);
+        m_raceGame.OnIntroStateExit();
     }
 
     internal bool IsIntroComplete()
