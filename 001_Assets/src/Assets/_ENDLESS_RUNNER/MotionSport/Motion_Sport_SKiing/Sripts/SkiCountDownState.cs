@@ -6,7 +6,7 @@ internal class SkiCountDownState : AGameState
     public AudioSource countdownSound;
     public AudioSource goSound;
 
-    private float m_timeElapsed = 0;
+    private float m_timeLeft = 0;
     public float countDownDuration = 2f;
     private int m_value = -1;
 
@@ -31,8 +31,8 @@ internal class SkiCountDownState : AGameState
 
     internal override int ResolveNextState()
     {
-        m_timeElapsed -= Time.deltaTime;
-        int t = (int)(m_timeElapsed + 1f);
+        m_timeLeft -= Time.deltaTime;
+        int t = (int)(m_timeLeft + 1f);
         if (t != m_value)
         {
             m_value = t;
@@ -67,7 +67,7 @@ internal class SkiCountDownState : AGameState
 
     private void ResetCountDown()
     {
-        m_timeElapsed = countDownDuration;
+        m_timeLeft = countDownDuration;
         m_value = -1;
     }
 }

@@ -49,6 +49,6 @@ public class SkiFxManager : MonoBehaviour {
 	{
         if (!enabled) return;
 
-        bool isStopped = ServiceLocator<GameContext>.Instance.SoundManager.Stop(m_loopingSkiSoundId);
+        ServiceLocator<GameContext>.Instance.SoundManager.Stop(m_loopingSkiSoundId);
 	}
 }

@@ -7,14 +7,14 @@ internal class SkiGameMode : MSAGameMode, IStateManager
     public CameraShaker shaker;
     float cachedSpeedMultiplier;
     float cachedTurnMultiplier;
-    SkiUIManager UIManager;
+    SkiUIManager m_uiManager;
 
     internal int Score
     {
         get { return m_score; }
     }
 
-    internal SkiUIManager UiManager { get { return UIManager; } }
+    internal SkiUIManager UiManager { get { return m_uiManager; } }
 
     #region variable
     public int bronzeMedalScore = 300;
@@ -42,7 +42,7 @@ internal class SkiGameMode : MSAGameMode, IStateManager
     {
         base.EnterMode();
 
-        UIManager = GetComponent<SkiUIManager>();
+        m_uiManager = GetComponent<SkiUIManager>();
         Random.seed = (int)(Time.realtimeSinceStartup * Time.renderedFrameCount) / 1000;
 
     }
@@ -70,7 +70,7 @@ internal class SkiGameMode : MSAGameMode, IStateManager
             mult = 1;
         }
 
-        UIManager.UpdateComboLabel(mult);
+        m_uiManager.UpdateComboLabel(mult);
     }
 
     internal void AddScore(int _addedScore)
@@ -85,7 +85,7 @@ internal class SkiGameMode : MSAGameMode, IStateManager
             m_score = 0;
         }
 
-        UIManager.UpdateScore(m_score);
+        m_uiManager.UpdateScore(m_score);
     }
 
     internal void RefreshScore()
@@ -113,14 +113,14 @@ internal class SkiGameMode : MSAGameMode, IStateManager
         }
 
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
-        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
-        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
+        string modeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        ScoreEntry currentScore = profile.byGameMode[modeName].bestScore;
 
         if (currentScore.m_scoreStr.Length == 0 || float.Parse(currentScore.m_scoreStr) < m_score)
         {
             isNewHighScore = true;
 
-            profile.byGameMode[levelName].bestScore = new ScoreEntry(m_score.ToString(), selectedMedal);
+            profile.byGameMode[modeName].bestScore = new ScoreEntry(m_score.ToString(), selectedMedal);
 
             ServiceLocator<GameContext>.Instance.Profile.Save();
         }
@@ -138,14 +138,14 @@ internal class SkiGameMode : MSAGameMode, IStateManager
 
     public virtual void OnOutroStateEnter()
     {
-        int idx = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
+        ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_End");
     }
 
     public virtual void OnResultStateEnter()
     {
-        bool ok = ServiceLocator<GameContext>.Instance.SoundManager.StopSound(ambientSoundId, true);
+        ServiceLocator<GameContext>.Instance.SoundManager.StopSound(ambientSoundId, true);
 
-        UIManager.UpdateResult(m_score, isNewHighScore, selectedMedal);
+        m_uiManager.UpdateResult(m_score, isNewHighScore, selectedMedal);
 
         switch (selectedMedal)
         {
@@ -163,7 +163,7 @@ internal class SkiGameMode : MSAGameMode, IStateManager
                 break;
         }
 
-        Coroutine co = StartCoroutine("DelayAndAmbient");
+        StartCoroutine("DelayAndAmbient");
     }
 
     public virtual void OnPauseStateEnter()
@@ -186,20 +186,20 @@ internal class SkiGameMode : MSAGameMode, IStateManager
         switch (_val)
         {
             case 0:
-                int sound = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
-                int vo = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Go");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Go");
                 break;
             case 1:
-                int sound2 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_One");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_One");
                 break;
             case 2:
-                int sound3 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Two");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Two");
                 break;
             case 3:
-                int sound4 = ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
+                ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
                 break;
         }
-        UIManager.ShowCountdown(_val);
+        m_uiManager.ShowCountdown(_val);
     }
 
     private void HandleNewScore(float a_newScore)
@@ -221,8 +221,8 @@ internal class SkiGameMode : MSAGameMode, IStateManager
             selectedMedal = 1;
         }
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
-        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
-        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
+        string modeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        ScoreEntry currentScore = profile.byGameMode[modeName].bestScore;
 
         if (currentScore.m_scoreStr.Length == 0 ||
             float.Parse(currentScore.m_scoreStr) < a_newScore)
@@ -230,7 +230,7 @@ internal class SkiGameMode : MSAGameMode, IStateManager
             isNewHighScore = true;
 
             // Store the information.
-            profile.byGameMode[levelName].bestScore = new ScoreEntry(a_newScore.ToString(), selectedMedal);
+            profile.byGameMode[modeName].bestScore = new ScoreEntry(a_newScore.ToString(), selectedMedal);
             ServiceLocator<GameContext>.Instance.Profile.Save();
         }
         else
@@ -242,8 +242,8 @@ internal class SkiGameMode : MSAGameMode, IStateManager
     internal void ShowFloatingScore(int _addedScore)
     {
         Vector3 pos = Camera.main.WorldToViewportPoint(playerVehicle.transform.position + Vector3.up);
-        Vector3 tmp = new Vector3(pos.x * Camera.main.aspect * UIroot.manualHeight, pos.y * UIroot.manualHeight + 100, 0);
-        UIManager.DisplayFloatingText(_addedScore, tmp);
+        Vector3 textPosition = new Vector3(pos.x * Camera.main.aspect * UIroot.manualHeight, pos.y * UIroot.manualHeight + 100, 0);
+        m_uiManager.DisplayFloatingText(_addedScore, textPosition);
     }
 
     public override void PauseGame()

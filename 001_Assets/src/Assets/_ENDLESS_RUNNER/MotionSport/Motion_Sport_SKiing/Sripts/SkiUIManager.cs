@@ -57,33 +57,33 @@ internal class SkiUIManager : MonoBehaviour
         else newHighScoreSprite.SetActive(false);
 
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
-        string levelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        string modeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
 
-        ScoreEntry currentScore = profile.byGameMode[levelName].bestScore;
+        ScoreEntry currentScore = profile.byGameMode[modeName].bestScore;
 
         resultLabel.text = a_newScore.ToString();
-        bestResultLabel.text = currentScore.m_scoreStr.ToString();
+        bestResultLabel.text = currentScore.m_scoreStr;
 
         switch (a_rank)
         {
             default:
                 medalSprite.spriteName = "MotionSport_hud_trophee_chocolat";
-                int idx4HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Fourth", false, true);
                 break;
 
             case 1:
                 medalSprite.spriteName = "MotionSport_hud_trophee_or";
-                int idx1HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_First", false, true);
                 break;
 
             case 2:
                 medalSprite.spriteName = "MotionSport_hud_trophee_argent";
-                int idx2HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
                 break;
 
             case 3:
                 medalSprite.spriteName = "MotionSport_hud_trophee_bronze";
-                int idx3HourGlass = ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
+                ServiceLocator<GameContext>.Instance.SoundManager.PlaySound("SFX_Second_Third", false, true);
                 break;
         }
         medalSprite.MakePixelPerfect();
@@ -94,7 +94,7 @@ internal class SkiUIManager : MonoBehaviour
         comboLabel.text = "x" + a_newComboValue.ToString();
     }
 
-    internal void ShowCountdown(int a)
+    internal void ShowCountdown(int a_countdown)
     {
         if (countdownSprite)
         {
@@ -106,24 +106,24 @@ internal class SkiUIManager : MonoBehaviour
             countdownSprite.gameObject.SetActive(true);
 
             //SPRITES
-            if (a > 0 && a < 10)
+            if (a_countdown > 0 && a_countdown < 10)
             {
-                if (countdownSprite.spriteName != "MotionSport_chiffre" + a)
+                if (countdownSprite.spriteName != "MotionSport_chiffre" + a_countdown)
                 {
-                    countdownSprite.spriteName = "MotionSport_chiffre" + a;
+                    countdownSprite.spriteName = "MotionSport_chiffre" + a_countdown;
                     countdownTweener.Reset();
                     countdownTweener.PlayForward();
                 }
                 
             }
-            else if (a == 0)
+            else if (a_countdown == 0)
             {
                 countdownSprite.spriteName = "MotionSport_go";
                 countdownTweener.Reset();
                 countdownTweener.PlayForward();
                 
             }
-            else if (a == -1)
+            else if (a_countdown == -1)
             {
                 countdownSprite.gameObject.SetActive(false);
             }
@@ -159,7 +159,7 @@ internal class SkiUIManager : MonoBehaviour
             tweener.PlayForward();
         }
 
-        Coroutine co = StartCoroutine(DelayAndDestroy(floatingText.gameObject));
+        StartCoroutine(DelayAndDestroy(floatingText.gameObject));
     }
 
     IEnumerator DelayAndDestroy(GameObject _ft)

@@ -15,9 +15,9 @@ public class FootChickenProjectile : FootProjectile
 	{
 		if (!IsHitRegistered() && Vector3.Distance(base.transform.position, lastPosition) > 1f)
 		{
-			Vector3 vector = Vector3.Normalize(base.transform.position - lastPosition);
-			Vector3 vector2 = Vector3.Normalize(Vector3.Cross(base.transform.right, vector));
-			base.transform.rotation = Quaternion.LookRotation(vector2, vector);
+			Vector3 direction = Vector3.Normalize(base.transform.position - lastPosition);
+			Vector3 forward = Vector3.Normalize(Vector3.Cross(base.transform.right, direction));
+			base.transform.rotation = Quaternion.LookRotation(forward, direction);
 			lastPosition = base.transform.position;
 		}
 		if (IsHitRegistered())

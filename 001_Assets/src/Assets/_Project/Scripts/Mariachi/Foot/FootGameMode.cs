@@ -119,9 +119,9 @@ internal class FootGameMode : MSAGameMode, IStateManager
 		((FootPlayState)GetCurrentGameState()).addJunkToPlayState(go);
 	}
 
-	internal void ShowCountdown(int i)
+	internal void ShowCountdown(int a_countdown)
 	{
-		switch (i)
+		switch (a_countdown)
 		{
 		case 0:
 			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("SFX_Go");
@@ -137,7 +137,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 			ServiceLocator<GameContext>.Instance.SoundManager.PlayOnce("VO_Three");
 			break;
 		}
-		fUIManager.ShowCountdown(i);
+		fUIManager.ShowCountdown(a_countdown);
 	}
 
 	internal void PlayResultAnnouncement()
@@ -191,15 +191,15 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
 	private void HandleNewScore(float a_newScore)
 	{
-		if (a_newScore < (float)bronzeMedalScore)
+		if (a_newScore < bronzeMedalScore)
 		{
 			medal = 4;
 		}
-		else if (a_newScore < (float)silverMedalScore)
+		else if (a_newScore < silverMedalScore)
 		{
 			medal = 3;
 		}
-		else if (a_newScore < (float)goldMedalScore)
+		else if (a_newScore < goldMedalScore)
 		{
 			medal = 2;
 		}

@@ -105,35 +105,35 @@ public class FootGoalKeeperMotor : MonoBehaviour
 
 	private void PushBackBall(GameObject _other)
 	{
-		float num = _other.transform.position.x - base.transform.position.x;
-		_other.GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(2f * num, 15f * num), Random.Range(5, 15), Random.Range(5, 15));
+		float offsetX = _other.transform.position.x - base.transform.position.x;
+		_other.GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(2f * offsetX, 15f * offsetX), Random.Range(5, 15), Random.Range(5, 15));
 		fGameMode.NotifyBallBlocked(_other);
 		animator.SetTrigger("Block");
 	}
 
 	private void PushBackJunk(GameObject _other)
 	{
-		float num = _other.transform.position.x - base.transform.position.x;
-		_other.GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(1f * num, 2f * num), Random.Range(-1, 2), Random.Range(0, 1));
+		float offsetX = _other.transform.position.x - base.transform.position.x;
+		_other.GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(1f * offsetX, 2f * offsetX), Random.Range(-1, 2), Random.Range(0, 1));
 		fGameMode.NotifyJunkHit(_other);
 		animator.SetTrigger("Hit");
 	}
 
 	private float GetSmoothBodyX()
 	{
-		float num = ServiceLocator<GameContext>.Instance.Input.GetAction(ServiceLocator<GameContext>.Instance.Input.ActivePlayer, EInputAction.Horizontal).GetValue();
-		float num2 = num - lastMouseX;
-		animator.SetFloat("Offset", Time.deltaTime > 0f ? num2 * 1f / Time.deltaTime : 0f);
-		if (Mathf.Abs(num2) > dampener * Time.deltaTime * speed * 3f)
+		float bodyX = ServiceLocator<GameContext>.Instance.Input.GetAction(ServiceLocator<GameContext>.Instance.Input.ActivePlayer, EInputAction.Horizontal).GetValue();
+		float delta = bodyX - lastMouseX;
+		animator.SetFloat("Offset", Time.deltaTime > 0f ? delta / Time.deltaTime : 0f);
+		if (Mathf.Abs(delta) > dampener * Time.deltaTime * speed * 3f)
 		{
-			num = Mathf.Lerp(lastMouseX, num, dampener * Time.deltaTime * speed * 3f);
+			bodyX = Mathf.Lerp(lastMouseX, bodyX, dampener * Time.deltaTime * speed * 3f);
 		}
 		else
 		{
-			num = Mathf.Lerp(lastMouseX, num, dampener * Time.deltaTime * speed);
+			bodyX = Mathf.Lerp(lastMouseX, bodyX, dampener * Time.deltaTime * speed);
 		}
-		lastMouseX = num;
-		num -= 0.5f;
-		return num;
+		lastMouseX = bodyX;
+		bodyX -= 0.5f;
+		return bodyX;
 	}
 }

@@ -2,37 +2,33 @@ using UnityEngine;
 
 public class FootProjectile : MonoBehaviour
 {
-	private bool hitWall;
+	private bool hitRegistered;
 
 	protected virtual void Start()
 	{
-		ParticleSystem[] componentsInChildren = GetComponentsInChildren<ParticleSystem>();
-		ParticleSystem[] array = componentsInChildren;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in GetComponentsInChildren<ParticleSystem>())
 		{
 			particleSystem.Play();
 		}
-		componentsInChildren = GetComponents<ParticleSystem>();
-		array = componentsInChildren;
-		foreach (ParticleSystem particleSystem2 in array)
+		foreach (ParticleSystem particleSystem in GetComponents<ParticleSystem>())
 		{
-			particleSystem2.Play();
+			particleSystem.Play();
 		}
 	}
 
 	internal bool IsHitRegistered()
 	{
-		return hitWall;
+		return hitRegistered;
 	}
 
 	public void OnHit()
 	{
-		hitWall = true;
+		hitRegistered = true;
 	}
 
 	public void OnGoal()
 	{
-		hitWall = true;
+		hitRegistered = true;
 	}
 
 	private void EndGame()
