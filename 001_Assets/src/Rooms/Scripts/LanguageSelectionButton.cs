@@ -36,11 +36,11 @@ public class LanguageSelectionButton : CarouselButton
     /// <summary>
     /// function which change the button with it's variable from it's data
     /// </summary>
-    /// <param name="a_lslbd"></param>
-	internal void ApplyData(LanguageSelectionButtonData a_lslbd)
+    /// <param name="a_data"></param>
+	internal void ApplyData(LanguageSelectionButtonData a_data)
 	{
-		SetSprite(a_lslbd.flagLabel);
-		language= a_lslbd.languageCode ;
+		SetSprite(a_data.flagLabel);
+		language= a_data.languageCode ;
 	}
 }
 

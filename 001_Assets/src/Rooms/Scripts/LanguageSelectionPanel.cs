@@ -24,25 +24,25 @@ public class LanguageSelectionPanel : CarouselBase
 
 		LanguageSelectionButtonData ldb = null;
 
-		int fistIndex = -1;
+		int firstIndex = -1;
 		for(var i = 0; i < Localization.knownLanguages.Length ; i++)
 		{
 			if(Localization.knownLanguages[i] == cl)
 			{
-				fistIndex = i;
+				firstIndex = i;
 				break;
 			}
 		}
 
         // the current language is one of the languageElementList language
-		if(fistIndex >= 0)
+		if(firstIndex >= 0)
 		{
 			ldb = new LanguageSelectionButtonData();
 
 
             //Internally non-capitalized languages can be used this way.
-			Localization.language = Localization.knownLanguages[fistIndex];
-			ldb.languageCode = Localization.knownLanguages[fistIndex] ;
+			Localization.language = Localization.knownLanguages[firstIndex];
+			ldb.languageCode = Localization.knownLanguages[firstIndex] ;
 			ldb.flagLabel = Localization.Get("Flag");
 			languageElements.Add(ldb);
 		}
@@ -51,7 +51,7 @@ public class LanguageSelectionPanel : CarouselBase
         //we add the other language in the list
 		for(var i = 0; i < Localization.knownLanguages.Length ; i++)
 		{
-            if (i != fistIndex)
+            if (i != firstIndex)
 			{
 				ldb = new LanguageSelectionButtonData();
 

@@ -31,8 +31,7 @@ public class EntryPoint : MonoBehaviour
         // object which never destroy
         Object.DontDestroyOnLoad(this);
 
-        DebugMgr kernel = DebugMgr.Instance;
-        NullSafeExtensions.NullSafe<DebugMgr>(kernel, new System.Action<DebugMgr>(OnDebugManager));
+        NullSafeExtensions.NullSafe<DebugMgr>(DebugMgr.Instance, OnDebugManager);
 
         NullSafeExtensions.NullSafe<GameContext>(ServiceLocator<GameContext>.Instance, (GameContext m) => { });
     }
@@ -81,8 +80,8 @@ public class EntryPoint : MonoBehaviour
     /// <summary>
     /// function called with the debug manager when it exists
     /// </summary>
-    /// <param name="a_kernel"></param>
-    static void OnDebugManager(DebugMgr a_kernel)
+    /// <param name="a_debugMgr"></param>
+    static void OnDebugManager(DebugMgr a_debugMgr)
     {
     }
 }

@@ -53,9 +53,7 @@ namespace GameCore
         /// <returns>The fx data is found. Otherwise null</returns>
 		internal AudioData GetAudioData(string fxname)
 		{
-			AudioData data = library.GetFxs(fxname);
-			
-			return data;
+			return library.GetFxs(fxname);
 		}
 
         /// <summary>
@@ -193,7 +191,7 @@ namespace GameCore
 				{
 					MSoundSources[sourceId].volume = 0; // Start with no volume for the crossfade
 				
-					Coroutine loopcoroutine = ServiceLocator<GameContext>.Instance.CurrentMonoBehaviour().StartCoroutine(CoroutineLaunch_fx(MSoundSources[sourceId], 0.1f, 0.1f));
+					ServiceLocator<GameContext>.Instance.CurrentMonoBehaviour().StartCoroutine(FadeSource(MSoundSources[sourceId], 0.1f, 0.1f));
 				}
 				else
 				{
@@ -379,7 +377,7 @@ namespace GameCore
 			}
 			else
 			{
-				Coroutine stopCoroutine = ServiceLocator<GameContext>.Instance.CurrentMonoBehaviour().StartCoroutine(CoroutineLaunch_fx(MSoundSources[_p_soundID], -0.1f, 0.1f));
+				ServiceLocator<GameContext>.Instance.CurrentMonoBehaviour().StartCoroutine(FadeSource(MSoundSources[_p_soundID], -0.1f, 0.1f));
 			}
 			return true;
 		}
@@ -398,13 +396,12 @@ namespace GameCore
 			}
 		}	
 		
-		private IEnumerator CoroutineLaunch_fx(AudioSource pSource, float pFadingValue, float pWaitValue)
+		private IEnumerator FadeSource(AudioSource pSource, float pFadingValue, float pWaitValue)
 		{
 			bool fadingdone = false;
-			float fadingvalue = pFadingValue;
 			float waitingvalue = pWaitValue;
 			
-			float localfading = fadingvalue;
+			float localfading = pFadingValue;
 			AudioSource localsource = pSource;
 		
 			do
@@ -460,7 +457,7 @@ namespace GameCore
 			{
 				if (MSoundSources[objsource.sourceIndex] == source)
 				{
-					bool ok = ObjectSoundSources.Remove(objsource);
+					ObjectSoundSources.Remove(objsource);
 					break;
 				}
 			}
@@ -578,7 +575,7 @@ namespace GameCore
 				audioHolder = new GameObject();
 				audioHolder.name = "AudioCache";
 				
-				var dontdestroy = audioHolder.AddComponent<DontDestroyMehOnLoad>();
+				audioHolder.AddComponent<DontDestroyMehOnLoad>();
 			}
 		}
 
@@ -648,7 +645,7 @@ namespace GameCore
         /// </summary>
 		internal void LoadSettings()
 		{	
-			var filedir = string.Empty + Application.persistentDataPath + "/Options.sav";
+			var filedir = Application.persistentDataPath + "/Options.sav";
 
 			if (File.Exists(filedir))
 			{
@@ -668,7 +665,7 @@ namespace GameCore
         /// </summary>
 		internal void SaveSettings()
 		{
-			var filedir = string.Empty + Application.persistentDataPath + "/Options.sav";
+			var filedir = Application.persistentDataPath + "/Options.sav";
 
 			var writer = new TinyXmlWriter(filedir, false);
 			Options.Save(writer);
@@ -698,11 +695,11 @@ public class BaseOptionData
     public void Load(TinyXmlReader reader)
     {
         int nbcategory = 0;
-        bool isread = reader.ReadIntTag("FaVo", out nbcategory);
+        reader.ReadIntTag("FaVo", out nbcategory);
         
         for (var i = 0; i < nbcategory; i++)
         {
-            isread = reader.ReadFloatTag("FaVo" + i, out Volume[i]);
+            reader.ReadFloatTag("FaVo" + i, out Volume[i]);
         }
     }
 

@@ -126,7 +126,7 @@ public class MotionSkeleton
 	public static bool isActive() {
 		return s_bInitDone;
 	}
-	private static Dictionary<int, HotspotData> s_hostpostsList = new Dictionary<int, HotspotData>();
+	private static Dictionary<int, HotspotData> s_hotspotsList = new Dictionary<int, HotspotData>();
 	
 	private static bool s_prevLowPreviewTexture = false;
 	private static bool s_bRunning = false;
@@ -136,16 +136,16 @@ public class MotionSkeleton
 		if (!s_bRunning) return;
 		if (a_Pause) {
 			s_prevLowPreviewTexture = m_LowPreviewTexture;
-			Dictionary<int, HotspotData> stList = s_hostpostsList;
-			s_hostpostsList = new Dictionary<int, HotspotData>();
+			Dictionary<int, HotspotData> stList = s_hotspotsList;
+			s_hotspotsList = new Dictionary<int, HotspotData>();
 			Stop();
-			s_hostpostsList = stList;
+			s_hotspotsList = stList;
 			s_bRunning = true;
 		} else {
 			Start();
 			
 			EnableHighPreview(!s_prevLowPreviewTexture);
-			foreach (KeyValuePair<int, HotspotData> pair in s_hostpostsList) {
+			foreach (KeyValuePair<int, HotspotData> pair in s_hotspotsList) {
 				pair.Value.id = _addHotSpot(pair.Value.rect.x, pair.Value.rect.y, (pair.Value.rect.x + pair.Value.rect.width), (pair.Value.rect.y+pair.Value.rect.height));
 			}
 			s_bRunning = true;
@@ -176,7 +176,7 @@ public class MotionSkeleton
 
 	public static bool Stop() {
 		s_bInitDone = false;
-		s_hostpostsList.Clear();
+		s_hotspotsList.Clear();
 
 		StopDeviceCapture();
 		firstFrameDisplayed = false;
@@ -574,7 +574,7 @@ public class MotionSkeleton
 		HotspotData st = new HotspotData ();
 		st.id = _addHotSpot (x1, y1, x2, y2);
 		st.rect = new Rect (x1, y1, (x2 - x1), (y2 - y1));
-		s_hostpostsList.Add(st.id, st);
+		s_hotspotsList.Add(st.id, st);
 		return st.id;
 	}
 
@@ -584,7 +584,7 @@ public class MotionSkeleton
 
 		HotspotData st;
 		
-		if (s_hostpostsList.TryGetValue(hotspotID, out st)) {
+		if (s_hotspotsList.TryGetValue(hotspotID, out st)) {
 			st.rect.x = x1;
 			st.rect.y = y1;
 			st.rect.width = (x2 - x1);
@@ -601,8 +601,8 @@ public class MotionSkeleton
 
 		HotspotData st;
 		
-		if (s_hostpostsList.TryGetValue(hotspotID, out st)) {
-			s_hostpostsList.Remove(hotspotID);
+		if (s_hotspotsList.TryGetValue(hotspotID, out st)) {
+			s_hotspotsList.Remove(hotspotID);
 			return (_removeHotSpot(st.id) == -1 ? false : true);
 		} else {
 			return false;
@@ -615,7 +615,7 @@ public class MotionSkeleton
 		
 		HotspotData st;
 		float val;
-		if (s_hostpostsList.TryGetValue(hotspotID, out st)) {
+		if (s_hotspotsList.TryGetValue(hotspotID, out st)) {
 			val = _testHotSpot(st.id);
 		} else {
 			val = 0.0f;

@@ -20,7 +20,7 @@ class CountdownIGWidget : MonoBehaviour
     /// <summary>
     /// string with the current mode
     /// </summary>
-    private string currentModelName;
+    private string currentModeName;
 
     /// <summary>
     /// function which get the current game mode
@@ -28,7 +28,7 @@ class CountdownIGWidget : MonoBehaviour
     void Awake()
     {
         dataModel = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
-        currentModelName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
+        currentModeName = ServiceLocator<GameContext>.Instance.Modes.GetCurrentModeName();
     }
 	
     /// <summary>
@@ -47,7 +47,7 @@ class CountdownIGWidget : MonoBehaviour
         else
 		{
 		    // on autorise le replay ou non en fonction de la game mode
-            if (dataModel.IsBought(currentModelName))
+            if (dataModel.IsBought(currentModeName))
             {
                 if (replayMaskBtnResultPanel != null)
 			        replayMaskBtnResultPanel.color = new Color(1f, 1f, 1f, 0f);
