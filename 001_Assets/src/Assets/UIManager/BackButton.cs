@@ -19,7 +19,7 @@ public class BackButton : RootElement, IInputFreezerWidget {
 	protected override void Awake()
 	{
 		//! If there is no NGUI panel within the hierarchy, there is no focus, and the buttons will not receive any OnClick or OnPress.
-		UIPanel panel = this.gameObject.AddComponent<UIPanel>();
+		this.gameObject.AddComponent<UIPanel>();
 
         base.Awake();
 

@@ -21,13 +21,13 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 		{
 			
 			
-			FirstLabel = (UILabel)this.GetComponentInChildren<UILabel>();
+			FirstLabel = this.GetComponentInChildren<UILabel>();
 			
 		}
 		
 		if(Sprite == null)
 		{
-			Sprite = (UISprite)this.GetComponentInChildren<UISprite>();
+			Sprite = this.GetComponentInChildren<UISprite>();
 		}
 
     }

@@ -35,7 +35,7 @@ internal class TouchActivityGesture : MotionGesture {
 	
 	internal void OnClick()
 	{
-		LinkedListNode<float> newNode = touches.AddLast(Time.time);
+		touches.AddLast(Time.time);
 	}
 	
 	internal void ExpireOldTouches()

@@ -188,7 +188,7 @@ public class GameModeSelectionPanel : CarouselBase
 
                     if (m_selectableModes[CurrentElement] == "FootGameMode" || m_selectableModes[CurrentElement] == "SkiGameMode")
                     {
-                        curButton.highscoreLabel.text = scoreInfo.m_scoreStr.ToString();
+                        curButton.highscoreLabel.text = scoreInfo.m_scoreStr;
                     }
                     else
                     {

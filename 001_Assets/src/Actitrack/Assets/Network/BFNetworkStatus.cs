@@ -13,8 +13,7 @@ public class BFNetworkStatus
 	static internal bool CanReachInternet() {
 		using(AndroidJavaClass networkUtilsCls = new AndroidJavaClass("com.selmelix.bfnetworkstatus.NetworkUtils"))
 		{
-			bool canReach = networkUtilsCls.CallStatic<bool>("CanReachInternet");
-			return canReach;
+			return networkUtilsCls.CallStatic<bool>("CanReachInternet");
 		}
 	}
 }

@@ -521,8 +521,7 @@ public class MotionTracker
 		}
 		else if(System.Enum.IsDefined(typeof(EMotionAction), actionID))
 		{	
-			EMotionAction realActionID = (EMotionAction)actionID;
-			return getLegacyActionState(realActionID, evalDuration);
+			return getLegacyActionState((EMotionAction)actionID, evalDuration);
 		}
 		else
 		{

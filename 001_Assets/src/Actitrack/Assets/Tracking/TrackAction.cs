@@ -18,7 +18,7 @@ public class TrackAction : TrackEvent
 	
 
 	// //NON-STATIC// //
-	public TrackAction(float _eventTime, int _id) : base(_eventTime, (int)_id) 
+	public TrackAction(float _eventTime, int _id) : base(_eventTime, _id) 
 	{
 		EvalDuration = 0;
 	}

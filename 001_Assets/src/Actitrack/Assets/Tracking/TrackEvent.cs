@@ -7,7 +7,7 @@ public abstract class TrackEvent
 	protected TrackEvent(float _eventTime, int _id)
 	{
 		TrackEventTime = _eventTime;
-		TrackEventId = (int)_id;
+		TrackEventId = _id;
 	}
 
 	float trackEventTime;

@@ -164,9 +164,7 @@ public class SerializableDateTime : OptionsBase
     /// <returns>DateTime</returns>
 	public static DateTime ToDateTime(SerializableDateTime d)
 	{
-		DateTime ConvertedTime = new DateTime(d.Year, d.Month, d.Day, d.Hours, d.Minutes, d.Seconds);
-
-		return ConvertedTime;
+		return new DateTime(d.Year, d.Month, d.Day, d.Hours, d.Minutes, d.Seconds);
 	}
     #endregion
 

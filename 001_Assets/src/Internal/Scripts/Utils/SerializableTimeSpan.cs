@@ -113,9 +113,7 @@ public class SerializableTimeSpan : OptionsBase
     /// <returns>TimeSpan</returns>
 	public static TimeSpan ToTimeSpan(SerializableTimeSpan pSTimeSpan)
 	{
-		TimeSpan ConvertedTimeSpan = new TimeSpan(pSTimeSpan.Hours, pSTimeSpan.Minutes, pSTimeSpan.Seconds);
-
-		return ConvertedTimeSpan;
+		return new TimeSpan(pSTimeSpan.Hours, pSTimeSpan.Minutes, pSTimeSpan.Seconds);
 	}
     #endregion
 

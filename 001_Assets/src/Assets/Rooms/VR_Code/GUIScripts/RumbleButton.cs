@@ -146,7 +146,7 @@ class RumbleButton : HotSpot2
         // we play the sound
         if (soundToPlay != null)
         {
-            var source = NGUITools.PlaySound(soundToPlay, 1f, 1f);
+            NGUITools.PlaySound(soundToPlay, 1f, 1f);
         }
         this.Reset();
     }

@@ -50,7 +50,7 @@ public class PausePanel : HUDPanel
 		{
 			// Pause camera management
 			// Stop rendering layer
-			HUDCamera.cullingMask ^= (1 << (LayerMask.NameToLayer(layerToDeactive) & 31)); // set culling mask
+			HUDCamera.cullingMask ^= (1 << LayerMask.NameToLayer(layerToDeactive)); // set culling mask
 			
 			// Stop cameras
 			foreach(Camera camera in camerasToDeactive)
@@ -66,7 +66,7 @@ public class PausePanel : HUDPanel
 	{
 		if(!SuppressCameraCulling)
 		{
-			HUDCamera.cullingMask ^= (1 << (LayerMask.NameToLayer(layerToDeactive) & 31)); // set culling mask
+			HUDCamera.cullingMask ^= (1 << LayerMask.NameToLayer(layerToDeactive)); // set culling mask
 			// Resume cameras
 			foreach(Camera camera in camerasToDeactive)
 			{

@@ -68,7 +68,7 @@ internal class MenuBuyProcessPanel : BasePanel
         // Ensure no double call
         if (m_bought == false)
         {
-            if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
+            if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsBought())
                 OnPurchaseSucceed();
             else
                 ErrorWhileBuying();
@@ -81,7 +81,7 @@ internal class MenuBuyProcessPanel : BasePanel
         // Ensure no double call
         if (m_bought == false)
         {
-            if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
+            if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsBought())
                 OnPurchaseSucceed();
             else
                 ErrorWhileBuying();
@@ -140,7 +140,7 @@ internal class MenuBuyProcessPanel : BasePanel
                 // Ensure no double call
                 if (m_bought == false)
                 {
-                    if ((ServiceLocator<GameContext>.Instance.Profile.GetGameModeState() as GameModeState).IsBought())
+                    if (ServiceLocator<GameContext>.Instance.Profile.GetGameModeState().IsBought())
                         OnPurchaseSucceed();
                     else
                         loader.SetDone(Localization.Get("BUY_ERROR_TIMEOUT"));

@@ -346,7 +346,7 @@ public class MSCharacterCustomizationManager : BasePanel
             if (characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.hasFacemask)
             {
                 characterProfiles.byGameMode[ GetRequestedGameMode() ].maleLook.DeleteFacemask();
-                File.Delete(Application.persistentDataPath + EGender.Male.ToString() + ((LanguageService)characterProfiles).fileExtension);
+                File.Delete(Application.persistentDataPath + EGender.Male.ToString() + characterProfiles.fileExtension);
                 float time = characterMaleFacemask.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime % 1;
                 SeekAndLoadModels();
                 characterMale.GetComponent<Animator>().Play("Idle", -1, time);
@@ -364,7 +364,7 @@ public class MSCharacterCustomizationManager : BasePanel
             if (characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.hasFacemask)
             {
                 characterProfiles.byGameMode[ GetRequestedGameMode() ].femaleLook.DeleteFacemask();
-                File.Delete(Application.persistentDataPath + EGender.Female.ToString() + ((LanguageService)characterProfiles).fileExtension);
+                File.Delete(Application.persistentDataPath + EGender.Female.ToString() + characterProfiles.fileExtension);
                 float time = characterFemaleFacemask.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime % 1;
                 SeekAndLoadModels();
                 characterFemale.GetComponent<Animator>().Play("Idle", -1, time);
