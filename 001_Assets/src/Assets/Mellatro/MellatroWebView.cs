@@ -8,7 +8,7 @@ public class MellatroWebView : WebViewBehavior, IWebViewCallback
     public string Url;
 
     bool isLoadSuccess = false;
-    string urlsLoaded = string.Empty;
+    string loadedUrl = string.Empty;
 
     public MellatroWebView()
     {
@@ -22,7 +22,7 @@ public class MellatroWebView : WebViewBehavior, IWebViewCallback
             SetMargins(0, (int)(Screen.height * 0.22f), 0, (int)(Screen.height * 0.005f));
         }
 
-        if ((urlsLoaded != Url) || (false == isLoadSuccess))
+        if ((loadedUrl != Url) || (false == isLoadSuccess))
         {
             LoadURL(Url);
         }
@@ -47,7 +47,7 @@ public class MellatroWebView : WebViewBehavior, IWebViewCallback
     public void OnLoadFinish(string url)
     {
         isLoadSuccess = true;
-        urlsLoaded = Url;
+        loadedUrl = Url;
 
         DebugMgr.Log("** MellatroWebView COMPLETE **");
     }

@@ -17,20 +17,20 @@ internal class SmartWatchAxisGesture : MotionGesture {
     protected override float EvaluateGesture() {
         
 
-        float a = 0;
+        float value = 0;
         switch (axis) {
             case GameCore.GestureAxis.X:
-                a = this.GetXAxis();
+                value = this.GetXAxis();
                 break;
             case GameCore.GestureAxis.Y:
-                a = this.GetYAxis();
+                value = this.GetYAxis();
                 break;
             case GameCore.GestureAxis.Z:
-                a = this.GetZAxis();
+                value = this.GetZAxis();
                 break;
 
         }
-        return a;
+        return value;
     }
     
     protected float GetXAxis() {

@@ -113,7 +113,7 @@ public class HUDManager : MonoBehaviour
 		ShowPanel(null);
 
 		// And then hide the remaining HUD elements
-		SetHudChromeVisible(true);
+		HideHud(true);
 
 		MotionTracker.OnOutOfBoundsHandler += OnOutOfBounds;
 
@@ -214,10 +214,10 @@ public class HUDManager : MonoBehaviour
 	/// <summary>
 	/// Hides every panel and the menu button, and optionally the camera preview, overlay feedbacks and common panel.
 	/// </summary>
-	/// <param name='on'>
+	/// <param name='hideChrome'>
 	/// True: also hide the camera preview, overlay feedbacks and common panel.
 	/// </param>
-	internal void SetHudChromeVisible(bool on)
+	internal void HideHud(bool hideChrome)
 	{
 		ShowPanel(null);
 		
@@ -226,7 +226,7 @@ public class HUDManager : MonoBehaviour
 			MenuButton.SetActive(false);
 		}
 
-		if (on)
+		if (hideChrome)
 		{
 			if(CameraPreview)
 			{
@@ -234,7 +234,7 @@ public class HUDManager : MonoBehaviour
 			}
 		}
 
-		if (on)
+		if (hideChrome)
 		{
 			if (OverlayFeedbackPanel)
 			{
@@ -242,7 +242,7 @@ public class HUDManager : MonoBehaviour
 			}
 		}
 		
-		if (on)
+		if (hideChrome)
 		{
 			if (CommonPanel)
 			{

@@ -313,20 +313,20 @@ class InputVerification : MonoBehaviour
             return false;
         }
 
-        float a_margin = 2f;
+        float v_margin = 2f;
 
         bool v_isGood = true;
 
         if (a_way == WayOfTouch.BOTTOM2T || a_way == WayOfTouch.TOP2B)
         {
-            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.width;
+            v_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.width;
         }
         else if (a_way == WayOfTouch.LEFT2R || a_way == WayOfTouch.RIGHT2L)
         {
-            a_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.height;
+            v_margin = (percentageOfScreenTransversalAxis / 100f) * Screen.height;
         }
 
-        if (a_valueTransversalAxis > a_margin)
+        if (a_valueTransversalAxis > v_margin)
         {
             v_isGood = false;
         }

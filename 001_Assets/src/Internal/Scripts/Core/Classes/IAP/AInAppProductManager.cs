@@ -22,11 +22,11 @@ namespace GameCore
 		protected bool IsBusy = false;
 		protected bool IsAuthorized = false;
 		protected string[] ProductIds;
-		public abstract void StartPurchase(string p0);
+		public abstract void StartPurchase(string pProductId);
 		public abstract void RequestProductList();
-		public InAppStoreBase(string[] a)
+		public InAppStoreBase(string[] pProductIds)
 		{
-			this.ProductIds = a;
+			this.ProductIds = pProductIds;
 		}
 		internal bool IsReady
 		{

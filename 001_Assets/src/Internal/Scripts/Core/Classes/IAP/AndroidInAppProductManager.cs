@@ -3,18 +3,18 @@ using GameCore;
 namespace GameCore
 {
 	/// <summary>
-	/// Class to expose Android in app nervices.
+	/// Class to expose Android in app services.
 	/// </summary>
 	internal class StoreHandle : InAppStoreBase, System.IDisposable
 	{
-		public StoreHandle(string[] a) : base(a)
+		public StoreHandle(string[] pProductIds) : base(pProductIds)
 		{
 			base.IsAuthorized = true;
 		}
 		/// <summary>Asks the billing service to buy a product; it answers through OnPurchased or OnPurchaseFailed.</summary>
-		public override void StartPurchase(string p0)
+		public override void StartPurchase(string pProductId)
 		{
-			BillingStore.Purchase(p0,
+			BillingStore.Purchase(pProductId,
 				(string id) => { if (this.OnPurchased != null) this.OnPurchased(id); },
 				(string id) => { if (this.OnPurchaseFailed != null) this.OnPurchaseFailed(id); });
 		}

@@ -12,7 +12,7 @@ public class TinyXmlReader
 
     internal bool IsOpenTag;
 
-    private bool op = true;
+    private bool m_readNext = true;
 
     internal string CurrentTag = string.Empty;
     internal string CurrentValue = string.Empty;
@@ -142,61 +142,60 @@ public class TinyXmlReader
 
     protected bool ReadUntil(string endingTag)
     {
-        bool isClosingTag = Read();
+        bool moreToRead = Read();
         if (CurrentTag == endingTag)
         { 
             if (!IsOpenTag)
             { 
-                isClosingTag = false;
+                moreToRead = false;
             }                               
         }
 
-        return isClosingTag;
+        return moreToRead;
     }
 
 	internal bool ExpectOpenTag(string tag)
 	{
-		if (op)
+		if (m_readNext)
 		{
 			this.Read();
 		}
 		if (CurrentTag.CompareTo(tag) == 0 && IsOpenTag)
 		{
-			op = true;
+			m_readNext = true;
 			return true;
 		}
 		DebugMgr.LogError("openning tag " + tag + " is missing");
-		op = false;
+		m_readNext = false;
 		return false;
 	}
 
 	internal bool ExpectCloseTag(string tag)
 	{
-		bool flag = false;
-		flag = !this.ReadUntil(tag);
-		if (!flag)
+		bool closed = !this.ReadUntil(tag);
+		if (!closed)
 		{
 			DebugMgr.LogError("ending tag " + tag + " is missing");
 		}
-		return flag;
+		return closed;
 	}
 
 	internal bool ReadStringTag(string tag, out string property)
 	{
-		if (op)
+		if (m_readNext)
 		{
 			this.Read();
 		}
 		string tmp = string.Empty;
 		if (CurrentTag.CompareTo(tag) == 0 && IsOpenTag)
 		{
-			op = true;
+			m_readNext = true;
 			tmp += this.CurrentValue;
 		}
 		else
 		{
 			DebugMgr.LogError("Tag " + tag + " does not match : found " + CurrentTag);
-			op = false;
+			m_readNext = false;
 			property = string.Empty;
 			return false;
 		}
@@ -207,20 +206,20 @@ public class TinyXmlReader
 
 	internal bool ReadIntTag(string tag, out int property)
 	{
-		if (op)
+		if (m_readNext)
 		{
 			this.Read();
 		}
 		string tmp = string.Empty;
 		if (CurrentTag.CompareTo(tag) == 0 && IsOpenTag)
 		{
-			op = true;
+			m_readNext = true;
 			tmp += this.CurrentValue;
 		}
 		else
 		{
 			DebugMgr.LogError("Tag " + tag + " does not match : found " + CurrentTag);
-			op = false;
+			m_readNext = false;
 			property = 0;
 			return false;
 		}
@@ -230,20 +229,20 @@ public class TinyXmlReader
 
 	internal bool ReadFloatTag(string tag, out float property)
 	{
-		if (op)
+		if (m_readNext)
 		{
 			this.Read();
 		}
 		string tmp = string.Empty;
 		if (CurrentTag.CompareTo(tag) == 0 && IsOpenTag)
 		{
-			op = true;
+			m_readNext = true;
 			tmp += this.CurrentValue;
 		}
 		else
 		{
 			DebugMgr.LogError("Tag " + tag + " does not match : found " + CurrentTag);
-			op = false;
+			m_readNext = false;
 			property = 0f;
 			return false;
 		}
@@ -253,20 +252,20 @@ public class TinyXmlReader
 
 	internal bool ReadBoolTag(string tag, out bool property)
 	{
-		if (op)
+		if (m_readNext)
 		{
 			this.Read();
 		}
 		string tmp = string.Empty;
 		if (CurrentTag.CompareTo(tag) == 0 && IsOpenTag)
 		{
-			op = true;
+			m_readNext = true;
 			tmp += this.CurrentValue;
 		}
 		else
 		{
 			DebugMgr.LogError("Tag " + tag + " does not match : found " + CurrentTag);
-			op = false;
+			m_readNext = false;
 			property = false;
 			return false;
 		}

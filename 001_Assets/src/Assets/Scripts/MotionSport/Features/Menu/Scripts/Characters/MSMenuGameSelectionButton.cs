@@ -22,11 +22,11 @@ internal class MSMenuGameSelectionButton : CarouselButton
 
     protected override void CenterButtonClicked()
     {
-        List<string> package = ServiceLocator<GameContext>.Instance.CharacterMgr.GetActiveFreeProducts();
+        List<string> freeProducts = ServiceLocator<GameContext>.Instance.CharacterMgr.GetActiveFreeProducts();
         GameModeState profile = ServiceLocator<GameContext>.Instance.Profile.GetGameModeState();
 
         if (profile.IsBought() ||
-            (package.Contains( GetGameModeName() ) && profile.IsBought( GetGameModeName() )))
+            (freeProducts.Contains( GetGameModeName() ) && profile.IsBought( GetGameModeName() )))
         {
             if (UnityEngine.Random.Range(0, 2) == 1)
                 profile.byGameMode[GetGameModeName()].gender = EGender.Male;
@@ -47,7 +47,7 @@ internal class MSMenuGameSelectionButton : CarouselButton
         }
         else
         {
-            if (!package.Contains(GetGameModeName()))
+            if (!freeProducts.Contains(GetGameModeName()))
                 SendMessageUpwards("GoToBuyQuery", "1");
             else
                 SendMessageUpwards("GoToBuyQuery", "0");
