@@ -136,12 +136,12 @@ public class GameModeSelectionPanel : CarouselBase
         this.m_selectableModes.Clear();
 
         //we fill a string with the different game name, and don't save the current game mode
-        var array = ServiceLocator<GameContext>.Instance.Modes.GetModeNames();
-        for (int i = 0; i < array.Length; i++) 
+        var modeNames = ServiceLocator<GameContext>.Instance.Modes.GetModeNames();
+        for (int i = 0; i < modeNames.Length; i++) 
         {    
-            if ( array[i] != this.m_currentModeName)
+            if ( modeNames[i] != this.m_currentModeName)
             {
-                this.m_selectableModes.Add(array[i]);
+                this.m_selectableModes.Add(modeNames[i]);
             }
         }
     }

@@ -575,7 +575,7 @@ namespace GameCore
 				audioHolder = new GameObject();
 				audioHolder.name = "AudioCache";
 				
-				audioHolder.AddComponent<DontDestroyMehOnLoad>();
+				audioHolder.AddComponent<DontDestroyMeOnLoad>();
 			}
 		}
 

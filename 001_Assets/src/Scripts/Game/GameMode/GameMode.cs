@@ -131,16 +131,16 @@ public abstract class GameMode
 		DebugMgr.Log("Num GameStates Detected: " + states.Length, EDbgCategory.GAMESTATE);
 		
 		GameStates = new Dictionary<int, AGameState>();
-		foreach(AGameState temp in states)
+		foreach(AGameState state in states)
 		{
 			AGameState found = null;
-			if(!GameStates.TryGetValue(temp.StateId, out found))
+			if(!GameStates.TryGetValue(state.StateId, out found))
 			{
-				GameStates.Add(temp.StateId, temp);
+				GameStates.Add(state.StateId, state);
 			}
 			else
 			{
-				DebugMgr.LogError("Can't have 2 GameStates of the same ID " + temp.StateId + " Class.");
+				DebugMgr.LogError("Can't have 2 GameStates of the same ID " + state.StateId + " Class.");
 			}
 		}
 	}

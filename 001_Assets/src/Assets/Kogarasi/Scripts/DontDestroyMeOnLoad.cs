@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DontDestroyMehOnLoad : MonoBehaviour
+public class DontDestroyMeOnLoad : MonoBehaviour
 {
 
 	void Awake()
